@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UiLeadeboardEndLess : SingletonPopup<UiLeadeboardEndLess>
+{
+    public Button btnClose;
+    public List<GameObject> listUser = new List<GameObject>();
+    public void Show()
+    {
+        Show(true,false,false);
+    }
+    private void Start()
+    {
+        btnClose.onClick.AddListener(() => { SoundManager.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false); 
+            Hide(); });
+        // Enables one row per entry in GAMESTATE.usLB. listUser must have at least that many rows.
+        // Rows beyond the count keep their scene state. This runs only once, in Start.
+        for(int x = 0;x< GAMESTATE.usLB.Count; x++)
+        {
+            listUser[x].SetActive(true);
+        }
+    }
+}
