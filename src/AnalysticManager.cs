@@ -1,5 +1,4 @@
 using System;
-using Utils;
 using Firebase.Analytics;
 using UnityEngine;
 

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Stores;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.SceneManagement;
-using Engine;
-using Engine.UI;
-using Utils;
-using Battlehub.RTSaveLoad;
 using Random = UnityEngine.Random;
 using Facebook.Unity;
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ME;
 using UnityEngine;
 
 public class BossCampain : MonoBehaviour

@@ -10,8 +10,6 @@ using Firebase.Unity.Editor;
 using Firebase.Analytics;
 using DG.Tweening;
 using UnityEngine.Events;
-using Stores;
-using Security;
 using AdUnionPlugin;
 public partial class FirebaseManager : TSingleton<FirebaseManager>
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using ChartboostSDK;
 
 /// <summary>
 /// Shows one saved progress row; each value is written as plain integer text with no formatting.

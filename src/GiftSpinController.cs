@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using ChartboostSDK;
 
 /// <summary>
 /// Prize popup for the lucky spin; index selects a sprite from listGift, so it must be in range.

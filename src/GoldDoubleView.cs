@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using ChartboostSDK;
 
 /// <summary>
 /// Counts the round's gold up to double over 1.5 seconds.

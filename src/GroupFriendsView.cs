@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using ChartboostSDK;
 using Facebook.Unity;
 
 /// <summary>

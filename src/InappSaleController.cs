@@ -1,8 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using LogKey;
 using UnityEngine.UI;
-using Skeleton;
 using Facebook.Unity;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using Firebase.Analytics;
-using QUABENO.App.Rainbow;
 using System;
 using System.Collections;
 using System.Collections.Generic;

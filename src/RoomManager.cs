@@ -5,7 +5,6 @@ using Facebook.Unity;
 using Localization;
 using System;
 using CrossAdPlugin;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Waiting-room screen for a PvP match. The room size comes from the number of profile slots wired

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using RenveNia;
 using JsonFx.Json;
 using UnityEngine;
 using Firebase.Database;

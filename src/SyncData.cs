@@ -1,4 +1,3 @@
-using RenveNia;
 using UnityEngine;
 
 /// <summary>

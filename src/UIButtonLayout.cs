@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Skeleton;
 
 public class UIButtonLayout : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {

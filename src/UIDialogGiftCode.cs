@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Analytics;
 public class UIDialogGiftCode : SingletonPopup<UIDialogGiftCode>
 {
     public Button btnClose;

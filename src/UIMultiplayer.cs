@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Analytics;
 using Localization;
 
 public class UIMultiplayer : MonoBehaviour {

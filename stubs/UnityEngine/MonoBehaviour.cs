@@ -1,0 +1,81 @@
+// Stand-in for Unity's UnityEngine.MonoBehaviour: coroutines and Invoke, run by EngineLoop.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        public bool useGUILayout = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return EngineLoop.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = Messages.Find(GetType(), methodName);
+            if (m == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started");
+                return null;
+            }
+            return EngineLoop.StartCoroutine(this, (IEnumerator)Messages.Call(this, m, value), methodName);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            EngineLoop.StopCoroutines(this, c => c == routine);
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            EngineLoop.StopCoroutines(this, c => c.root == routine);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            EngineLoop.StopCoroutines(this, c => c.methodName == methodName);
+        }
+
+        public void StopAllCoroutines()
+        {
+            EngineLoop.StopCoroutines(this, c => true);
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            EngineLoop.AddInvoke(this, methodName, time, -1f);
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke()
+        {
+            EngineLoop.CancelInvoke(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvoke(this, methodName);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.IsInvoking(this, methodName);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+}
