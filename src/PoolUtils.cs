@@ -1,3 +1,4 @@
+using PathologicalGames;
 using UnityEngine;
 
 public static class PoolUtils

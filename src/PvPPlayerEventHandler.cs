@@ -1,6 +1,7 @@
 using ExitGames.Client.Photon;
 using System.Collections;
 using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
 /// Keeps one cached hashtable of the local player's state and republishes all of it on every sync.

@@ -1,4 +1,5 @@
 using System.Collections;
+using AdUnionPlugin;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

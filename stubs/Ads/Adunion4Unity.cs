@@ -1,0 +1,56 @@
+// Stand-in for the AdUnion SDK's AdUnionPlugin.Adunion4Unity and AdPayCallback: the banner keeps
+// a shown flag; Pay goes to the billing stand-in (UnityEngine.Purchasing.StoreStandIn), which
+// declines it unless a test approved it. A paid order calls the callback set on AdPayCallback on
+// the next frame.
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+namespace AdUnionPlugin
+{
+    public class Adunion4Unity
+    {
+        static readonly Adunion4Unity instance = new Adunion4Unity();
+        bool bannerShown;
+
+        public static Adunion4Unity Instance
+        {
+            get { return instance; }
+        }
+
+        public void CloseBanner()
+        {
+            bannerShown = false;
+            Debug.Log("Adunion: banner closed");
+        }
+
+        public void Pay(string sku)
+        {
+            Debug.Log("Adunion: Pay " + sku);
+            StoreStandIn.Pay(sku, AdPayCallback.Instance.Paid);
+        }
+    }
+
+    public class AdPayCallback
+    {
+        static readonly AdPayCallback instance = new AdPayCallback();
+        Action onPaid;
+
+        public static AdPayCallback Instance
+        {
+            get { return instance; }
+        }
+
+        public void SetCallback(Action callback)
+        {
+            onPaid = callback;
+        }
+
+        internal void Paid()
+        {
+            Action callback = onPaid;
+            onPaid = null;
+            SdkCallbacks.Call(callback);
+        }
+    }
+}
