@@ -197,8 +197,10 @@ public static class Host
 
     static IEnumerable<string> Popups()
     {
-        FieldInfo stack = GameType("PopupManager")?.GetField("popupStacks", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
-        if (stack == null || !(stack.GetValue(null) is IEnumerable popups)) return new string[0];
+        System.Type type = GameType("PopupManager");
+        Object manager = type == null ? null : Object.FindObjectsOfType(type).FirstOrDefault();
+        FieldInfo stack = type?.GetField("popupStacks", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        if (manager == null || stack == null || !(stack.GetValue(manager) is IEnumerable popups)) return new string[0];
         return popups.Cast<Object>().Where(p => p).Select(p => p.name);
     }
 

@@ -30,5 +30,6 @@ public static class Scenes
     static void Startup()
     {
         Camera();
+        new GameObject("LoadDataJson").AddComponent<LoadDataJson>();
     }
 }

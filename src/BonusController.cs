@@ -117,7 +117,7 @@ public class BonusController : MonoBehaviour
                 if (isDropBonusTimePass)
                 {
                     var randomType = new RandomBonusManager(unlockedStatus);
-                    var ship = randomType.GetRandomShip(type: typeBullet + 1);
+                    var ship = randomType.GetRandomShip(currentShip: typeBullet + 1);
                     // GetRandomShip is called with a 1-based type, so 1 is taken off here to get
                     // back to the 0-based index.
                     return (int) ship - 1; // 1..BULLET_ITEM_INDEX
@@ -134,7 +134,7 @@ public class BonusController : MonoBehaviour
                 if (isDropBonusTimePass)
                 {
                     var randomType = new RandomBonusManager(unlockedStatus);
-                    var ship = randomType.GetRandomShip(type: typeBullet + 1);
+                    var ship = randomType.GetRandomShip(currentShip: typeBullet + 1);
                     return (int) ship - 1; // 1..BULLET_ITEM_INDEX
                 }
                 else{
@@ -178,7 +178,7 @@ public class BonusController : MonoBehaviour
                 if (isDropBonusTimePass)
                 {
                     var randomType = new RandomBonusManager(unlockedStatus);
-                    var ship = randomType.GetRandomShip(type: typeBullet + 1);
+                    var ship = randomType.GetRandomShip(currentShip: typeBullet + 1);
                     state = (int) ship - 1; // 1..BULLET_ITEM_INDEX
                 }
                 else
@@ -196,7 +196,7 @@ public class BonusController : MonoBehaviour
                     if (isDropBonusTimePass)
                     {
                         var randomType = new RandomBonusManager(unlockedStatus);
-                        var ship = randomType.GetRandomShip(type: typeBullet + 1);
+                        var ship = randomType.GetRandomShip(currentShip: typeBullet + 1);
                         state = (int) ship - 1; // 1..BULLET_ITEM_INDEX
                     }
                     else

@@ -622,9 +622,9 @@ public class ButtonController : MonoBehaviour
 	public void ChoseLevel ()
 	{
 		if (bossLevel) {
-			if (ItemManager.typeAds == ItemManager.TypeAds.Unity) {
+			if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
 				Singleton<IronSourceManager>.Instance.ShowInterAd ();
-			} else if (ItemManager.typeAds == ItemManager.TypeAds.Admod) {
+			} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
 				Singleton<AdmobManager>.Instance.ShowInterstitial ();
 			}
 		}
@@ -738,12 +738,12 @@ public class ButtonController : MonoBehaviour
 	public void FreeGold ()
 	{
 		Debug.Log ("+++ ButtonController.FreeGold() : Void");
-		if (ItemManager.typeAds == ItemManager.TypeAds.Unity) {
+		if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
 			// The reward coroutine is queued before the video is shown, so it can run when the ad
 			// reports completion; 100 gold per video.
 			Singleton<IronSourceManager>.Instance.AddAction (FreeGoldDone ());
 			Singleton<IronSourceManager>.Instance.ShowVideoAds ();
-		} else if (ItemManager.typeAds == ItemManager.TypeAds.Admod) {
+		} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
 			Singleton<AdmobManager>.Instance.AddAction (FreeGoldDone ());
 			Singleton<AdmobManager>.Instance.ShowVideo ();
 		}
@@ -847,9 +847,9 @@ public class ButtonController : MonoBehaviour
 
 	public void Home4PvP ()
 	{
-		if (ItemManager.typeAds == ItemManager.TypeAds.Unity) {
+		if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
 			Singleton<IronSourceManager>.Instance.ShowInterAd ();
-		} else if (ItemManager.typeAds == ItemManager.TypeAds.Admod) {
+		} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
 			Singleton<AdmobManager>.Instance.ShowInterstitial ();
 		}
 		PvPGameFlowHandler.Instance.LeaveRoom (() => {
@@ -876,9 +876,9 @@ public class ButtonController : MonoBehaviour
 
 	public void Event ()
 	{
-		if (ItemManager.typeAds == ItemManager.TypeAds.Unity) {
+		if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
 			Singleton<IronSourceManager>.Instance.ShowInterAd ();
-		} else if (ItemManager.typeAds == ItemManager.TypeAds.Admod) {
+		} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
 			Singleton<AdmobManager>.Instance.ShowInterstitial ();
 		}
 		Singleton<WaitScene>.Instance.LoadScene ("Event");
@@ -909,9 +909,9 @@ public class ButtonController : MonoBehaviour
 
 	public void GameTournament ()
 	{
-		if (ItemManager.typeAds == ItemManager.TypeAds.Unity) {
+		if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
 			Singleton<IronSourceManager>.Instance.ShowInterAd ();
-		} else if (ItemManager.typeAds == ItemManager.TypeAds.Admod) {
+		} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
 			Singleton<AdmobManager>.Instance.ShowInterstitial ();
 		}
 		Singleton<WaitScene>.Instance.LoadScene ("Tournament");

@@ -39,6 +39,10 @@ public class Set3
 public class Check
 {
     public string id;
+    public string active;
+    public string device;
+    public int giveGiftCoin;
+    public int doubleCoin;
 
     public Check()
     {
@@ -48,5 +52,13 @@ public class Check
     public Check(string id)
     {
         this.id = id;
+    }
+
+    public Check(string active, string device, int giveGiftCoin, int doubleCoin)
+    {
+        this.active = active;
+        this.device = device;
+        this.giveGiftCoin = giveGiftCoin;
+        this.doubleCoin = doubleCoin;
     }
 }

@@ -14,4 +14,11 @@ public class ControlFirebaseDatabase
     public int isLiveOps;
     public int isBossMode;
     public int isBestSale;
+    public int adsstatus;
+    public int Lici;
+    public string linkupdate;
+    public int AdsKey;
+    public int ABCVC;
+    public int BVCVC;
+    public int adsactive;
 }

@@ -122,7 +122,7 @@ public class FBManager : SingletonGame<FBManager>
     /// <summary>
     /// Returns early once logged in, so the callback passed on a repeat call is never stored.
     /// </summary>
-    public void OnLoginClick(Action<bool> actionOnClick)
+    public void OnLoginClick(Action<bool> actionOnClick = null)
     {
         if (isLogin)
         {

@@ -18,6 +18,7 @@ public enum RemoteConfigKey
     native_banner_interval,
 
     not_spend_users_show_ads_handler,
+    spend_users_show_ads_handler,
     not_spend_gem_users_group_value,
     gem_spending_users_group_value,
     gem_earning_users_group_value,

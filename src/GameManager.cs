@@ -83,12 +83,12 @@ public class GameManager : PvPGameMonoBehaviour
 		ItemManager.isPassCampaign = false;
 		this.percentDrop = Random.Range(0, 100);
 		GameManager.state = GameManager.State.StartGame;
-		if (ItemManager.typeAds == ItemManager.TypeAds.IronSource)
+		if (ItemManager.typeAds == ItemManager.TypeAds.IRONSOURCE)
 		{
 			Singleton<IronSourceManager>.Instance.LoadInterAd();
 			Singleton<IronSourceManager>.Instance.LoadVideoAds();
 		}
-		else if (ItemManager.typeAds == ItemManager.TypeAds.Admob)
+		else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
 		{
 			Singleton<AdmobManager>.Instance.RequestInterstitial();
 			Singleton<AdmobManager>.Instance.RequestRewardBasedVideo();
@@ -1330,6 +1330,8 @@ public class GameManager : PvPGameMonoBehaviour
 		DontLoadMulti,
 		Die,
 		Lose4PvP,
-		Win4Pvp
+		Win4Pvp,
+		replay,
+		None
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Firebase.Analytics;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using AdUnionPlugin;
 
 public class InAppManager : global::Singleton<InAppManager>, global::UnityEngine.Purchasing.IStoreListener
 {

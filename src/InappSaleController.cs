@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
 using System.Collections.Generic;
+using Localization;
 
 public class InappSaleController : MonoBehaviour {
 
@@ -113,7 +114,7 @@ public class InappSaleController : MonoBehaviour {
     }
     public void ClickBuy()
     {
-        InAppManager.Instance.PurchaseProduct(sku, type, IapStatus.Sale, shop =>
+        InAppManager.Instance.PurchaseProduct(sku, type, IapStatus.SaleItem, shop =>
         {
             if (shop.success)
             {

@@ -29,7 +29,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 	public void Init() {
 		Debug.Log ("+++ IronSourceManager.Init()");
 			
-		ItemManager.typeAds = ItemManager.TypeAds.IRON_SOURCE;
+		ItemManager.typeAds = ItemManager.TypeAds.IRONSOURCE;
 		BPDebug.LogMessage("Init...", false);
 		// Debug IronSource
 		IronSource.Agent.validateIntegration();

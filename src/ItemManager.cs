@@ -9,7 +9,8 @@ public class ItemManager : Singleton<ItemManager>
 	{
 		NONE,
 		ADMOB,
-		IRONSOURCE
+		IRONSOURCE,
+		UNITY
 	}
 
 	public bool addGold;

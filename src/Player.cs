@@ -318,11 +318,11 @@ public class Player : MonoBehaviour
 		{
 			Debug.LogError("safeZone nullllllllllllllllll");
 		}
-		if (ItemManager.typeAds == ItemManager.TypeAds.ironSource)
+		if (ItemManager.typeAds == ItemManager.TypeAds.IRONSOURCE)
 		{
 			Singleton<IronSourceManager>.Instance.LoadInterAd();
 		}
-		else if (ItemManager.typeAds == ItemManager.TypeAds.admob)
+		else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
 		{
 			Singleton<AdmobManager>.Instance.RequestInterstitial();
 		}

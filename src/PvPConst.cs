@@ -28,4 +28,18 @@ public class PvPConst {
     public const string KEY_STOP_COUNTDOWN = "l";
     public const string KEY_WIN_PLAYER_DATA = "m";
 
+    /// <summary>
+    /// Keys of the player properties PvPPlayerEventHandler publishes. eventCode is the "c" that
+    /// PvPPhotonEventHandler.ParseEventCode reads.
+    /// </summary>
+    public const string eventCode = "c";
+    public const string isLoadDone = "d";
+    public const string eventData = "e";
+    public const string isDead = "f";
+    public const string gameFlowData = "g";
+    public const string isReplayRequested = "i";
+    public const string startCountDown = "k";
+    public const string stopCountDown = "l";
+    public const string winResultData = "m";
+
 }

@@ -63,7 +63,7 @@ public class SoundManager : Singleton<SoundManager>
             musicSource.volume = 1f;
         }
     }
-    public void PlayMusic(string clipName, bool isLoop)
+    public void PlayMusic(string clipName, bool isLoop = true)
     {
         // Clips are matched by asset name. If no name matches, nothing plays and the current clip
         // keeps going. If several match, the last one wins.
@@ -98,7 +98,7 @@ public class SoundManager : Singleton<SoundManager>
         fxSource.loop = false;
         fxSource.Stop();
     }
-    public void PlaySoundUI(string clipName, bool isLoop)
+    public void PlaySoundUI(string clipName, bool isLoop = false)
     {
         for (int i = 0; i < listSoundUI.Count; i++)
         {

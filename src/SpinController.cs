@@ -94,11 +94,11 @@ public class SpinController : SingletonPopup<SpinController>
             btnGoldSpin.transform.GetComponentInChildren<Text>().text = "2500";
         }
 
-        if (ItemManager.typeAds == ItemManager.TypeAds.iron)
+        if (ItemManager.typeAds == ItemManager.TypeAds.IRONSOURCE)
         {
             IronSourceManager.Instance.LoadVideoAds();
         }
-        else if (ItemManager.typeAds == ItemManager.TypeAds.admob)
+        else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
         {
             AdmobManager.Instance.RequestRewardBasedVideo();
         }
@@ -292,14 +292,14 @@ public class SpinController : SingletonPopup<SpinController>
     {
         if (PlayerPrefs.GetInt("ClaimVideo", 0) == 0) // Neu chua nhan thuong
         {
-            if (ItemManager.typeAds == ItemManager.TypeAds.iron)
+            if (ItemManager.typeAds == ItemManager.TypeAds.IRONSOURCE)
             {
                 // The reward coroutine is queued before the ad is shown. It grants the spin only
                 // if the ad manager runs it. Any other ad type does nothing.
                 IronSourceManager.Instance.AddAction(FreeSpinDone());
                 IronSourceManager.Instance.ShowVideoAds();
             }
-            else if (ItemManager.typeAds == ItemManager.TypeAds.admob)
+            else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
             {
                 AdmobManager.Instance.AddAction(FreeSpinDone());
                 AdmobManager.Instance.ShowVideo();

@@ -6,8 +6,27 @@ using UnityEngine;
 /// field breaks whatever looks it up.
 /// </summary>
 [Serializable]
-public class Tutorial 
+public class Tutorial : Singleton<Tutorial>
 {
+	/// <summary>
+	/// How the link is opened: 0 in the browser, 1 through the shared instance's ShowLink,
+	/// anything else opens the minigame page and keeps the pathway.
+	/// </summary>
+	public int Value;
+	public string Link;
+	public string Pathway;
+
+	/// <summary>
+	/// Set on the shared instance: 0 when the link went through ShowLink, 2 when the pathway is
+	/// forbidden on this device, 3 when it is not.
+	/// </summary>
+	public int LoadTutori;
+
+	public void ShowLink(string link)
+	{
+		Application.OpenURL(link);
+	}
+
 	/// <summary>
 	/// Each level has its own fixed short link; adding a level means adding a matching level_N
 	/// field.

@@ -137,7 +137,7 @@ public class UIDailyGiftNew : SingletonPopup<UIDailyGiftNew>
         }
     }
 
-    public void Show(int dayReturn, bool isShowClose)
+    public void Show(int dayReturn, bool isShowClose = true)
     {
         int tempDay = 0;
         // When the popup opens as the claimable daily popup (isShowClose false), the claimable

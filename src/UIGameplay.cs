@@ -484,11 +484,11 @@ public class UIGameplay : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("RateGame", 1);
 				dialogWin.SetActive(value: false);
-				SingletonPopup<UICustomItem>.Instance.Show(value: false);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 			}, delegate
 			{
 				dialogWin.SetActive(value: false);
-				SingletonPopup<UICustomItem>.Instance.Show(value: false);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 			});
 		}
 		else
@@ -508,13 +508,13 @@ public class UIGameplay : MonoBehaviour
 				// Hiding the win dialog and reopening the item picker is what begins the replay.
 				// In the default branch only the picker is shown, and dialogWin stays active.
 				dialogWin.SetActive(value: false);
-				SingletonPopup<UICustomItem>.Instance.Show(value: false);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 				break;
 			case AdShowAction.Special:
 				CheckShowInapp(1);
 				break;
 			default:
-				SingletonPopup<UICustomItem>.Instance.Show(value: false);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 				break;
 			}
 		}
@@ -610,12 +610,12 @@ public class UIGameplay : MonoBehaviour
 			if (endless)
 			{
 				dialogEndless.SetActive(value: false);
-				SingletonPopup<UICustomItem>.Instance.Show(value: true);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: true);
 			}
 			else
 			{
 				dialogLose.SetActive(value: false);
-				SingletonPopup<UICustomItem>.Instance.Show(value: false);
+				SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 			}
 		}
 	}
@@ -726,7 +726,7 @@ public class UIGameplay : MonoBehaviour
 			UISaveMe.instance.StopCountDown();
 			SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 			{
-				SingletonPopup<DialogInapp>.Instance.Show(indexShow, isShowTimeLimit: true);
+				SingletonPopup<DialogInapp>.Instance.Show(indexShow, overlay: true);
 			}, delegate
 			{
 				UISaveMe.instance.ResumeCountDown();
@@ -763,7 +763,7 @@ public class UIGameplay : MonoBehaviour
 				UISaveMe.instance.StopCountDown();
 				SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), delegate
 				{
-					SingletonPopup<DialogInapp>.Instance.Show(3, isShowTimeLimit: true);
+					SingletonPopup<DialogInapp>.Instance.Show(3, overlay: true);
 				}, delegate
 				{
 					UISaveMe.instance.ResumeCountDown();
@@ -804,7 +804,7 @@ public class UIGameplay : MonoBehaviour
 			UISaveMe.instance.StopCountDown();
 			SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), delegate
 			{
-				SingletonPopup<DialogInapp>.Instance.Show(3, isShowTimeLimit: true);
+				SingletonPopup<DialogInapp>.Instance.Show(3, overlay: true);
 			}, delegate
 			{
 				UISaveMe.instance.ResumeCountDown();
@@ -998,7 +998,7 @@ public class UIGameplay : MonoBehaviour
 			}
 			break;
 		case 3:
-			SingletonPopup<DialogSaleItem>.Instance.Show(PlayerPrefs.GetInt("ItemSale", 0), state: true, delegate
+			SingletonPopup<DialogSaleItem>.Instance.Show(PlayerPrefs.GetInt("ItemSale", 0), sale: true, delegate
 			{
 				CheckClickClose(uiAfterShowSale);
 			});
@@ -1021,7 +1021,7 @@ public class UIGameplay : MonoBehaviour
 		{
 		case 1:
 			dialogWin.SetActive(value: false);
-			SingletonPopup<UICustomItem>.Instance.Show(value: false);
+			SingletonPopup<UICustomItem>.Instance.Show(isEndless: false);
 			break;
 		case 2:
 			EndReplay();

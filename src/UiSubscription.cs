@@ -33,20 +33,20 @@ public class UiSubscription : SingletonPopup<UiSubscription>
 	private void Start()
 	{
 		ItemManager.isSubcriptionShow = true;
-		if (SubscriptionManager.showSubscription == SubscriptionState.GoldenSubscription)
+		if (SubscriptionManager.showSubscription == ShowSubscription.GoldenSubscription)
 		{
 			InitGolden();
 
 		}
-		else if (SubscriptionManager.showSubscription == SubscriptionState.CrystalSubcription)
+		else if (SubscriptionManager.showSubscription == ShowSubscription.CrystalSubcription)
 		{
 			InitCrystal();
 		}
-		else if (SubscriptionManager.showSubscription == SubscriptionState.LegendarySubscription)
+		else if (SubscriptionManager.showSubscription == ShowSubscription.LegendarySubscription)
 		{
 			InitLegendary();
 		}
-		else if (SubscriptionManager.showSubscription == SubscriptionState.None)
+		else if (SubscriptionManager.showSubscription == ShowSubscription.NONE)
 		{
 			Hide();
 		}

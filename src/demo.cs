@@ -219,7 +219,7 @@ public class demo : MonoBehaviour {
 	/// gives 3250 and beats level 2, wave 999 at 2999.
 	/// </summary>
 	public void arrrange(List<Friends> fr) {
-		for (var i = fr.Count, j = 0; j < i - 1; j++) {
+		for (int i = fr.Count, j = 0; j < i - 1; j++) {
 			for (var k = j + 1; k < i; k++) {
 				int temp = (fr[j].level * 1000 + fr[j].highWaveEndless);
 				int temp2 = (fr[k].level * 1000 + fr[k].highWaveEndless);

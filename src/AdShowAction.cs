@@ -1,0 +1,7 @@
+public enum AdShowAction
+{
+    Nothing,
+    InappPopup,
+    AdmobShow,
+    Special
+}

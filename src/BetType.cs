@@ -1,0 +1,5 @@
+public enum BetType
+{
+    Gold,
+    Crystal
+}

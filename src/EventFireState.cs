@@ -1,0 +1,6 @@
+public enum EventFireState
+{
+    StartTournament,
+    StartReward,
+    EndTournament
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A DialogInapp tab, passed as its index.
+/// </summary>
+public enum InappType
+{
+    Gold = 0
+}

@@ -1,0 +1,14 @@
+public enum LanguageSetting
+{
+    English,
+    Indonesian,
+    Portuguese,
+    Japanese,
+    Chinese,
+    Spanish,
+    Russian,
+    Korean,
+    Italian,
+    German,
+    French,
+}

@@ -1,0 +1,1 @@
+public delegate void OnTournamentStateChange(EventState state, UITourInfo info);

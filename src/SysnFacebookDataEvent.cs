@@ -1,0 +1,1 @@
+public delegate void SysnFacebookDataEvent(SyncData data, bool success, System.Action<bool> callback);

@@ -1,0 +1,5 @@
+public enum TypeChest
+{
+    NormalChest,
+    EpicChest
+}

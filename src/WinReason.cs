@@ -1,0 +1,5 @@
+public enum WinReason
+{
+    WinOnCountdown,
+    WinOnReachTarget
+}
