@@ -3,6 +3,7 @@
 // field left empty here what Unity's serializer gives (see stubs/UnityEngine/Serializer.cs).
 using System;
 using System.Collections.Generic;
+using Localization;
 using UnityEngine;
 
 public static class Scenes
@@ -27,9 +28,24 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>A new object holding one component of type T.</summary>
+    static T Add<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
     static void Startup()
     {
         Camera();
-        new GameObject("LoadDataJson").AddComponent<LoadDataJson>();
+        Add<StartupLanguageLoader>("StartupLanguageLoader");
+        // Switched on by StartupLanguageLoader once the language table is ready.
+        Add<AchivermentManager>("AchivermentManager").enabled = false;
+        Add<ItemManager>("ItemManager").enabled = false;
+        Add<DailyQuestManager>("DailyQuestManager").enabled = false;
+        Add<Rentmanager>("Rentmanager");
+        Add<LoadDataJson>("LoadDataJson");
+        Add<SoundManager>("SoundManager");
+        Add<AdmobManager>("AdmobManager");
+        Add<IronSourceManager>("IronSourceManager");
     }
 }
