@@ -68,6 +68,7 @@ public static class Host
         }
         catch (Exception e)
         {
+            Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
             return parts[0] + " failed: " + (e is TargetInvocationException ? e.InnerException : e).Message;
         }
     }

@@ -3,14 +3,24 @@
 // field left empty here what Unity's serializer gives (see stubs/UnityEngine/Serializer.cs).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Localization;
 using UnityEngine;
+using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {
         { "Startup", Startup },
+        { "Home", Home },
+        { "ChoseLevel", ChoseLevel },
+        { "Loading", () => Loading() },
+        { "LoadingEndLess", () => Loading().endless = true },
+        { "LoadingBoss", () => Loading().boss = true },
+        { "LoadingEvent", () => Loading().isEvent = true },
+        { "LoadingGameTournament", () => Loading().tournament = true },
+        { "Level", Level },
     };
 
     public static Action Get(string name)
@@ -34,18 +44,157 @@ public static class Scenes
         return new GameObject(name).AddComponent<T>();
     }
 
+    /// <summary>count objects named name0, name1 ... under parent, each with a T and the other types.</summary>
+    internal static T[] Many<T>(Component parent, string name, int count, params Type[] more) where T : Component
+    {
+        T[] list = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = new GameObject(name + i, more);
+            go.transform.SetParent(parent.transform, false);
+            list[i] = go.AddComponent<T>();
+        }
+        return list;
+    }
+
+    /// <summary>count blank sprites (art is not here), as an ImageChange's list of states.</summary>
+    internal static Sprite[] Sprites(string name, int count)
+    {
+        Sprite[] list = new Sprite[count];
+        for (int i = 0; i < count; i++) list[i] = Resources.Load<Sprite>(name + i);
+        return list;
+    }
+
+    /// <summary>A new object under parent holding one component of type T.</summary>
+    internal static T Child<T>(Component parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Gives a collider button an ImageChange with count looks (its art states).</summary>
+    internal static T Switch<T>(T button, int count) where T : Component
+    {
+        if (button.GetComponent<SpriteRenderer>() == null) button.gameObject.AddComponent<SpriteRenderer>();
+        button.gameObject.AddComponent<ImageChange>().listSprite = Sprites(button.name, count);
+        return button;
+    }
+
     static void Startup()
     {
         Camera();
-        Add<StartupLanguageLoader>("StartupLanguageLoader");
-        // Switched on by StartupLanguageLoader once the language table is ready.
-        Add<AchivermentManager>("AchivermentManager").enabled = false;
-        Add<ItemManager>("ItemManager").enabled = false;
-        Add<DailyQuestManager>("DailyQuestManager").enabled = false;
-        Add<Rentmanager>("Rentmanager");
+        StartupLanguageLoader loader = Add<StartupLanguageLoader>("StartupLanguageLoader");
+        // One object, kept across scenes by ItemManager; switched on by the loader once the
+        // language table is ready.
+        GameObject managers = new GameObject("Managers");
+        loader.achivermentManager = managers.AddComponent<AchivermentManager>();
+        loader.achivermentManager.data = Resources.Load<TextAsset>("Data/Achievements");
+        loader.itemManager = managers.AddComponent<ItemManager>();
+        loader.dailyQuestManager = managers.AddComponent<DailyQuestManager>();
+        WaitScene wait = managers.AddComponent<WaitScene>();
+        wait.loading = Child<Transform>(wait, "loading").gameObject;
+        wait.loading.SetActive(false);
+        loader.achivermentManager.enabled = false;
+        loader.itemManager.enabled = false;
+        loader.dailyQuestManager.enabled = false;
+        loader.rentManager = Add<Rentmanager>("Rentmanager");
         Add<LoadDataJson>("LoadDataJson");
         Add<SoundManager>("SoundManager");
         Add<AdmobManager>("AdmobManager");
         Add<IronSourceManager>("IronSourceManager");
+    }
+
+    static void Home()
+    {
+        Camera();
+        Add<HomeController>("HomeController");
+        Add<FBManager>("FBManager");
+        ButtonHomeController home = Add<ButtonHomeController>("ButtonHomeController");
+        Canvas canvas = Add<Canvas>("Canvas");
+        UISetting setting = Child<UISetting>(canvas, "UISetting");
+        setting.gameObject.AddComponent<Canvas>();
+        setting.listSprLanguage = Sprites("language", 11).ToList();
+        setting.gameObject.SetActive(false);
+        Child<Button>(canvas, "btnPlay").onClick.AddPersistentListener(home, "StartGame");
+        Child<Button>(canvas, "btnSetting").onClick.AddPersistentListener(setting, "Show");
+        Add<ButtonController>("ButtonController");
+        Add<GoldInapp>("GoldInapp");
+        Add<EventBackButton>("EventBackButton").type = 0;
+        RewardAll();
+        Add<EventController>("EventController");
+        Add<Giftcontrol>("Giftcontrol");
+        Add<ButtonEvent>("ButtonEvent");
+        Add<UIQuest>("UIQuest");
+        Add<AchivementNotiController>("AchivementNotiController");
+        FaceBookLoginButton facebook = Add<FaceBookLoginButton>("FaceBookLoginButton");
+        facebook.gameObject.AddComponent<SpriteRenderer>();
+        facebook.gameObject.AddComponent<ImageChange>().listSprite = Sprites("facebook", 2);
+        facebook.claimGold = Many<EventClickButton>(facebook, "claimGold", 4, typeof(SpriteRenderer), typeof(ImageChange));
+        foreach (EventClickButton claim in facebook.claimGold) claim.GetComponent<ImageChange>().listSprite = Sprites("claimGold", 3);
+        facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
+        foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
+        Add<CountTimeBestSale>("CountTimeBestSale");
+    }
+
+    /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>
+    static void RewardAll()
+    {
+        UIRewardAll reward = Add<UIRewardAll>("UIRewardAll");
+        reward.sprItem = Sprites("item", 32).ToList();
+        reward.imgItem = Many<Image>(reward, "imgItem", 4).ToList();
+        reward.itemReward = Many<ItemRewardAll>(reward, "itemReward", 4).ToList();
+        // The reward panels show only while a reward is given.
+        reward.uiReward = Child<Transform>(reward, "uiReward").gameObject;
+        reward.uiReward.SetActive(false);
+        reward.uiRewardResult = Child<Transform>(reward, "uiRewardResult").gameObject;
+        reward.uiRewardResult.SetActive(false);
+    }
+
+    /// <summary>The level map (first campaign levels), the boss tab's 30 boss pages and the endless tab.</summary>
+    static void ChoseLevel()
+    {
+        Camera();
+        Add<EventBackButton>("EventBackButton").type = 1;
+        Add<GoldInapp>("GoldInapp");
+        Canvas canvas = Add<Canvas>("Canvas");
+        UIChooseLevel choose = Child<UIChooseLevel>(canvas, "UIChooseLevel");
+        Transform map = Child<Transform>(choose, "map");
+        choose.groupCampaign = map.gameObject;
+        for (int level = 1; level <= 12; level++)
+        {
+            LevelItem item = Child<LevelItem>(map, "level" + level);
+            item.level = level;
+            item.gameObject.AddComponent<Image>();
+            item.gameObject.AddComponent<Button>();
+            Child<Text>(item, "txtLevel");
+            item.star = Resources.Prefab("StarOfLevel");
+            choose.listLevel.Add(item);
+        }
+        choose.listNameBoss = Enumerable.Range(1, 30).Select(i => "Boss " + i).ToArray();
+        ChoselevelManager tabs = Add<ChoselevelManager>("ChoselevelManager");
+        tabs.btnBoss = Switch(Child<EventClickButton>(tabs, "btnBoss"), 2);
+        tabs.btnCampaign = Switch(Child<EventClickButton>(tabs, "btnCampaign"), 2);
+        tabs.btnEndless = Switch(Child<EventClickButton>(tabs, "btnEndless"), 2);
+        UIChooseBoss boss = Child<UIChooseBoss>(canvas, "UIChooseBoss");
+        OnlyBossTypeManager bosses = Add<OnlyBossTypeManager>("OnlyBossTypeManager");
+        boss.onlyBoss = bosses;
+        choose.groupBoss = boss.gameObject;
+        tabs.groupCampaign = map.gameObject;
+        tabs.groupBoss = boss.gameObject;
+        bosses.stars = Many<Transform>(bosses, "star", 3).Select(t => t.gameObject).ToArray();
+        bosses.currentCr = Many<TextMesh>(bosses, "currentCr", 3);
+        bosses.maxCr = Many<TextMesh>(bosses, "maxCr", 3);
+        bosses.bossListView = Many<CheckBoss>(bosses, "boss", 30, typeof(SpriteRenderer));
+        for (int i = 0; i < bosses.bossListView.Length; i++) bosses.bossListView[i].lvBoss = (i + 1) * 4;
+    }
+
+    /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>
+    static LoadingController Loading()
+    {
+        Camera();
+        LoadingController loading = Child<LoadingController>(Add<Canvas>("Canvas"), "LoadingController");
+        loading.gameObject.AddComponent<Image>();
+        return loading;
     }
 }

@@ -130,7 +130,8 @@ public class PopupManager : MonoBehaviour
     /// </summary>
     public bool SequenceHideAllPopup()
     {
-        if (popupStacks.Count > 0)
+        bool hadPopup = popupStacks.Count > 0;
+        if (hadPopup)
             popupStacks.Peek().Hide();
 
         Debug.Log(popupStacks.Count);
@@ -141,7 +142,7 @@ public class PopupManager : MonoBehaviour
             Singleton<HomeController>.Instance.CheckShowAvatar(true);
         }
 
-        return popupStacks.Count > 0;
+        return hadPopup;
     }
 
     /// <summary>

@@ -53,7 +53,12 @@ namespace UnityEngine
         {
             if (c is Behaviour b && !c.gameObject.isAsset) behaviours.Add(b);
             if (buildDepth > 0) built.Add(c);
-            else RefreshActivation(c.gameObject);
+            else
+            {
+                // Added at run time: serialized values get Unity's defaults, references stay null.
+                Serializer.FillDefaults(new List<Component> { c }, false);
+                RefreshActivation(c.gameObject);
+            }
         }
 
         // --- building: scene and prefab tables, Instantiate ---

@@ -60,8 +60,11 @@ namespace UnityEngine
             return typeof(Component).IsAssignableFrom(t) && t.Assembly != engine;
         }
 
-        /// <summary>Fills the empty serialized fields of game components built by a scene or prefab.</summary>
-        public static void FillDefaults(List<Component> built)
+        /// <summary>
+        /// Fills the empty serialized fields of game components built by a scene or prefab. Without
+        /// blank objects (a component added at run time) references stay null, as in Unity.
+        /// </summary>
+        public static void FillDefaults(List<Component> built, bool blankObjects = true)
         {
             Queue<Component> work = new Queue<Component>(built);
             HashSet<Component> seen = new HashSet<Component>();
@@ -70,11 +73,11 @@ namespace UnityEngine
                 Component c = work.Dequeue();
                 if (!seen.Add(c) || c.GetType().Assembly == engine) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
-                    Fill(c, f, c, work, 0);
+                    Fill(c, f, c, work, 0, blankObjects);
             }
         }
 
-        static void Fill(object target, FieldInfo f, Component owner, Queue<Component> work, int depth)
+        static void Fill(object target, FieldInfo f, Component owner, Queue<Component> work, int depth, bool blankObjects)
         {
             Type t = f.FieldType;
             object value = f.GetValue(target);
@@ -82,18 +85,18 @@ namespace UnityEngine
             if (value != null && !(value is Object))
             {
                 if (depth < 7 && !t.IsValueType && !t.IsArray && t != typeof(string) && !(value is IList))
-                    foreach (FieldInfo inner in Fields(value.GetType())) Fill(value, inner, owner, work, depth + 1);
+                    foreach (FieldInfo inner in Fields(value.GetType())) Fill(value, inner, owner, work, depth + 1, blankObjects);
                 return;
             }
             if (t == typeof(string)) f.SetValue(target, "");
             else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
             else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
-            else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(target, Blank(t, f.Name, owner, work));
+            else if (typeof(Object).IsAssignableFrom(t)) { if (blankObjects) f.SetValue(target, Blank(t, f.Name, owner, work)); }
             else if (!t.IsValueType && depth < 7)
             {
                 object inst = Activator.CreateInstance(t, true);
                 f.SetValue(target, inst);
-                foreach (FieldInfo inner in Fields(t)) Fill(inst, inner, owner, work, depth + 1);
+                foreach (FieldInfo inner in Fields(t)) Fill(inst, inner, owner, work, depth + 1, blankObjects);
             }
         }
 
@@ -112,6 +115,8 @@ namespace UnityEngine
                 GameObject go = new GameObject(fieldName);
                 go.transform.SetParent(owner.transform, false);
                 if (t == typeof(GameObject)) return go;
+                // A button or toggle comes with the Image it draws with, as Unity's editor makes one.
+                if (typeof(UI.Selectable).IsAssignableFrom(t)) go.AddComponent<UI.Image>();
                 Component c = go.AddComponent(t);
                 work.Enqueue(c);
                 return c;

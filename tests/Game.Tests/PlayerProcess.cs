@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the player (player/Program.cs) as a process on a data folder and feeds it host commands.</summary>
 public sealed class PlayerProcess : IDisposable
@@ -29,6 +30,19 @@ public sealed class PlayerProcess : IDisposable
             error.Wait();
             return output;
         }
+    }
+
+    /// <summary>Writes the save the next run starts from (PlayerPrefs as the data folder keeps them).</summary>
+    public void Save(string json)
+    {
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), json);
+    }
+
+    /// <summary>A save past the tutorial whose daily gift was already given today.</summary>
+    public void SaveHome(string more = "")
+    {
+        Save("{\"firstTutorialPass\":1,\"Level\":1,\"DayReturn\":1,\"Day\":" + DateTime.Now.DayOfYear + ",\"Year\":" + DateTime.Now.Year + more + "}");
     }
 
     public string Prefs()
