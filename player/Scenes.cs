@@ -73,6 +73,14 @@ public static partial class Scenes
         return go.AddComponent<T>();
     }
 
+    /// <summary>A button tapped through its collider (OnMouse messages), under parent.</summary>
+    internal static T ColliderButton<T>(Component parent, string name) where T : Component
+    {
+        T button = Child<T>(parent, name);
+        button.gameObject.AddComponent<BoxCollider2D>();
+        return button;
+    }
+
     /// <summary>Gives a collider button an ImageChange with count looks (its art states).</summary>
     internal static T Switch<T>(T button, int count) where T : Component
     {
@@ -173,9 +181,9 @@ public static partial class Scenes
         }
         choose.listNameBoss = Enumerable.Range(1, 30).Select(i => "Boss " + i).ToArray();
         ChoselevelManager tabs = Add<ChoselevelManager>("ChoselevelManager");
-        tabs.btnBoss = Switch(Child<EventClickButton>(tabs, "btnBoss"), 2);
-        tabs.btnCampaign = Switch(Child<EventClickButton>(tabs, "btnCampaign"), 2);
-        tabs.btnEndless = Switch(Child<EventClickButton>(tabs, "btnEndless"), 2);
+        tabs.btnBoss = Switch(ColliderButton<EventClickButton>(tabs, "btnBoss"), 2);
+        tabs.btnCampaign = Switch(ColliderButton<EventClickButton>(tabs, "btnCampaign"), 2);
+        tabs.btnEndless = Switch(ColliderButton<EventClickButton>(tabs, "btnEndless"), 2);
         UIChooseBoss boss = Child<UIChooseBoss>(canvas, "UIChooseBoss");
         OnlyBossTypeManager bosses = Add<OnlyBossTypeManager>("OnlyBossTypeManager");
         boss.onlyBoss = bosses;

@@ -117,6 +117,8 @@ namespace UnityEngine
                 if (t == typeof(GameObject)) return go;
                 // A button or toggle comes with the Image it draws with, as Unity's editor makes one.
                 if (typeof(UI.Selectable).IsAssignableFrom(t)) go.AddComponent<UI.Image>();
+                // A collider button comes with the collider it is tapped through.
+                if (Messages.Find(t, "OnMouseUpAsButton") != null || Messages.Find(t, "OnMouseDown") != null) go.AddComponent<BoxCollider2D>();
                 Component c = go.AddComponent(t);
                 work.Enqueue(c);
                 return c;
