@@ -10,7 +10,8 @@ public class ItemManager : Singleton<ItemManager>
 		NONE,
 		ADMOB,
 		IRONSOURCE,
-		UNITY
+		// Older callers' name for the IronSource ads.
+		UNITY = IRONSOURCE
 	}
 
 	public bool addGold;

@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Component> built = new List<Component>();
+        static readonly Stack<int> buildStarts = new Stack<int>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour target, string method, float due, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();
@@ -52,13 +53,11 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             if (c is Behaviour b && !c.gameObject.isAsset) behaviours.Add(b);
+            // Serialized values get Unity's defaults at once; references get blank objects at the
+            // end of a scene or prefab build, and stay null for a component added at run time.
+            Serializer.FillDefaults(new List<Component> { c }, false);
             if (buildDepth > 0) built.Add(c);
-            else
-            {
-                // Added at run time: serialized values get Unity's defaults, references stay null.
-                Serializer.FillDefaults(new List<Component> { c }, false);
-                RefreshActivation(c.gameObject);
-            }
+            else RefreshActivation(c.gameObject);
         }
 
         // --- building: scene and prefab tables, Instantiate ---
@@ -67,15 +66,22 @@ namespace UnityEngine
         public static void BeginBuild(bool asAsset)
         {
             buildDepth++;
+            buildStarts.Push(built.Count);
             if (asAsset) assetMode++;
         }
 
         /// <summary>Gives serialized fields Unity's defaults, then wakes what was built.</summary>
         public static void EndBuild(bool asAsset, bool fillDefaults)
         {
-            List<Component> list = built.ToList();
+            // A build nested in another (a prefab that a scene builder loads) fills only its own.
+            int start = buildStarts.Pop();
+            List<Component> list = built.Skip(start).ToList();
             if (fillDefaults) Serializer.FillDefaults(list);
-            if (asAsset) assetMode--;
+            if (asAsset)
+            {
+                built.RemoveRange(start, built.Count - start);
+                assetMode--;
+            }
             if (--buildDepth > 0) return;
             List<Component> all = built.ToList();
             built.Clear();

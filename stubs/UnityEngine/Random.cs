@@ -3,8 +3,9 @@ namespace UnityEngine
 {
     public static class Random
     {
-        // One generator for the whole game, seeded at start like Unity's.
-        static readonly System.Random generator = new System.Random();
+        // One generator for the whole game, seeded with the same value at each start so that runs
+        // repeat, like the engine's simulated clock.
+        static readonly System.Random generator = new System.Random(1);
 
         // max is excluded; equal bounds give min, and swapped bounds give a value in (max, min].
         public static int Range(int min, int max)
