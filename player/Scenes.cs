@@ -126,6 +126,13 @@ public static partial class Scenes
         setting.gameObject.SetActive(false);
         Child<Button>(canvas, "btnPlay").onClick.AddPersistentListener(home, "StartGame");
         Child<Button>(canvas, "btnSetting").onClick.AddPersistentListener(setting, "Show");
+        // The quick sound and music switches, each with the marker it shows when off.
+        foreach (ButtonController.Method method in new[] { ButtonController.Method.Sound, ButtonController.Method.Music })
+        {
+            ButtonController button = ColliderButton<ButtonController>(canvas, method.ToString().ToLower() + "Button");
+            button.methodName = method;
+            button.gob = Child<Transform>(button, "off").gameObject;
+        }
         Add<ButtonController>("ButtonController");
         Add<GoldInapp>("GoldInapp");
         Add<EventBackButton>("EventBackButton").type = 0;

@@ -633,12 +633,12 @@ public class ButtonController : MonoBehaviour
 
 	public void Sound ()
 	{
-		// Only a setting of 0 is changed, to 1; any other value keeps its value and just shows the
-		// marker, and the value is then saved.
+		// Switches between 0 (off, marker shown) and 1, and saves the value.
 		if (Context.soundSetting == 0) {
 			Context.soundSetting = 1;
 			gob.SetActive (false);
 		} else {
+			Context.soundSetting = 0;
 			gob.SetActive (true);
 		}
 		PlayerPrefs.SetInt ("Sound", Context.soundSetting);
@@ -650,6 +650,7 @@ public class ButtonController : MonoBehaviour
 			Context.musicSetting = 1;
 			gob.SetActive (false);
 		} else {
+			Context.musicSetting = 0;
 			gob.SetActive (true);
 		}
 		PlayerPrefs.SetInt ("Music", Context.musicSetting);

@@ -4,6 +4,7 @@ using UnityEngine;
 /// Plays the AudioSource on this object. It stays silent while sound is off ("Sound" in
 /// PlayerPrefs, as SoundManager keeps it: 0 is off).
 /// </summary>
+[RequireComponent(typeof(AudioSource))]
 public class SoundFollow : MonoBehaviour
 {
     public void PlaySound()

@@ -97,6 +97,8 @@ namespace UnityEngine
             }
             if (type.Namespace == "UnityEngine.UI" && !(transformValue is RectTransform))
                 SwapTransform(new RectTransform());
+            foreach (RequireComponent required in type.GetCustomAttributes<RequireComponent>(true))
+                if (GetComponent(required.type) == null) AddComponent(required.type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectValue = this;
             components.Add(c);

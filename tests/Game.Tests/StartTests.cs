@@ -61,6 +61,20 @@ public class StartTests
     }
 
     [Fact]
+    public void QuickSoundAndMusicSwitchesTurnOnThenOff()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome();
+            player.Run("wait 1", "tap soundButton", "tap musicButton", "quit");
+            Assert.Contains("\"Sound\": 1", player.Prefs());
+            player.Run("wait 1", "tap soundButton", "tap soundButton", "tap musicButton", "tap musicButton", "quit");
+            Assert.Contains("\"Sound\": 0", player.Prefs());
+            Assert.Contains("\"Music\": 0", player.Prefs());
+        }
+    }
+
+    [Fact]
     public void BackKeyClosesThePopupThenAsksToQuitAtHomeAndGoesHomeFromLevelSelect()
     {
         using (PlayerProcess player = new PlayerProcess())
