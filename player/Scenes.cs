@@ -202,6 +202,22 @@ public static partial class Scenes
         bosses.maxCr = Many<TextMesh>(bosses, "maxCr", 3);
         bosses.bossListView = Many<CheckBoss>(bosses, "boss", 30, typeof(SpriteRenderer));
         for (int i = 0; i < bosses.bossListView.Length; i++) bosses.bossListView[i].lvBoss = (i + 1) * 4;
+        // The older collider-button difficulty and item pickers, closed.
+        ConfigDifficulCampaign difficulty = Add<ConfigDifficulCampaign>("ConfigDifficulCampaign");
+        difficulty.next = ColliderButton<EventClickButton>(difficulty, "next");
+        difficulty.back = ColliderButton<EventClickButton>(difficulty, "back");
+        difficulty.startGame = ColliderButton<EventClickButton>(difficulty, "startGame");
+        difficulty.gameObject.SetActive(false);
+        DialogItemManager items = Add<DialogItemManager>("DialogItemManager");
+        SpriteRenderer[] counts = Many<SpriteRenderer>(items, "item", 5);
+        foreach (SpriteRenderer count in counts) Child<TextMesh>(count, "count");
+        items.life = counts[0];
+        items.powerUp = counts[1];
+        items.superPower = counts[2];
+        items.boom = counts[3];
+        items.shied = counts[4];
+        items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
+        items.gameObject.SetActive(false);
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>
