@@ -107,10 +107,5 @@ namespace UnityEngine
                     return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(seed))).Replace("-", "").ToLowerInvariant();
             }
         }
-
-        public static string deviceModel
-        {
-            get { return "Stand-in"; }
-        }
     }
 }

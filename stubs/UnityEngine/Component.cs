@@ -44,11 +44,6 @@ namespace UnityEngine
             return gameObjectValue.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return gameObjectValue.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObjectValue.GetComponentInChildren<T>(false);

@@ -35,14 +35,5 @@ namespace UnityEngine
             Console.Error.WriteLine("Exception: " + exception);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
     }
 }

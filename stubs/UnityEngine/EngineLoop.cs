@@ -94,8 +94,6 @@ namespace UnityEngine
         internal static void RefreshActivation(GameObject go)
         {
             if (buildDepth > 0 || go.isAsset || go.destroyed) return;
-            bool active = go.activeInHierarchy;
-            if (active && !go.awoken) go.awoken = true;
             foreach (Component c in go.components.ToArray())
                 if (c is Behaviour b) RefreshBehaviour(b);
             foreach (Transform child in go.transform.children.ToArray())

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool persistent;
         internal bool isAsset;
-        internal bool awoken;
         Transform transformValue;
 
         public string tag = "Untagged";
@@ -135,11 +134,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -213,31 +207,12 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.Contains("/"))
-                {
-                    if (go.transform.parent == null || name.StartsWith("/"))
-                    {
-                        Transform t = go.transform.parent == null && go.name == name.TrimStart('/').Split('/')[0]
-                            ? go.transform.Find(name.TrimStart('/').Substring(go.name.Length + 1)) : null;
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                }
-                else if (go.name == name) return go;
-            }
-            return null;
+            return EngineLoop.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -29,9 +29,5 @@ namespace UnityEngine
             return keysUp.Contains(key);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return keysUp.Contains(key);
-        }
     }
 }

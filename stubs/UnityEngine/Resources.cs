@@ -66,9 +66,6 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 
     public class TextAsset : Object

@@ -20,11 +20,6 @@ namespace UnityEngine
             get { return FrameSeconds * scale; }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return FrameSeconds * scale; }
-        }
-
         public static float unscaledDeltaTime
         {
             get { return FrameSeconds; }
@@ -35,19 +30,9 @@ namespace UnityEngine
             get { return gameTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return realTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return realTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return gameTime; }
         }
 
         public static int frameCount
