@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part. It loads the first scene, runs the frame loop and
 // reads the host's commands from standard input, one a line (see README.md):
-//   wait S | tap NAME | call Type.Method [args] | type NAME TEXT | key NAME | screen | quit
+//   wait S | tap NAME | call Type.Method [args] | type NAME TEXT | key NAME | touch X Y | release | screen | quit
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,6 +61,8 @@ public static class Host
                 case "call": return Call(rest);
                 case "type": return Type(rest);
                 case "key": return Key(rest);
+                case "touch": return Touch(rest);
+                case "release": return Release();
                 case "screen": return Screen();
                 case "quit": Quit(); return "quit";
                 default: return "unknown command: " + parts[0];
@@ -181,6 +183,26 @@ public static class Host
         EngineLoop.Step();
         Input.ClearKeys();
         return "pressed " + key;
+    }
+
+    /// <summary>Puts the finger down at (or moves it to) a point in world units for a frame; says where the ship is then.</summary>
+    public static string Touch(string text)
+    {
+        string[] xy = text.Split(' ');
+        Vector3 world = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
+        Input.Touch(Camera.main.WorldToScreenPoint(world));
+        EngineLoop.Step();
+        Input.ClearKeys();
+        GameObject ship = GameObject.FindGameObjectWithTag("Player");
+        return "finger at " + text + (ship == null ? "" : ", ship at " + ship.transform.position);
+    }
+
+    public static string Release()
+    {
+        Input.Release();
+        EngineLoop.Step();
+        Input.ClearKeys();
+        return "finger lifted";
     }
 
     /// <summary>The scene's name, the open popups and every active Text and TextMesh with text.</summary>

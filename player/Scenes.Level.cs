@@ -54,6 +54,7 @@ public static partial class Scenes
         go.AddComponent<CircleCollider2D>().radius = 0.25f;
         go.GetComponent<CircleCollider2D>().isTrigger = true;
         go.AddComponent<PlayerController>();
+        go.AddComponent<TouchController>();
         Player player = go.AddComponent<Player>();
         player.playerType = new GameObject[10];
         for (int i = 0; i < player.playerType.Length; i++)

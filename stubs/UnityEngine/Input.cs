@@ -9,6 +9,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        static bool fingerDown, fingerHeld, fingerUp;
         public static Vector3 mousePosition;
         public static bool multiTouchEnabled;
 
@@ -18,10 +19,41 @@ namespace UnityEngine
             keysUp.Add(key);
         }
 
-        /// <summary>Called by the host after the frame that saw the key.</summary>
+        /// <summary>The host's finger: put down at (or moved to) a screen point; down is seen for one frame.</summary>
+        public static void Touch(Vector3 screenPoint)
+        {
+            fingerDown = !fingerHeld;
+            fingerHeld = true;
+            mousePosition = screenPoint;
+        }
+
+        /// <summary>The host lifts the finger; up is seen for one frame.</summary>
+        public static void Release()
+        {
+            fingerUp = fingerHeld;
+            fingerHeld = false;
+        }
+
+        /// <summary>Called by the host after the frame that saw the key or the finger's press or lift.</summary>
         public static void ClearKeys()
         {
             keysUp.Clear();
+            fingerDown = fingerUp = false;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && fingerDown;
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button == 0 && fingerHeld;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button == 0 && fingerUp;
         }
 
         public static bool GetKeyUp(KeyCode key)
