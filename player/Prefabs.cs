@@ -59,7 +59,7 @@ public static partial class Prefabs
         manager.uiHelpVipPrefab = Popup<UIDialogHelpVip>();
         manager.uiQuickPlay1vs1Prefab = Popup<UIQuickPlay1vs1>();
         manager.uiQuickPlay1vs3Prefab = Popup<UIQuickPlay1vs3>();
-        manager.uiDialogJoinPrefab = Popup<UIDialogJoin>();
+        manager.uiDialogJoinPrefab = DialogJoin();
         manager.uiProfileFriendPrefab = Popup<UIProfileFriend>();
         manager.uiLoginFBRewardPrefab = Popup<UILoginFBReward>();
         manager.uiFriendLeaderPrefab = Popup<UIFriendLeaderboard>();

@@ -21,6 +21,12 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "EndLessChose", EndLessChose },
+        { "FindMatchMulti", () => Room(2) },
+        { "RoomPvP", () => Room(4) },
+        { "MultiPlayerGame", () => Match(2) },
+        { "4PlayerGame", () => Match(4) },
+        { "PvPRanking", PvPRanking },
     };
 
     public static Action Get(string name)
@@ -150,6 +156,7 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomePvP(canvas);
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>

@@ -295,7 +295,7 @@ public class RenbeTia : TSingleton <RenbeTia>
 	public static void GetOrRandomUserId(ref string id){
 		id = PlayerPrefs.GetString (KEY_ID, string.Empty);
 		if (string.IsNullOrEmpty (id)) {
-			id = "làlndfoasheose";
+			id = Guid.NewGuid().ToString("N");
 			PlayerPrefs.SetString (KEY_ID, id);
 		}
 	}

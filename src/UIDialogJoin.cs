@@ -76,7 +76,7 @@ public class UIDialogJoin : SingletonPopup<UIDialogJoin> {
 			return;
 		}
 		BetTypeAmount gameType = RoomCodeFactory.ConvertRoomCodeToBetType (codeInput);
-		if (gameType == BetTypeAmount.None) {
+		if (RoomCodeFactory.RoomCodeToCoin (codeInput) == 0) {
 			txtNoteCode.text = TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue (LocalizationKey.msg_code_room_not_valid);
 			return;
 		}
