@@ -21,6 +21,9 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "Tournament", Tournament },
+        { "GameTournament", GameTournament },
+        { "TourLeaderBoard", TourLeaderBoard },
     };
 
     public static Action Get(string name)
@@ -218,6 +221,7 @@ public static partial class Scenes
         items.shied = counts[4];
         items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
         items.gameObject.SetActive(false);
+        ChoseLevelTournament();
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>

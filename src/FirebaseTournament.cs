@@ -22,8 +22,8 @@ public class FirebaseTournament
 
     /// <summary>
     /// Writes a config for each of TOUR_CONFIG_MAX_DATE days, from today (not before the first
-    /// tournament date), for the days that have none: TOUR_CONFIG_NUMBER_TOUR_PER_DAY tours, the
-    /// fee in gold and in crystal on alternate days.
+    /// tournament date), for the days that have none: TOUR_CONFIG_NUMBER_TOUR_PER_DAY tours with
+    /// TourConst's timer, the fee in gold and in crystal on alternate days.
     /// </summary>
     public void CreateTournamentConfig()
     {
@@ -56,6 +56,10 @@ public class FirebaseTournament
                     {TourConst.KEY_REQUIRE, gold ? TourConst.TOUR_CONFIG_REQUIRED_GOLD : TourConst.TOUR_CONFIG_REQUIRED_CRYSTAL},
                     {TourConst.KEY_BONUS_TYPE, gold ? BonusType.Gold.ToString() : BonusType.Crystal.ToString()},
                     {TourConst.KEY_NUM_TOUR, TourConst.TOUR_CONFIG_NUMBER_TOUR_PER_DAY},
+                    {TourConst.KEY_START_TIME, string.Format("{0:00}:{1:00}", TourConst.TOUR_CONFIG_START_HOURS, TourConst.TOUR_CONFIG_START_MINUTES)},
+                    {TourConst.KEY_PLAY_DURATION, TourConst.TOUR_CONFIG_TOUR_DURATION},
+                    {TourConst.KEY_REWARD_DURATION, TourConst.TOUR_CONFIG_TOUR_REWARD_DURATION},
+                    {TourConst.KEY_WAIT_NEXT_DURATION, TourConst.TOUR_CONFIG_NEXT_TOUR_WAIT_DURATION},
                 };
             }
             configRef.UpdateChildrenAsync(configs);
@@ -82,6 +86,10 @@ public class FirebaseTournament
                 config.bonusType = TourUtil.TryGetDictString(data, TourConst.KEY_BONUS_TYPE);
                 config.level = TourUtil.TryGetDictBytes(data, TourConst.KEY_LEVEL);
                 config.numTour = TourUtil.TryGetDictInt(data, TourConst.KEY_NUM_TOUR);
+                config.startTime = TourUtil.TryGetDictString(data, TourConst.KEY_START_TIME);
+                config.playDur = TourUtil.TryGetDictInt(data, TourConst.KEY_PLAY_DURATION);
+                config.rewardDur = TourUtil.TryGetDictInt(data, TourConst.KEY_REWARD_DURATION);
+                config.waitDur = TourUtil.TryGetDictInt(data, TourConst.KEY_WAIT_NEXT_DURATION);
             }
             if (callback != null) callback(config);
         });

@@ -77,6 +77,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
         mAsynPlayerInfo = new PlayerInfo(id, nickname, GetLocalSaveWave(), GetLocalSaveMatchTime());
         mSynTopUserInfo = ParseLeaderUser(mAsynPlayerInfo);
 
+        if (!isInited)
         for (int i = 0; i < rewardPercentage.Length; i++)
         {
             rewardPercentage[i] = rewardPercentage[i] * DEGREASE_REWARD_PERCENTAGE;
@@ -205,7 +206,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
                 mFirebaseTour.AddOrUpdateTopAllTournamentUser(mSynTopUserInfo, (int newestMinBestScore, List<TopPlayerInfo> topUser) =>
                 {
                     minBestScore = newestMinBestScore;
-                    SaveLocalTotalScore(newestMinBestScore);
+                    SaveLocalMinBestScore(newestMinBestScore);
                     mTopPlayerInfo = topUser;
                 });
             }

@@ -9,23 +9,23 @@ public class TournamentTimeInfo
     public string end;
 
     /// <summary>
-    /// The config's numTour tours: the first starts at TOUR_CONFIG_START_HOURS:START_MINUTES, each
-    /// plays TOUR_DURATION then rewards for TOUR_REWARD_DURATION, and the next starts
-    /// NEXT_TOUR_WAIT_DURATION after that.
+    /// The config's numTour tours: the first starts at its startTime, each plays playDur minutes
+    /// then rewards for rewardDur, and the next starts waitDur after that.
     /// </summary>
     public static TournamentTimeInfo[] ParseList(TournamentConfig config)
     {
         TournamentTimeInfo[] tours = new TournamentTimeInfo[config.numTour];
-        int start = TourConst.TOUR_CONFIG_START_HOURS * 60 + TourConst.TOUR_CONFIG_START_MINUTES;
+        string[] first = config.startTime.Split(':');
+        int start = int.Parse(first[0]) * 60 + int.Parse(first[1]);
         for (int i = 0; i < tours.Length; i++)
         {
-            int reward = start + TourConst.TOUR_CONFIG_TOUR_DURATION;
-            int end = reward + TourConst.TOUR_CONFIG_TOUR_REWARD_DURATION;
+            int reward = start + config.playDur;
+            int end = reward + config.rewardDur;
             tours[i] = new TournamentTimeInfo();
             tours[i].start = ToTimeString(start);
             tours[i].reward = ToTimeString(reward);
             tours[i].end = ToTimeString(end);
-            start = end + TourConst.TOUR_CONFIG_NEXT_TOUR_WAIT_DURATION;
+            start = end + config.waitDur;
         }
         return tours;
     }
