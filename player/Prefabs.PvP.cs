@@ -1,5 +1,6 @@
-// Part of the prefab table (Prefabs.cs): the PvP boss waves "DataBossMulti/LevelBoss{n}-{d}" that
-// PvPLevelGenerator names (a campaign boss level n, boss mode d), built as the campaign's bosses.
+// Part of the prefab table (Prefabs.cs): the boss waves "DataBossMulti/LevelBoss{n}-{d}" that
+// PvPLevelGenerator and TournamentLevelGenerator name (a campaign boss level n, boss mode d), built
+// as the campaign's bosses.
 // Its normal waves are the campaign's "Level{n}-{w}".
 using System;
 using System.Text.RegularExpressions;

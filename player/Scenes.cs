@@ -27,6 +27,9 @@ public static partial class Scenes
         { "MultiPlayerGame", () => Match(2) },
         { "4PlayerGame", () => Match(4) },
         { "PvPRanking", PvPRanking },
+        { "Tournament", Tournament },
+        { "GameTournament", GameTournament },
+        { "TourLeaderBoard", TourLeaderBoard },
     };
 
     public static Action Get(string name)
@@ -225,6 +228,7 @@ public static partial class Scenes
         items.shied = counts[4];
         items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
         items.gameObject.SetActive(false);
+        ChoseLevelTournament();
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>
