@@ -14,6 +14,7 @@ public static partial class Prefabs
         { "Canvas", go => go.AddComponent<Canvas>() },
         { "flags", Flags },
         { "StarOfLevel", go => go.AddComponent<StarOfLevel>() },
+        { "Level0-5", TrialBoss },
     };
 
     public static Action<GameObject> Get(string path)
@@ -66,9 +67,9 @@ public static partial class Prefabs
         manager.uiRecommnedGunPrefab = Popup<UIRecommnedGun>();
         manager.uiRecommnedGunPrefab.listIconShip = Scenes.Sprites("iconShip", 10).ToList();
         manager.uiInputNamePrefab = Popup<UIInputName>();
-        manager.uiRentGunPrefab = Popup<UIRentGun>();
+        manager.uiRentGunPrefab = RentGun();
         manager.uiDailyGiftNewPrefab = DailyGiftNew();
-        manager.uiLiveOpsPrefab = Popup<UILiveOps>();
+        manager.uiLiveOpsPrefab = LiveOps();
         manager.uiRecommendStartpack = RecommendStartpack();
         manager.uiLeadboardEndLess = Popup<UiLeadeboardEndLess>();
         manager.uiSubscription = Popup<UiSubscription>();

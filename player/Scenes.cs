@@ -21,6 +21,7 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "Upgrade", Upgrade },
     };
 
     public static Action Get(string name)
@@ -138,7 +139,7 @@ public static partial class Scenes
         Add<EventBackButton>("EventBackButton").type = 0;
         RewardAll();
         Add<EventController>("EventController");
-        Add<Giftcontrol>("Giftcontrol");
+        Add<Giftcontrol>("Giftcontrol").listSubs = Sprites("subscription", 3).ToList();
         Add<ButtonEvent>("ButtonEvent");
         Add<UIQuest>("UIQuest");
         Add<AchivementNotiController>("AchivementNotiController");
@@ -150,6 +151,7 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomeUpgrade();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>

@@ -43,6 +43,8 @@ public bool loadSuccsess;
         Debug.Log("Thu được  InitializeFirebase  Thành công ");
         FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://game-database.example/");
         mDatabaseRef = FirebaseDatabase.DefaultInstance.RootReference;
+        GetControl();
+        GetInforRent();
     }
     public void GetlistID()
     {
@@ -528,6 +530,8 @@ public bool loadSuccsess;
             PlayerPrefs.SetInt("BVCVC", 0);
         }
         PlayerPrefs.SetInt("ADSACTIVATE", Crt.adsactive);
+        if (Crt.isLiveOps == 1)
+            GetInforLiveOps();
     }
     public void GetInforBestSale()
     {
@@ -594,6 +598,7 @@ public bool loadSuccsess;
                 {
                     Mini_RentPack Minirent = JsonUtility.FromJson<Mini_RentPack>(dataJson);
                     Rentmanager.instance.Handle_MiniRentPack(Minirent);
+                    ItemManager.isCheckRentGun = true;
                 }
                 else
                 {

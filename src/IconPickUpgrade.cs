@@ -1002,6 +1002,81 @@ public class IconPickUpgrade : Singleton<IconPickUpgrade> {
         }
     }
 
+    /// <summary>
+    /// A ship's price table for its limit steps, or its power steps when power is true.
+    /// </summary>
+    public int[] GetCost(int ship, bool power)
+    {
+        if (power)
+        {
+            return new int[][] { costPower1, costPower2, costPower3, costPower4, costPower5, costPower6, costPower7, costPower8, costPower9, costPower10 }[ship - 1];
+        }
+        return new int[][] { costLimit1, costLimit2, costLimit3, costLimit4, costLimit5, costLimit6, costLimit7, costLimit8, costLimit9, costLimit10 }[ship - 1];
+    }
+
+    /// <summary>
+    /// The level gates that go with GetCost's table.
+    /// </summary>
+    public int[] GetCondition(int ship, bool power)
+    {
+        if (power)
+        {
+            return new int[][] { conditionPower1, conditionPower2, conditionPower3, conditionPower4, conditionPower5, conditionPower6, conditionPower7, conditionPower8, conditionPower9, conditionPower10 }[ship - 1];
+        }
+        return new int[][] { conditionLimit1, conditionLimit2, conditionLimit3, conditionLimit4, conditionLimit5, conditionLimit6, conditionLimit7, conditionLimit8, conditionLimit9, conditionLimit10 }[ship - 1];
+    }
+
+    /// <summary>
+    /// Unlocks the ship on show once the player Level is above its levelUnlock, paying as the
+    /// unlock badge counts: listCostUnlock in gold for ships 4..7 and in crystals for 8 and 9,
+    /// SyncDataUtil.PIECE_UNLOCK_GUN10 pieces for ship 10.
+    /// </summary>
+    public void ClickUnlock()
+    {
+        if (CheckSkinShow() || PlayerPrefs.GetInt(UpgradeWP.GetSpaceShipPrefs(index), 0) == 1)
+        {
+            return;
+        }
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Localization.LocalizationManager text = TSingleton<Localization.LocalizationManager>.Instance;
+        if (PlayerPrefs.GetInt("Level", 1) <= levelUnlock[index - 1])
+        {
+            SingletonPopup<DialogConfirm>.Instance.Show(text.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, levelUnlock[index - 1]));
+            return;
+        }
+        if (index == 10)
+        {
+            if (Singleton<ItemManager>.Instance.GetPiece() < SyncDataUtil.PIECE_UNLOCK_GUN10)
+            {
+                return;
+            }
+            Singleton<ItemManager>.Instance.AddPiece(-SyncDataUtil.PIECE_UNLOCK_GUN10);
+        }
+        else if (index >= 8)
+        {
+            if (!Singleton<GoldInapp>.Instance.CheckCrystal(listCostUnlock[index - 1]))
+            {
+                SingletonPopup<DialogConfirm>.Instance.Show(text.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), () => SingletonPopup<DialogInapp>.Instance.Show(3, true));
+                return;
+            }
+            Singleton<GoldInapp>.Instance.UpdateCrystal(-listCostUnlock[index - 1], SpendCrystal.UnlockShip);
+        }
+        else
+        {
+            if (!Singleton<GoldInapp>.Instance.CheckGold(listCostUnlock[index - 1]))
+            {
+                SingletonPopup<DialogConfirm>.Instance.Show(text.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () => SingletonPopup<DialogInapp>.Instance.Show(0, true));
+                return;
+            }
+            Singleton<GoldInapp>.Instance.UpdateGold(-listCostUnlock[index - 1], SpendGold.UnlockShip);
+        }
+        PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(index), 1);
+        Singleton<AnalysticManager>.Instance.ShipBuyNoCash((ShipType)index);
+        SetLayoutUpgrade(index - 1);
+        UpdateCP();
+        ShowFxUnlock();
+    }
+
     public void ShowFxUnlock()
     {
         StartCoroutine(WaitShowFxUnlock());

@@ -8,5 +8,7 @@ public enum SpendCrystal
     LiveOps,
     Relife,
     Rent,
-    Tournament
+    Skin,
+    Tournament,
+    UnlockShip
 }

@@ -7,5 +7,7 @@ public enum SpendGold
     ItemInGame,
     Relife,
     Spin,
-    Tournament
+    Tournament,
+    UnlockShip,
+    Upgrade
 }
