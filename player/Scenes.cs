@@ -30,6 +30,7 @@ public static partial class Scenes
         { "Tournament", Tournament },
         { "GameTournament", GameTournament },
         { "TourLeaderBoard", TourLeaderBoard },
+        { "Upgrade", Upgrade },
     };
 
     public static Action Get(string name)
@@ -147,7 +148,7 @@ public static partial class Scenes
         Add<EventBackButton>("EventBackButton").type = 0;
         RewardAll();
         Add<EventController>("EventController");
-        Add<Giftcontrol>("Giftcontrol");
+        Add<Giftcontrol>("Giftcontrol").listSubs = Sprites("subscription", 3).ToList();
         Add<ButtonEvent>("ButtonEvent");
         Add<UIQuest>("UIQuest");
         Add<AchivementNotiController>("AchivementNotiController");
@@ -160,6 +161,7 @@ public static partial class Scenes
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
         HomePvP(canvas);
+        HomeUpgrade();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>
