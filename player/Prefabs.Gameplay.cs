@@ -32,7 +32,7 @@ public static partial class Prefabs
         if (m.Success) return go => Level(go, Number(m, 1));
         m = Regex.Match(path, @"^Level(\d+)-(\d+)$");
         if (m.Success) return go => Wave(go, Number(m, 1), Number(m, 2));
-        return null;
+        return EventPrefab(path);
     }
 
     static int Number(Match m, int group)

@@ -123,6 +123,8 @@ public static class Host
         }
         if (go.GetComponent<Collider2D>() != null)
         {
+            // Unity sends the OnMouse messages only to a collider that is on.
+            if (!go.GetComponent<Collider2D>().enabled) return "tap: " + name + "'s collider is off";
             foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
                 go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
             return Frame("tapped " + name);

@@ -21,6 +21,9 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "Event", Event },
+        { "LevelEvent", LevelEvent },
+        { "BossWorldLoopy", BossWorldLoopy },
     };
 
     public static Action Get(string name)
@@ -103,6 +106,7 @@ public static partial class Scenes
         WaitScene wait = managers.AddComponent<WaitScene>();
         wait.loading = Child<Transform>(wait, "loading").gameObject;
         wait.loading.SetActive(false);
+        managers.AddComponent<FirebaseManager>();
         loader.achivermentManager.enabled = false;
         loader.itemManager.enabled = false;
         loader.dailyQuestManager.enabled = false;
@@ -150,6 +154,7 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomeEvent();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>

@@ -95,27 +95,27 @@ public class ExchangeAward : MonoBehaviour
                 GoldInapp.Instance.UpdateGold(1000, CollectGold.Event);
                 ItemManager.numPower = ++ItemManager.numPower;
 
-                ItemManager.Instance.UpdateNumPower();
+                ItemManager.Instance.UpdateNumPower(false);
                 exchange();
                 break;
             case 2:
                 GoldInapp.Instance.UpdateCrystal(2, CollectCrystal.Event);
 
                 ItemManager.numBoom = ItemManager.numBoom + 2;
-                ItemManager.Instance.UpdateNumBoom();
+                ItemManager.Instance.UpdateNumBoom(false);
                 exchange();
                 break;
             case 3:
                 GoldInapp.Instance.UpdateGold(4000, CollectGold.Event);
                 ItemManager.numShield = ItemManager.numShield + 3;
-                ItemManager.Instance.UpdateNumShield();
+                ItemManager.Instance.UpdateNumShield(false);
                 exchange();
 
                 break;
             case 4:
                 GoldInapp.Instance.UpdateCrystal(5, CollectCrystal.Event);
                 ItemManager.numLife = ItemManager.numLife + 5;
-                ItemManager.Instance.UpdateNumLife();
+                ItemManager.Instance.UpdateNumLife(false);
 
                 exchange();
 
@@ -139,7 +139,7 @@ public class ExchangeAward : MonoBehaviour
             case 7:
                 GoldInapp.Instance.UpdateCrystal(30, CollectCrystal.Event);
                 ItemManager.numBoom = ItemManager.numBoom + 10;
-                ItemManager.Instance.UpdateNumBoom();
+                ItemManager.Instance.UpdateNumBoom(false);
                 exchange();
                 break;
 

@@ -43,6 +43,7 @@ public bool loadSuccsess;
         Debug.Log("Thu được  InitializeFirebase  Thành công ");
         FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://game-database.example/");
         mDatabaseRef = FirebaseDatabase.DefaultInstance.RootReference;
+        GetTImeEvent();
     }
     public void GetlistID()
     {
@@ -354,6 +355,8 @@ public bool loadSuccsess;
     }
     public void PushEvent(int a,int l)
     {
+        EventGame row = new EventGame(a, GAMESTATE.user_firts_name + GAMESTATE.user_last_name, GAMESTATE.user_id, l, a);
+        mDatabaseRef.Child("Event").Child(GAMESTATE.user_id).SetRawJsonValueAsync(JsonUtility.ToJson(row));
     }
     public void GetTopEvent()
     {
@@ -438,7 +441,7 @@ public bool loadSuccsess;
     public void CheckGiveGift(Action<bool> actionTest)
     {
         this.actionTest = actionTest;
-        string id = PROFILE.Key;
+        string id = GAMESTATE.user_id;
         mDatabaseRef.Child("ID").OrderByChild("id").EqualTo(id).GetValueAsync().ContinueWith(task =>
         {
 
@@ -471,7 +474,7 @@ public bool loadSuccsess;
                                 PlayerPrefs.GetInt("GiveGiftCoin", 0), PlayerPrefs.GetInt("DoubleCoin", 0));
 
         var childUpdates = new Dictionary<string, System.Object>();
-        childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + PROFILE.Key] = JsonUtility.ToJson(ck);
+        childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + GAMESTATE.user_id] = JsonUtility.ToJson(ck);
 
         mDatabaseRef.UpdateChildrenAsync(childUpdates);
         string up = PlayerPrefs.GetInt("DoubleCoin", 0).ToString();
@@ -881,16 +884,20 @@ public bool loadSuccsess;
 
 	public void PushDataDame(DataDame _datadame, string _idTurn)
 	{
+		mDatabaseRef.Child("DataDame").Child(_idTurn).SetRawJsonValueAsync(JsonUtility.ToJson(_datadame));
 	}
 
 	public void PushDataUserActive(UserData _userData, string _id)
 	{
+		mDatabaseRef.Child("UserActive").Child(_id).SetRawJsonValueAsync(JsonUtility.ToJson(_userData));
 	}
 	public void PushDataUserleadboard(UserDataLeadBoard _userData, string _id)
 	{
+		mDatabaseRef.Child("BossTurn").Child(GAMESTATE.BOSSWORLD.id.ToString()).Child(_id).SetRawJsonValueAsync(JsonUtility.ToJson(_userData));
 	}
 	public void DelDataUserActive(string _id)
 	{
+		mDatabaseRef.Child("UserActive").Child(_id).RemoveValueAsync();
 	}
 
 	public void GetLeadBoardBossWorld(Action<bool> result)

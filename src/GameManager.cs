@@ -456,6 +456,8 @@ public class GameManager : PvPGameMonoBehaviour
 							GameManager.goldMake = 10 * this.eventCoinPerWave[GameManager.levelScene - 1] - GameManager.goldMake;
 						}
 					}
+					// The event coins are paid into the event balance ("Dcoin") that the Event scene shows.
+					PlayerPrefs.SetInt("Dcoin", PlayerPrefs.GetInt("Dcoin") + GameManager.goldMake);
 					ItemManager.statusFirstGame = true;
 					ItemManager.startShip = 0;
 					ItemManager.activeBoom = false;
@@ -764,6 +766,7 @@ public class GameManager : PvPGameMonoBehaviour
 					{
 						GameManager.goldMake = (LevelManager.Instance.GetWave() - 1) * this.eventCoinPerWave[GameManager.levelScene - 1] - GameManager.goldMake;
 					}
+					PlayerPrefs.SetInt("Dcoin", PlayerPrefs.GetInt("Dcoin") + GameManager.goldMake);
 					ItemManager.statusFirstGame = true;
 					ItemManager.startShip = 0;
 					ItemManager.activeBoom = false;

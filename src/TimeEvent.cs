@@ -86,7 +86,8 @@ public class TimeEvent : Singleton<TimeEvent> {
     // Gets the internet time from a HTTPS request done to Google's servers.
     public IEnumerator GetInternetTime()
     {
-        var myHttpWebRequest = UnityWebRequest.Get("https://www.google.com");   //Creates a request to the website
+        // The "TimeServer" setting points the request at another web server (one on this machine).
+        var myHttpWebRequest = UnityWebRequest.Get(PlayerPrefs.GetString("TimeServer", "https://www.google.com"));   //Creates a request to the website
         yield return myHttpWebRequest.Send();               //allows the application to wait for the site to return a valid request
 
         string netTime = myHttpWebRequest.GetResponseHeader("date");        //Finds the date on the webpage

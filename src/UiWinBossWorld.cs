@@ -32,6 +32,7 @@ public class UiWinBossWorld : MonoBehaviour {
             ItemManager.totalDameBossWorld = 0;
         } else {
             FirebaseManager.Instance.PushDataDame(ListDateForFireBase, user_id);
+            FirebaseManager.Instance.PushDataUserleadboard(new UserDataLeadBoard(GAMESTATE.user_id, GAMESTATE.user_firts_name, ItemManager.totalDameBossWorld), GAMESTATE.user_id);
         }
         PlayerPrefs.SetFloat("DamgeInBosWolrd", ItemManager.totalDameBossWorld);
         int turn = PlayerPrefs.GetInt("TotalTurnPlayBossMode", 0);
