@@ -121,12 +121,11 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>Home's part: the button to the Upgrade scene, and the database link that fetches the rent and LiveOps offers.</summary>
+    /// <summary>Home's part: the button to the Upgrade scene.</summary>
     static void HomeUpgrade()
     {
         ButtonController upgrade = Add<ButtonController>("upgradeButton");
         upgrade.gameObject.AddComponent<BoxCollider2D>();
         upgrade.methodName = ButtonController.Method.ShopUpgrade;
-        Add<FirebaseManager>("FirebaseManager");
     }
 }

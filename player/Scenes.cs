@@ -31,6 +31,9 @@ public static partial class Scenes
         { "GameTournament", GameTournament },
         { "TourLeaderBoard", TourLeaderBoard },
         { "Upgrade", Upgrade },
+        { "Event", Event },
+        { "LevelEvent", LevelEvent },
+        { "BossWorldLoopy", BossWorldLoopy },
     };
 
     public static Action Get(string name)
@@ -113,6 +116,7 @@ public static partial class Scenes
         WaitScene wait = managers.AddComponent<WaitScene>();
         wait.loading = Child<Transform>(wait, "loading").gameObject;
         wait.loading.SetActive(false);
+        managers.AddComponent<FirebaseManager>();
         loader.achivermentManager.enabled = false;
         loader.itemManager.enabled = false;
         loader.dailyQuestManager.enabled = false;
@@ -162,6 +166,7 @@ public static partial class Scenes
         Add<CountTimeBestSale>("CountTimeBestSale");
         HomePvP(canvas);
         HomeUpgrade();
+        HomeEvent();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>

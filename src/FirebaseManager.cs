@@ -45,6 +45,7 @@ public bool loadSuccsess;
         mDatabaseRef = FirebaseDatabase.DefaultInstance.RootReference;
         GetControl();
         GetInforRent();
+        GetTImeEvent();
     }
     public void GetlistID()
     {
@@ -356,6 +357,8 @@ public bool loadSuccsess;
     }
     public void PushEvent(int a,int l)
     {
+        EventGame row = new EventGame(a, GAMESTATE.user_firts_name + GAMESTATE.user_last_name, GAMESTATE.user_id, l, a);
+        mDatabaseRef.Child("Event").Child(GAMESTATE.user_id).SetRawJsonValueAsync(JsonUtility.ToJson(row));
     }
     public void GetTopEvent()
     {
@@ -440,7 +443,7 @@ public bool loadSuccsess;
     public void CheckGiveGift(Action<bool> actionTest)
     {
         this.actionTest = actionTest;
-        string id = PROFILE.Key;
+        string id = GAMESTATE.user_id;
         mDatabaseRef.Child("ID").OrderByChild("id").EqualTo(id).GetValueAsync().ContinueWith(task =>
         {
 
@@ -473,7 +476,7 @@ public bool loadSuccsess;
                                 PlayerPrefs.GetInt("GiveGiftCoin", 0), PlayerPrefs.GetInt("DoubleCoin", 0));
 
         var childUpdates = new Dictionary<string, System.Object>();
-        childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + PROFILE.Key] = JsonUtility.ToJson(ck);
+        childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + GAMESTATE.user_id] = JsonUtility.ToJson(ck);
 
         mDatabaseRef.UpdateChildrenAsync(childUpdates);
         string up = PlayerPrefs.GetInt("DoubleCoin", 0).ToString();
@@ -886,16 +889,20 @@ public bool loadSuccsess;
 
 	public void PushDataDame(DataDame _datadame, string _idTurn)
 	{
+		mDatabaseRef.Child("DataDame").Child(_idTurn).SetRawJsonValueAsync(JsonUtility.ToJson(_datadame));
 	}
 
 	public void PushDataUserActive(UserData _userData, string _id)
 	{
+		mDatabaseRef.Child("UserActive").Child(_id).SetRawJsonValueAsync(JsonUtility.ToJson(_userData));
 	}
 	public void PushDataUserleadboard(UserDataLeadBoard _userData, string _id)
 	{
+		mDatabaseRef.Child("BossTurn").Child(GAMESTATE.BOSSWORLD.id.ToString()).Child(_id).SetRawJsonValueAsync(JsonUtility.ToJson(_userData));
 	}
 	public void DelDataUserActive(string _id)
 	{
+		mDatabaseRef.Child("UserActive").Child(_id).RemoveValueAsync();
 	}
 
 	public void GetLeadBoardBossWorld(Action<bool> result)
