@@ -75,6 +75,7 @@ public static partial class Prefabs
         manager.savedGamePopup = Popup<SavedGamePopup>();
         manager.aboutUsPopup = Popup<AboutUs>();
         manager.uiBestSale = Popup<UIBestSale>();
+        Shop(manager);
     }
 
     /// <summary>The 28-day calendar: a day button, a dimmer and a VIP slot per day.</summary>

@@ -129,5 +129,6 @@ public static partial class Scenes
         ui.uiRecommend = recommend;
         ui.uiDoubleGold = Child<UIDoubleGold>(ui, "uiDoubleGold");
         ui.uiDoubleGold.gameObject.SetActive(false);
+        LevelShop(ui);
     }
 }

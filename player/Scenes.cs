@@ -110,6 +110,7 @@ public static partial class Scenes
         Add<LoadDataJson>("LoadDataJson");
         Add<SoundManager>("SoundManager");
         Add<AdmobManager>("AdmobManager");
+        StartupShop(managers);
         Add<IronSourceManager>("IronSourceManager");
     }
 
@@ -150,15 +151,16 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomeShop();
     }
 
-    /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>
+    /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and five reward slots (a pack's most).</summary>
     static void RewardAll()
     {
         UIRewardAll reward = Add<UIRewardAll>("UIRewardAll");
         reward.sprItem = Sprites("item", 32).ToList();
-        reward.imgItem = Many<Image>(reward, "imgItem", 4).ToList();
-        reward.itemReward = Many<ItemRewardAll>(reward, "itemReward", 4).ToList();
+        reward.imgItem = Many<Image>(reward, "imgItem", 5).ToList();
+        reward.itemReward = Many<ItemRewardAll>(reward, "itemReward", 5).ToList();
         // The reward panels show only while a reward is given.
         reward.uiReward = Child<Transform>(reward, "uiReward").gameObject;
         reward.uiReward.SetActive(false);

@@ -9,9 +9,9 @@ public class InAppManager : global::Singleton<InAppManager>, global::UnityEngine
 {
 	private bool _isInitialized;
 
-	private int[] valueVip;
+	public int[] valueVip;
 
-	private int[] _pointVipMax;
+	public int[] _pointVipMax;
 
 	private global::System.Action<global::PurchaseCallBack> inAppCallback;
 

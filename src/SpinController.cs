@@ -481,7 +481,7 @@ public class SpinController : SingletonPopup<SpinController>
                 break;
             case 2:
                 ItemManager.numBoom++;
-                Singleton<ItemManager>.Instance.UpdateNumBoom();
+                Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                 UIRewardAll.instance.ShowItem(new int[] { 7 }, new int[] { 1 });
                 break;
             case 3:
@@ -491,7 +491,7 @@ public class SpinController : SingletonPopup<SpinController>
                 break;
             case 4:
                 ItemManager.numLife++;
-                Singleton<ItemManager>.Instance.UpdateNumLife();
+                Singleton<ItemManager>.Instance.UpdateNumLife(false);
                 UIRewardAll.instance.ShowItem(new int[] { 6 }, new int[] { 1 });
                 break;
             case 5:
@@ -509,7 +509,7 @@ public class SpinController : SingletonPopup<SpinController>
                 break;
             case 8:
                 ItemManager.numPower++;
-                Singleton<ItemManager>.Instance.UpdateNumPower();
+                Singleton<ItemManager>.Instance.UpdateNumPower(false);
                 UIRewardAll.instance.ShowItem(new int[] { 3 }, new int[] { 1 });
                 break;
             case 9:
@@ -527,7 +527,7 @@ public class SpinController : SingletonPopup<SpinController>
                 break;
             case 12:
                 ItemManager.numSuper++;
-                Singleton<ItemManager>.Instance.UpdateNumSuper();
+                Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                 UIRewardAll.instance.ShowItem(new int[] { 4 }, new int[] { 1 });
                 break;
             case 13:
@@ -537,7 +537,7 @@ public class SpinController : SingletonPopup<SpinController>
                 break;
             case 14:
                 ItemManager.numShield++;
-                Singleton<ItemManager>.Instance.UpdateNumShield();
+                Singleton<ItemManager>.Instance.UpdateNumShield(false);
                 UIRewardAll.instance.ShowItem(new int[] { 5 }, new int[] { 1 });
                 break;
             default:
