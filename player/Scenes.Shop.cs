@@ -38,6 +38,12 @@ public static partial class Scenes
 
     static void HomeShop()
     {
+        // The subscription offer's button, hidden until Giftcontrol shows it from level 4, with a look per tier.
+        Giftcontrol gift = GameObject.Find("Giftcontrol").GetComponent<Giftcontrol>();
+        gift.listSubs = Sprites("subscription", 3).ToList();
+        gift.btnSubscription = Child<Button>(gift, "btnSubscription");
+        gift.btnSubscription.gameObject.AddComponent<Image>();
+        gift.btnSubscription.gameObject.SetActive(false);
         SpinController spin = SpinPopup();
         Add<Button>("btnLuckySpin").onClick.AddPersistentListener(spin, "Show");
         BuyStartPack pack = Add<BuyStartPack>("startPack1");

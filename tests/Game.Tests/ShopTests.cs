@@ -14,7 +14,7 @@ public class ShopTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            player.SaveHome(",\"Gold\":500,\"TotalCrystal\":5");
+            player.SaveHome(",\"Level\":4,\"Gold\":500,\"TotalCrystal\":5");
             string output = player.Run("wait 1", "tap btnGold", "tap gold2000", "wait 1", "screen", "call DialogConfirm.Hide",
                 "tap btnCrystal", "tap crystal10", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
                 "tap btnFirsttime", "tap btnBuy", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
