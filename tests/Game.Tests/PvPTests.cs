@@ -79,11 +79,16 @@ public class PvPTests
     }
 
     /// <summary>
-    /// The player runs in this process, so the test can add the opponent (PhotonTestPeers) and
+    /// The player runs in the test's own process, so the test can add the opponent (PhotonTestPeers) and
     /// publish its state, as its client would.
     /// </summary>
     [Fact]
     public void QuickPlayAgainstAServerPeerWhoDiesIsWonWithTheBetAndRankPointsPaid()
+    {
+        OwnProcess.Run(typeof(PvPTests), nameof(MatchAgainstAPeer));
+    }
+
+    public static void MatchAgainstAPeer()
     {
         using (PlayerProcess save = new PlayerProcess())
         {
