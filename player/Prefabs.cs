@@ -47,7 +47,7 @@ public static partial class Prefabs
         manager.uiCustomItemPrefab = CustomItem();
         manager.uiBuyItemPrefab = Popup<UIDialogBuyItem>();
         manager.uiBuyItemPrefab.listSprItem = Scenes.Sprites("item", 6).ToList();
-        manager.uiGiftCodePrefab = Popup<UIDialogGiftCode>();
+        manager.uiGiftCodePrefab = GiftCode();
         manager.uiDialogMessage = Popup<UIDialogMessage>();
         manager.uiChooseSpaceshipPrefab = Popup<UIChooseSpaceship>();
         manager.uiChooseSpaceshipPrefab.btnSpaceship = Scenes.Many<Button>(manager.uiChooseSpaceshipPrefab, "btnSpaceship", 9, typeof(Image));
@@ -84,6 +84,7 @@ public static partial class Prefabs
         gift.listDayBg = Scenes.Many<Image>(gift, "day", 28, typeof(Button), typeof(Animator));
         gift.listBgBlack = Scenes.Many<Transform>(gift, "black", 28).Select(t => t.gameObject).ToList();
         gift.contentV9 = Scenes.Many<Transform>(gift, "vip9Day", 28).Select(t => t.gameObject).ToList();
+        DailyGiftExtras(gift);
         return gift;
     }
 

@@ -21,6 +21,10 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "Gift", Gift },
+        { "DailyTask", DailyTask },
+        { "Achivement", Achivement },
+        { "Vip", Vip },
     };
 
     public static Action Get(string name)
@@ -111,6 +115,7 @@ public static partial class Scenes
         Add<SoundManager>("SoundManager");
         Add<AdmobManager>("AdmobManager");
         Add<IronSourceManager>("IronSourceManager");
+        Add<DailyTaskManager>("DailyTaskManager");
     }
 
     static void Home()
@@ -150,6 +155,7 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomeDaily();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>

@@ -167,8 +167,8 @@ public class DailyQuestManager : MonoBehaviour
         }                    
     }
     /// <summary>
-    /// Clears all six slots and their claim flags, then draws one quest per mode. It does not save
-    /// the ids, so SavePrefCurrent must run before GetCurrentValue can restore them.
+    /// Clears all six slots and their claim flags, then draws one quest per mode and saves the ids
+    /// for GetCurrentValue to restore.
     /// </summary>
     private void StartNew()
     {
@@ -219,7 +219,7 @@ public class DailyQuestManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("IsNewDailyQuest", 1);
         }
-
+        SavePrefCurrent();
     }
     /// <summary>
     /// Stores the six picked ids under slot keys 1..6 so a same-day restart can restore them.

@@ -43,6 +43,7 @@ public bool loadSuccsess;
         Debug.Log("Thu được  InitializeFirebase  Thành công ");
         FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://game-database.example/");
         mDatabaseRef = FirebaseDatabase.DefaultInstance.RootReference;
+        GetMessage();
     }
     public void GetlistID()
     {
@@ -743,6 +744,7 @@ public bool loadSuccsess;
     }
     public void DelGiftCode(string id)
     {
+        mDatabaseRef.Child("GiftUsers").Child(id).RemoveValueAsync();
     }
   public   string repalce(string a)
     {

@@ -435,7 +435,7 @@ public class HandleAward : Singleton<HandleAward>
 			// The static counter is changed first, then the Update call refreshes the stored value
 			// and display from it.
 			ItemManager.numPower += set1.B;
-			ItemManager.Instance.UpdateNumPower ();
+			ItemManager.Instance.UpdateNumPower (false);
 		}
 
 		if (set1.DanB != 0) 
@@ -446,25 +446,25 @@ public class HandleAward : Singleton<HandleAward>
 		if (set1.DanP != 0) 
 		{
 			ItemManager.numSuper += set1.DanP;
-			ItemManager.Instance.UpdateNumSuper ();
+			ItemManager.Instance.UpdateNumSuper (false);
 		}
 
 		if (set1.Heart != 0) 
 		{
 			ItemManager.numLife += set1.Heart;
-			ItemManager.Instance.UpdateNumLife ();
+			ItemManager.Instance.UpdateNumLife (false);
 
 		}
 		if (set1.Bomb != 0) 
 		{
 			ItemManager.numBoom += set1.Bomb;
-			ItemManager.Instance.UpdateNumBoom();
+			ItemManager.Instance.UpdateNumBoom(false);
 		}
 
 		if (set1.Shield != 0) 
 		{
 			ItemManager.numShield += set1.Shield;
-			ItemManager.Instance.UpdateNumShield();
+			ItemManager.Instance.UpdateNumShield(false);
 		}
 
 		// Weapons are unlocked by a flag of 1, not added by amount; any non-zero value gives the

@@ -5,7 +5,7 @@ public class UIDialogGiftCode : SingletonPopup<UIDialogGiftCode>
     public Button btnClose;
     public GameObject TextEr, FillText;
     public InputField _InputFiled;
-    bool IsEr = false, action=false;
+    bool IsEr = false, action=true;
 
     void Start()
     {
