@@ -34,6 +34,10 @@ public static partial class Scenes
         { "Event", Event },
         { "LevelEvent", LevelEvent },
         { "BossWorldLoopy", BossWorldLoopy },
+        { "Gift", Gift },
+        { "DailyTask", DailyTask },
+        { "Achivement", Achivement },
+        { "Vip", Vip },
     };
 
     public static Action Get(string name)
@@ -126,6 +130,7 @@ public static partial class Scenes
         Add<AdmobManager>("AdmobManager");
         StartupShop(managers);
         Add<IronSourceManager>("IronSourceManager");
+        Add<DailyTaskManager>("DailyTaskManager");
     }
 
     static void Home()
@@ -169,6 +174,7 @@ public static partial class Scenes
         HomeUpgrade();
         HomeEvent();
         HomeShop();
+        HomeDaily();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and five reward slots (a pack's most).</summary>

@@ -46,6 +46,7 @@ public bool loadSuccsess;
         GetControl();
         GetInforRent();
         GetTImeEvent();
+        GetMessage();
     }
     public void GetlistID()
     {
@@ -751,6 +752,7 @@ public bool loadSuccsess;
     }
     public void DelGiftCode(string id)
     {
+        mDatabaseRef.Child("GiftUsers").Child(id).RemoveValueAsync();
     }
   public   string repalce(string a)
     {
