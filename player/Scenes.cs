@@ -21,6 +21,8 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "EndLess", EndLess },
+        { "BossCampaign", BossCampaign },
     };
 
     public static Action Get(string name)
@@ -218,6 +220,7 @@ public static partial class Scenes
         items.shied = counts[4];
         items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
         items.gameObject.SetActive(false);
+        ChoseLevelEndless(choose, tabs, bosses);
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>

@@ -35,7 +35,8 @@ public class Endless : MonoBehaviour
     /// </summary>
     public string ReturnTime(int second)
     {
-        System.TimeSpan t = UnbiasedTime.Instance.Now().AddSeconds(second) - UnbiasedTime.Instance.Now();
+        System.DateTime now = UnbiasedTime.Instance.Now();
+        System.TimeSpan t = now.AddSeconds(second) - now;
 
         // Hours are taken modulo a day, so 90061 s shows as 1:01:01 and the full day is lost.
         string result = string.Format("{0}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);

@@ -791,6 +791,7 @@ public bool loadSuccsess;
             else if (task.IsCompleted)
             {
                 DataSnapshot snapshot = task.Result;
+                GAMESTATE.ENDLESS.Clear();
 
                 foreach (DataSnapshot a in snapshot.Children)
                 {
@@ -814,6 +815,15 @@ public bool loadSuccsess;
     }
     public void PushDataEndless(int _highwave,int _second)
     {
+        // One row a player: the Facebook id once logged in, else this device's.
+        UserEndless User = new UserEndless();
+        User.id = GAMESTATE.user_id == string.Empty ? SystemInfo.deviceUniqueIdentifier : GAMESTATE.user_id;
+        User.name = PlayerPrefs.GetString("NameUser", "NoName");
+        User.score = _highwave;
+        User.hightWave = _highwave;
+        User.Second = _second;
+        User.idCountry = FlagManager.Instance.GetMyContryCode();
+        mDatabaseRef.Child("EndLess").Child(User.id).SetRawJsonValueAsync(JsonUtility.ToJson(User));
     }
     void PushIdDevice()
     {

@@ -626,6 +626,16 @@ public class GameManager : PvPGameMonoBehaviour
 					DailyTaskManager.UpdateData(GameManager.goldMake, 0, 0, 0);
 				}
 			}
+			else
+			{
+				// Boss mode pays no gold: a win gives the boss its star for the difficulty beaten
+				// (1 easy, 2 medium, 3 hard), which the boss tab reads.
+				GameManager.goldMake = 0;
+				if (PlayerPrefs.GetInt("StarBoss" + GameManager.levelScene, 0) < GameManager.difficultLevelBoss)
+				{
+					PlayerPrefs.SetInt("StarBoss" + GameManager.levelScene, GameManager.difficultLevelBoss);
+				}
+			}
 			this.uiGameplayController.dialogWin.SetActive(true);
 		}
 	}
@@ -735,6 +745,15 @@ public class GameManager : PvPGameMonoBehaviour
 					Singleton<AchivermentManager>.Instance.UpdateData();
 				}
 				DailyTaskManager.UpdateData(0, GameManager.goldMake, 0, 0);
+				// A new high wave is kept with its time and posted to the endless board, which the
+				// result then shows.
+				if (LevelManager.Instance.GetWave() > PlayerPrefs.GetInt("HighWave", 0))
+				{
+					PlayerPrefs.SetInt("HighWave", LevelManager.Instance.GetWave());
+					Singleton<ItemManager>.Instance.SetBestTimeEndless(this.timeController.timebonus);
+					TSingleton<FirebaseManager>.Instance.PushDataEndless(LevelManager.Instance.GetWave(), this.timeController.timebonus);
+				}
+				TSingleton<FirebaseManager>.Instance.GetTop30EndLess();
 				Singleton<AnalysticManager>.Instance.EndLess(LevelManager.Instance.GetWave());
 				this.uiGameplayController.dialogEndless.SetActive(true);
 			}

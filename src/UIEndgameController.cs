@@ -105,10 +105,10 @@ public class UIEndgameController : Singleton<UIEndgameController>
 
         if (PlayerPrefs.GetInt("x2Gold") == 1)
         {
-            // Boss levels are every level divisible by 4, and only on a win. The boss bonus is
+            // Boss levels are every level divisible by 4, and only on a campaign win. The boss bonus is
             // taken out of the earned gold so that gold plus boss gold equals the total. Example:
             // goldMake 500, vip 2, level 8 won gives 480 + 20 = 500.
-            if (GameManager.levelScene % 4 != 0 || !isWin)
+            if (GameManager.levelScene % 4 != 0 || !isWin || GameManager.Instance.bossCampaign)
             {
                 // With x2Gold set, goldMake holds the doubled amount, so it is halved here, in
                 // ShowGoldBossKill's counterpart and in ShowGoldTotal. For example, 1000 shows as
@@ -126,7 +126,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
         }
         else
         {
-            if (GameManager.levelScene % 4 != 0 || !isWin)
+            if (GameManager.levelScene % 4 != 0 || !isWin || GameManager.Instance.bossCampaign)
             {
                 txtGold.text = (GameManager.goldMake) + "";
             }
@@ -143,7 +143,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
 
     void ShowGoldBossKill()
     {
-        if (GameManager.levelScene % 4 != 0 || !isWin)
+        if (GameManager.levelScene % 4 != 0 || !isWin || GameManager.Instance.bossCampaign)
         {
             txtGoldBoss.text = "0";
         }
