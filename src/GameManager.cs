@@ -1000,14 +1000,14 @@ public class GameManager : PvPGameMonoBehaviour
 				return false;
 			}
 			Debug.Log(GameManager.levelScene);
-			// Cap index is levelScene / 4 - 1, so only boss levels 4, 8, …, 40 map into the
-			// ten-entry maxValueCr. A levelScene below 4 gives index -1 and throws.
+			// Cap index is levelScene / 4 - 1 for boss levels 4, 8, …, 40 in the ten-entry
+			// maxValueCr; later bosses use its last cap. A levelScene below 4 gives index -1 and throws.
 			if (PlayerPrefs.GetInt(string.Concat(new object[]
 			{
 				"CrystalDrop",
 				GameManager.difficultLevelBoss + string.Empty,
 				GameManager.levelScene
-			}), 0) >= this.maxValueCr[GameManager.levelScene / 4 - 1])
+			}), 0) >= this.maxValueCr[System.Math.Min(GameManager.levelScene / 4, this.maxValueCr.Length) - 1])
 			{
 				return false;
 			}

@@ -110,6 +110,24 @@ public class EndlessBossTests
     }
 
     [Fact]
+    public void ABossPastLevel40OnMediumWithTheCrystalSubscriptionDropsItsCrystalAtTheRaisedRate()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":45,\"LevelBoss\":44,\"LevelBossSee\":44,\"StarBoss44\":1,\"Crystal_Subcription\":1");
+            string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap btnBoss", "screen", "tap btnMedium", "wait 820", "screen", "quit");
+            string[] screens = output.Split("scene: ");
+            Assert.Contains("UIChooseBoss/txtNameBoss: Boss 11", screens[1]);
+            Assert.Contains("UIChooseBoss/txtMediumPercentDrop: Drop rate: 45%", screens[1]);
+            Assert.Contains("dialogWin/txtTime", screens[2]);
+            string prefs = player.Prefs();
+            Assert.Equal(2, Pref(prefs, "StarBoss44"));
+            Assert.Equal(1, Pref(prefs, "CrystalDrop244"));
+            Assert.Equal(1, Pref(prefs, "TotalCrystal"));
+        }
+    }
+
+    [Fact]
     public void BossDifficultiesAndTheChestWaitForTheEasierWinsAndUnseenBossesAreLocked()
     {
         using (PlayerProcess player = new PlayerProcess())
