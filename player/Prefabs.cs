@@ -114,6 +114,7 @@ public static partial class Prefabs
         custom.listSprSpace = Scenes.Sprites("ship", 11).ToList();
         custom.listSprMode = Scenes.Sprites("mode", 3).ToList();
         custom.animatorItem = Scenes.Many<Animator>(custom, "animatorItem", 6).ToList();
+        CustomItemCampaign(custom);
         return custom;
     }
 }

@@ -217,13 +217,14 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 
     public void Show(bool isEndless)
     {
+        // The popup is kept across scenes, so btnStart drops the listener of the last showing: one
+        // click runs ClickStart once, for the mode shown now.
+        btnStart.onClick.RemoveAllListeners();
         if (isEndless)
         {
             botContentCampaign.SetActive(false);
             botContentEndless.SetActive(true);
             titleCampaign.SetActive(false);
-            // Each call adds another listener to btnStart, so showing this popup more than once on
-            // the same instance makes one click run ClickStart several times.
             btnStart.onClick.AddListener(() =>
             {
                 ClickStart(true);
@@ -231,6 +232,9 @@ public class UICustomItem : SingletonPopup<UICustomItem>
         }
         else
         {
+            botContentCampaign.SetActive(true);
+            botContentEndless.SetActive(false);
+            titleCampaign.SetActive(true);
             btnStart.onClick.AddListener(() =>
             {
                 ClickStart(false);

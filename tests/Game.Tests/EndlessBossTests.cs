@@ -82,6 +82,22 @@ public class EndlessBossTests
     }
 
     [Fact]
+    public void TheLoadoutClosedInItsEndlessFormStartsACampaignLevelWithTheCampaignParts()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":5");
+            string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap btnEndless", "tap btnPlayEndless", "screen", "tap btnClose", "wait 1",
+                "tap btnCampaign", "tap level1", "screen", "tap btnBack", "tap btnStart", "wait 3", "screen", "quit");
+            string[] screens = output.Split("scene: ");
+            Assert.DoesNotContain("botContentCampaign", screens[1]);
+            Assert.Contains("botContentCampaign/txtGoldAward", screens[2]);
+            Assert.StartsWith("Level", screens[3]);
+            Assert.Contains("LevelChontroller/mesh: 1", screens[3]);
+        }
+    }
+
+    [Fact]
     public void BossModeOnHardIsWonForTheThirdStarACrystalAndTheBossChest()
     {
         using (PlayerProcess player = new PlayerProcess())
