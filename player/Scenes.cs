@@ -38,6 +38,8 @@ public static partial class Scenes
         { "DailyTask", DailyTask },
         { "Achivement", Achivement },
         { "Vip", Vip },
+        { "EndLess", EndLess },
+        { "BossCampaign", BossCampaign },
     };
 
     public static Action Get(string name)
@@ -244,6 +246,7 @@ public static partial class Scenes
         items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
         items.gameObject.SetActive(false);
         ChoseLevelTournament();
+        ChoseLevelEndless(choose, tabs, bosses);
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>
