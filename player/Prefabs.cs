@@ -14,6 +14,7 @@ public static partial class Prefabs
         { "Canvas", go => go.AddComponent<Canvas>() },
         { "flags", Flags },
         { "StarOfLevel", go => go.AddComponent<StarOfLevel>() },
+        { "FriendAvatar", FriendAvatar },
     };
 
     public static Action<GameObject> Get(string path)
@@ -60,8 +61,8 @@ public static partial class Prefabs
         manager.uiQuickPlay1vs1Prefab = Popup<UIQuickPlay1vs1>();
         manager.uiQuickPlay1vs3Prefab = Popup<UIQuickPlay1vs3>();
         manager.uiDialogJoinPrefab = Popup<UIDialogJoin>();
-        manager.uiProfileFriendPrefab = Popup<UIProfileFriend>();
-        manager.uiLoginFBRewardPrefab = Popup<UILoginFBReward>();
+        manager.uiProfileFriendPrefab = ProfileFriend();
+        manager.uiLoginFBRewardPrefab = LoginFBReward();
         manager.uiFriendLeaderPrefab = Popup<UIFriendLeaderboard>();
         manager.uiRecommnedGunPrefab = Popup<UIRecommnedGun>();
         manager.uiRecommnedGunPrefab.listIconShip = Scenes.Sprites("iconShip", 10).ToList();

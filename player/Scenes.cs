@@ -21,6 +21,15 @@ public static partial class Scenes
         { "LoadingEvent", () => Loading().isEvent = true },
         { "LoadingGameTournament", () => Loading().tournament = true },
         { "Level", Level },
+        { "NewLeaderBoard", NewLeaderBoard },
+        { "LeaderBroad", LeaderBroad },
+        { "HomeManager", SampleHome },
+        { "GameManager", SampleGame },
+        { "PvPQuickPlayDemo", () => Sample<PvPQuickPlayDemo>() },
+        { "PvPWaitRoomDemo", () => Sample<PvPWaitRoomDemo>() },
+        { "TestPVPRanking", TestPVPRanking },
+        { "CreateDataChicken", CreateDataChicken },
+        { "CreateDataRock", CreateDataRock },
     };
 
     public static Action Get(string name)
@@ -111,6 +120,7 @@ public static partial class Scenes
         Add<SoundManager>("SoundManager");
         Add<AdmobManager>("AdmobManager");
         Add<IronSourceManager>("IronSourceManager");
+        StartupSocial();
     }
 
     static void Home()
@@ -150,6 +160,7 @@ public static partial class Scenes
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
         Add<CountTimeBestSale>("CountTimeBestSale");
+        HomeSocial();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and four reward slots.</summary>
@@ -218,6 +229,7 @@ public static partial class Scenes
         items.shied = counts[4];
         items.spaceShip = Switch(Child<SpriteRenderer>(items, "spaceShip"), 11).GetComponent<ImageChange>();
         items.gameObject.SetActive(false);
+        ChoseLevelSocial();
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>

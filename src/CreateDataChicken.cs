@@ -50,6 +50,7 @@ public class CreateDataChicken : MonoBehaviour {
 		if (File.Exists (fileName)) {
 			File.Delete(fileName);
 		}
+		Directory.CreateDirectory (Path.GetDirectoryName (fileName));
 		StreamWriter sw = File.CreateText (fileName);
 		sw.Write (content.ToJson());
 		sw.Close ();

@@ -53,6 +53,7 @@ public class CreateDataRock : MonoBehaviour {
 		if (File.Exists (fileName)) {
 			File.Delete(fileName);
 		}
+		Directory.CreateDirectory (Path.GetDirectoryName (fileName));
 		StreamWriter sw = File.CreateText (fileName);
 		sw.Write (content.ToJson());
 		sw.Close ();

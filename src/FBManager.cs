@@ -241,7 +241,7 @@ public class FBManager : SingletonGame<FBManager>
             }
 
             var endcode = EndCode();
-
+            Postscore(endcode, getscore);
 
             if (GoldInapp.Instance != null)
             {
@@ -354,6 +354,7 @@ public class FBManager : SingletonGame<FBManager>
         var data = DeserializeJSONFriends(result.RawResult);
 
         countFriend = data.Count;
+        TSingleton<FirebaseManager>.Instance.creatldfriend(data.ConvertAll(f => ((Dictionary<string, object>) f)["id"].ToString()));
         
         String name2 = GAMESTATE.user_firts_name + GAMESTATE.user_last_name;
         // The saved display name is first name plus last name with no space, cut to 11 characters.
@@ -411,12 +412,20 @@ public class FBManager : SingletonGame<FBManager>
         FB.API("/me/scores", HttpMethod.POST, (IGraphResult result) =>
         {
             Debug.Log("PostScore Result: " + result.RawResult);
+            if (callback != null)
+            {
+                callback();
+            }
         }, scoreData);
 
         Debug.Log("Postscore FB ===============");
         if (TSingleton<FirebaseManager>.Instance.success)
         {
             Debug.Log("Postscore FireBase ===============");
+            if (FirebaseManager.GEttop30)
+            {
+                TSingleton<FirebaseManager>.Instance.Gettop30scorebylive(loaded => { });
+            }
         }
     }
 

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Firebase;
 using System.Threading.Tasks;
 using Firebase.RemoteConfig;
+using Firebase.Unity.Editor;
 using Firebase.Analytics;
 
 public enum RemoteConfigKey
@@ -61,16 +63,32 @@ public class FBRemoteConfigManager : TSingleton<FBRemoteConfigManager>
         });
     }
 
+    /// <summary>
+    /// The values in force until a fetch brings the remote ones: the show-ads handlers fall back to
+    /// DEFAUT_SHOW_ADS_HANDLER.
+    /// </summary>
     public void InitDefault()
     {
+        Dictionary<string, object> defaults = new Dictionary<string, object>();
+        defaults[RemoteConfigKey.not_spend_users_show_ads_handler.ToString()] = DEFAUT_SHOW_ADS_HANDLER;
+        defaults[RemoteConfigKey.spend_users_show_ads_handler.ToString()] = DEFAUT_SHOW_ADS_HANDLER;
+        defaults[RemoteConfigKey.user_ads_show_handler.ToString()] = DEFAUT_SHOW_ADS_HANDLER;
+        defaults[RemoteConfigKey.gem_spending_users_show_ads_handler.ToString()] = DEFAUT_SHOW_ADS_HANDLER;
+        defaults[RemoteConfigKey.gem_earning_users_show_ads_handler.ToString()] = DEFAUT_SHOW_ADS_HANDLER;
+        FirebaseRemoteConfig.SetDefaults(defaults);
     }
     
     void InitializeFirebase(string firebaseUrl, int reloadCycleInDay)
     {
+        FirebaseApp.DefaultInstance.SetEditorDatabaseUrl(firebaseUrl);
+        InitDefault();
+        InitRemoteConfig(reloadCycleInDay);
+        isInited = true;
     }
 
     void InitRemoteConfig(int reloadCycleInDay)
     {
+        FetchAsync();
     }
 
     /// <summary>
@@ -122,6 +140,9 @@ public class FBRemoteConfigManager : TSingleton<FBRemoteConfigManager>
                 var hanlerConfig =
                     GetStringValue(RemoteConfigKey.not_spend_users_show_ads_handler);
                 BPDebug.LogMessage(string.Format("hanlerConfig=============" + hanlerConfig), false);
+                // The ad manager built its handler when the cross-promotion config came, before
+                // this fetch: the fetched handler takes its place.
+                Singleton<AdmobManager>.Instance.handler = new AdShowHandler(hanlerConfig);
 
                 break;
 
@@ -143,21 +164,22 @@ public class FBRemoteConfigManager : TSingleton<FBRemoteConfigManager>
         }
     }
     /// <summary>
-    /// Returns "+++" for every key, so no remote value is read yet.
+    /// The active value of the key: the fetched one once activated, else its default ("" when it
+    /// has none).
     /// </summary>
     public string GetStringValue(RemoteConfigKey key)
     {
-        return "+++";
+        return FirebaseRemoteConfig.GetValue(key.ToString()).StringValue;
     }
 
     public bool GetBoolValue(RemoteConfigKey key)
     {
-        return false;
+        return FirebaseRemoteConfig.GetValue(key.ToString()).BooleanValue;
     }
     
     public int GetIntValue(RemoteConfigKey key)
     {
-        return 0;
+        return (int)FirebaseRemoteConfig.GetValue(key.ToString()).LongValue;
     }
     
     /// <summary>

@@ -43,6 +43,8 @@ public bool loadSuccsess;
         Debug.Log("Thu được  InitializeFirebase  Thành công ");
         FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://game-database.example/");
         mDatabaseRef = FirebaseDatabase.DefaultInstance.RootReference;
+        success = true;
+        FBRemoteConfigManager.Instance.Init("https://game-database.example/", 1);
     }
     public void GetlistID()
     {
@@ -130,8 +132,8 @@ public bool loadSuccsess;
     }
     public void Gettop40ByCountry()
     {
-        string country=GAMESTATE.USall[0].n;
-        mDatabaseRef.Child("Users").OrderByChild("n").EqualTo(country).LimitToFirst(10).GetValueAsync().ContinueWith(task =>
+        string country=FlagManager.Instance.GetMyContryCode();
+        mDatabaseRef.Child("Users").OrderByChild("idCountry").EqualTo(country).LimitToFirst(10).GetValueAsync().ContinueWith(task =>
         {
             if (task.IsFaulted)
             {
@@ -338,11 +340,42 @@ public bool loadSuccsess;
         }
         return StarSum;
     }
+    /// <summary>
+    /// Writes the player's row under the Facebook id when its score (level * 1000 + best endless
+    /// wave, as friends are ranked) passes Score, the lowest of a full top 40 (0 otherwise).
+    /// </summary>
     public void PushData(int Score)
     {
+        PROFILE.Level = PlayerPrefs.GetInt("Level", 1);
+        int score = PROFILE.Level * 1000 + AchivermentManager.maxWavePassEndless;
+        if (GAMESTATE.user_id == string.Empty || score <= Score)
+        {
+            return;
+        }
+        CheckHighestScore(score);
+        int ship = 3;
+        for (int i = 1; i <= 10; i++)
+        {
+            if (PlayerPrefs.GetInt(UpgradeWP.GetSpaceShipPrefs(i), 0) == 1)
+            {
+                ship = i;
+            }
+        }
+        User user = new User(PlayerPrefs.GetString("NameUser", string.Empty), score, AchivermentManager.maxWavePassEndless, PROFILE.Level, countstar(), GAMESTATE.user_id,
+            PlayerPrefs.GetInt("CombatPower", 0) / 10, PlayerPrefs.GetInt("LimitPower" + ship, 0), PlayerPrefs.GetInt("PowerUpShip" + ship, 0), ship,
+            FlagManager.Instance.GetMyContryCode(), ReturnTimeSpan(), PlayerPrefs.GetInt("RankPoint", 0), ReturnListSpace(), ReturnListCard());
+        mDatabaseRef.Child("Users").Child(GAMESTATE.user_id).SetRawJsonValueAsync(JsonUtility.ToJson(user));
     }
+    /// <summary>
+    /// Keeps the best score reached and when: ReturnTimeSpan ranks an earlier best first.
+    /// </summary>
     void CheckHighestScore(int mScore)
     {
+        if (mScore > PlayerPrefs.GetInt("HighestScore", 0))
+        {
+            PlayerPrefs.SetInt("HighestScore", mScore);
+            WriteTimestamp("timeOfHighest", DateTime.Now);
+        }
     }
 
     int ReturnTimeSpan()

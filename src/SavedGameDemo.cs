@@ -94,26 +94,125 @@ public class SavedGameManager : TSingleton<SavedGameManager>
 
     #region public methods
 
+    /// <summary>
+    /// Sends the save (each node at most once every MIN_SYNC_DURATION_IN_SECONDS); a Facebook id
+    /// given here is kept, so the account's copy is sent too.
+    /// </summary>
     public void SendFirebaseSyncData(string facebookId = "")
     {
+        if (!string.IsNullOrEmpty(facebookId))
+        {
+            this.facebookId = facebookId;
+        }
+        SendFirebaseSyncData();
     }
 
-
+    /// <summary>
+    /// On the first Facebook login of this install, offers the save kept under the account, while
+    /// fewer than MAX_DEVICE_PER_FB_ACCOUNT devices took it. A request that times out is tried
+    /// again on the next login.
+    /// </summary>
     public void SysnOnFacebookLogin(string facebookId, SysnFacebookDataEvent SysnDatavent = null)
     {
-      
+        this.facebookId = facebookId;
+        if (!IsFirstFBLogin || isSyncingFB || !IsNetworkAvailable)
+        {
+            return;
+        }
+        isSyncingFB = true;
+        LoadFirebaseData(SyncType.FacebookId, data =>
+        {
+            isSyncingFB = false;
+            if (!responseSuccess)
+            {
+                return;
+            }
+            MarkFirstFBLoginSuccess();
+            if (SysnDatavent == null)
+            {
+                return;
+            }
+            if (data == null || data.syncCounter >= SGConst.MAX_DEVICE_PER_FB_ACCOUNT)
+            {
+                SysnDatavent(data, false, null);
+                return;
+            }
+            SysnDatavent(data, true, accept =>
+            {
+                if (accept)
+                {
+                    data.syncCounter++;
+                    SyncDataUtil.SetAllPlayerPrefData(data);
+                    MarkSyncedFBSuccess();
+                }
+            });
+        }, SGConst.WAIT_RESPONSE_TIMEOUT);
     }
 
+    /// <summary>
+    /// On the first open of an install that has not taken the account's save, offers the save
+    /// kept under this device's id, up to MAX_REINSTALL_PERMISS times.
+    /// </summary>
     public void SyncOnReinstall(SysnFacebookDataEvent sysnDataEvent)
     {
-
+        if (!IsFirstOpen || IsSyncedFromFBSuccess || isSyncing || !IsNetworkAvailable)
+        {
+            return;
+        }
+        isSyncing = true;
+        LoadFirebaseData(GetDeviceSysnType(), data =>
+        {
+            isSyncing = false;
+            if (!responseSuccess)
+            {
+                return;
+            }
+            MarkPassFirstOpen();
+            if (data == null || data.reinstallSyncCounter >= SGConst.MAX_REINSTALL_PERMISS)
+            {
+                sysnDataEvent(data, false, null);
+                return;
+            }
+            sysnDataEvent(data, true, accept =>
+            {
+                if (accept)
+                {
+                    data.reinstallSyncCounter++;
+                    SyncDataUtil.SetAllPlayerPrefData(data);
+                    MarkSysnedOnNewOrReInstallSuccess();
+                }
+            });
+        }, SGConst.WAIT_RESPONSE_TIMEOUT);
     }
 
     #endregion
     #region private mothods
+    /// <summary>
+    /// Sends the save to this device's node and, once a Facebook id is known, to the account's
+    /// node, each at most once every MIN_SYNC_DURATION_IN_SECONDS.
+    /// </summary>
     void SendFirebaseSyncData()
     {
-       
+        if (!IsNetworkAvailable)
+        {
+            return;
+        }
+        SyncData data = SyncDataUtil.GetAllPlayerPrefData();
+        SyncType deviceType = GetDeviceSysnType();
+        if (IsSendDurationPassed(deviceType))
+        {
+            SendFirebaseData(data, deviceType, sent =>
+            {
+                if (sent) SetLastSyncTime(deviceType);
+            });
+        }
+        if (GetFacebookId() != string.Empty && IsSendDurationPassed(SyncType.FacebookId))
+        {
+            SendFirebaseData(data, SyncType.FacebookId, sent =>
+            {
+                if (sent) SetLastSyncTime(SyncType.FacebookId);
+            });
+        }
     }
 
     private SyncType GetDeviceSysnType()
@@ -125,9 +224,28 @@ public class SavedGameManager : TSingleton<SavedGameManager>
             : SyncType.IoSDeviceId;
     }
 
+    /// <summary>
+    /// Reads the save kept under the node's key (the device id or the Facebook id): null when
+    /// there is none. A failed read or one slower than the timeout gives null with
+    /// responseSuccess false.
+    /// </summary>
     void LoadFirebaseData(SyncType type, SysnDataResult sysnDataResult, float waitRequestTimeout)
     {
-     }
+        responseSuccess = false;
+        timeoutCallbacked = false;
+        string key = type == SyncType.FacebookId ? GetFacebookId() : GetDeviceId();
+        StartCoroutine(IRequestTimeout(waitRequestTimeout, sysnDataResult));
+        GetPreference(type).Child(key).GetValueAsync().ContinueWith(task =>
+        {
+            if (timeoutCallbacked || task.IsFaulted)
+            {
+                return;
+            }
+            responseSuccess = true;
+            string json = task.Result.GetRawJsonValue();
+            sysnDataResult(json == null ? null : JsonReader.Deserialize<SyncData>(json));
+        });
+    }
 
     IEnumerator IRequestTimeout(float timeout, SysnDataResult sysnDataResult)
     {
@@ -144,6 +262,11 @@ public class SavedGameManager : TSingleton<SavedGameManager>
     }
     private void SendFirebaseData(SyncData data, SyncType type, System.Action<bool> callback)
     {
+        string key = type == SyncType.FacebookId ? GetFacebookId() : GetDeviceId();
+        GetPreference(type).Child(key).SetRawJsonValueAsync(JsonWriter.Serialize(data)).ContinueWith(task =>
+        {
+            callback(!task.IsFaulted);
+        });
     }
 
     DatabaseReference GetPreference(SyncType type)
@@ -179,7 +302,7 @@ public class SavedGameManager : TSingleton<SavedGameManager>
         // Each sync type keeps its own timestamp, so device and Facebook uploads are throttled
         // separately. MIN_SYNC_DURATION_IN_SECONDS is read on every call, so a change takes effect
         // at once.
-        if (DataTimeUtils.DateTimeToMillis(DataTimeUtils.GetDate(GetLastSyncPrefKey(type))) + SGConst.MIN_SYNC_DURATION_IN_SECONDS < DataTimeUtils.CurrentTimeMilliseconds)
+        if (DataTimeUtils.DateTimeToMillis(DataTimeUtils.GetDate(GetLastSyncPrefKey(type))) + SGConst.MIN_SYNC_DURATION_IN_SECONDS * 1000L < DataTimeUtils.CurrentTimeMilliseconds)
             return true;
 
         return false;

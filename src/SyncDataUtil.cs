@@ -305,7 +305,7 @@ public class SyncDataUtil
         data.totalDayInCrystalSubscription = UnityEngine.PlayerPrefs.GetInt("TotalDayInCrystalSubscription",0);
         data.timeGetCrystalSubscription = UnityEngine.PlayerPrefs.GetString(SubscriptionState.CrystalSubcription.ToString());
         data.legendarySubscription = UnityEngine.PlayerPrefs.GetInt("Legendary_Subscription",0);
-        data.totalDayInCrystalSubscription = UnityEngine.PlayerPrefs.GetInt("TotalDayInLegendarySubscription",0);
+        data.totalDayInLegendarySubscription = UnityEngine.PlayerPrefs.GetInt("TotalDayInLegendarySubscription",0);
         data.timeGetLegendarySubscription = UnityEngine.PlayerPrefs.GetString(SubscriptionState.LegendarySubscription.ToString());
 
         return data;
@@ -572,7 +572,7 @@ public class SyncDataUtil
         UnityEngine.PlayerPrefs.SetInt("TotalDayInCrystalSubscription",data.totalDayInCrystalSubscription);
         UnityEngine.PlayerPrefs.SetString(SubscriptionState.CrystalSubcription.ToString(), data.timeGetCrystalSubscription);
         UnityEngine.PlayerPrefs.SetInt("Legendary_Subscription",data.legendarySubscription);
-        UnityEngine.PlayerPrefs.SetInt("TotalDayInLegendarySubscription",data.totalDayInCrystalSubscription);
+        UnityEngine.PlayerPrefs.SetInt("TotalDayInLegendarySubscription",data.totalDayInLegendarySubscription);
         UnityEngine.PlayerPrefs.SetString(SubscriptionState.LegendarySubscription.ToString(), data.timeGetLegendarySubscription);
     }
 }

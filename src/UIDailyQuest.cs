@@ -192,7 +192,7 @@ public class UIDailyQuest : MonoBehaviour {
                 WaitScene.Instance.LoadScene("ChoseLevel");
                 break;
             case 4:
-                WaitScene.Instance.LoadScene("EndlessChose");
+                WaitScene.Instance.LoadScene("EndLessChose");
                 break;
             case 5:
                 WaitScene.Instance.LoadScene("Upgrade");

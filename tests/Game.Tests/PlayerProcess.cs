@@ -8,6 +8,9 @@ public sealed class PlayerProcess : IDisposable
 {
     public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>What the last run wrote to standard error (the debug log).</summary>
+    public string Log = "";
+
     public string Run(params string[] commands)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet")
@@ -28,6 +31,7 @@ public sealed class PlayerProcess : IDisposable
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             error.Wait();
+            Log = error.Result;
             return output;
         }
     }

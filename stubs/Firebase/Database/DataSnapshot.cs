@@ -61,10 +61,10 @@ namespace Firebase.Database
             return DataTree.Find(data, DataTree.Split(path)) != null;
         }
 
-        /// <summary>The node as JSON; null when nothing is there.</summary>
+        /// <summary>The node as JSON, arrays as Value gives them; null when nothing is there.</summary>
         public string GetRawJsonValue()
         {
-            return data == null ? null : data.ToString(Formatting.None);
+            return data == null ? null : JsonConvert.SerializeObject(Value, Formatting.None);
         }
     }
 }
