@@ -1,6 +1,7 @@
 // Part of the scene table (Scenes.cs): Facebook, leaderboards and cloud save (the parts of Startup,
 // Home and ChoseLevel they need, NewLeaderBoard and the older LeaderBroad board), the sample scenes
 // and the designer tools' scenes.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,12 +49,10 @@ public static partial class Scenes
         Add<FBManager>("FBManager").InitFacebook = true;
         Canvas canvas = Add<Canvas>("Canvas");
         ManagerLeaderBoard manager = Child<ManagerLeaderBoard>(canvas, "ManagerLeaderBoard");
-        Button global = Child<Button>(manager, "btnGlobal");
-        global.onClick.AddPersistentListener(manager, "ButtonGloabal");
-        manager.global = global.GetComponent<Image>();
-        Button country = Child<Button>(manager, "btnCountry");
-        country.onClick.AddPersistentListener(manager, "ButtonFre");
-        manager.Fre = country.GetComponent<Image>();
+        manager.global = Child<Image>(manager, "btnGlobal");
+        manager.global.gameObject.AddComponent<Button>().onClick.AddPersistentListener(manager, "ButtonGloabal");
+        manager.Fre = Child<Image>(manager, "btnCountry");
+        manager.Fre.gameObject.AddComponent<Button>().onClick.AddPersistentListener(manager, "ButtonFre");
         manager.srcall = Scroll(manager, "GLOBLA");
         manager.GLOBLA = manager.srcall.gameObject;
         manager.srcfr = Scroll(manager, "FRE");
@@ -74,7 +73,7 @@ public static partial class Scenes
     }
 
     /// <summary>count rows (hidden until filled) for the places 1 to count of a list; tapped for the player's profile.</summary>
-    static System.Collections.Generic.List<NewLeaerBoard> Rows(Component parent, string name, bool global, int count = 40)
+    static List<NewLeaerBoard> Rows(Component parent, string name, bool global, int count = 40)
     {
         NewLeaerBoard[] rows = Many<NewLeaerBoard>(parent, name, count, typeof(BoxCollider2D));
         for (int i = 0; i < rows.Length; i++)

@@ -86,7 +86,7 @@ public class SocialTests
             player.SaveHome(",\"Level\":4,\"countryCode\":\"de\"");
             Write(player, "facebook.json", Profile);
             Write(player, "firebase-db.json", Board);
-            string output = player.Run("wait 2", "tap btnLeaderboard", "wait 2", "screen", "call ManagerLeaderBoard.ButtonFre", "screen",
+            string output = player.Run("wait 2", "tap btnLeaderboard", "wait 2", "screen", "tap btnCountry", "screen",
                 "tap country1", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("GLOBLA/content/global0/txtName: EveHart", screens[1]);
