@@ -40,6 +40,15 @@ public static partial class Scenes
         { "Vip", Vip },
         { "EndLess", EndLess },
         { "BossCampaign", BossCampaign },
+        { "NewLeaderBoard", NewLeaderBoard },
+        { "LeaderBroad", LeaderBroad },
+        { "HomeManager", SampleHome },
+        { "GameManager", SampleGame },
+        { "PvPQuickPlayDemo", () => Sample<PvPQuickPlayDemo>() },
+        { "PvPWaitRoomDemo", () => Sample<PvPWaitRoomDemo>() },
+        { "TestPVPRanking", TestPVPRanking },
+        { "CreateDataChicken", CreateDataChicken },
+        { "CreateDataRock", CreateDataRock },
     };
 
     public static Action Get(string name)
@@ -177,6 +186,7 @@ public static partial class Scenes
         HomeEvent();
         HomeShop();
         HomeDaily();
+        HomeSocial();
     }
 
     /// <summary>The reward screen: a sprite per reward id (1-based, up to 32) and five reward slots (a pack's most).</summary>
@@ -247,6 +257,7 @@ public static partial class Scenes
         items.gameObject.SetActive(false);
         ChoseLevelTournament();
         ChoseLevelEndless(choose, tabs, bosses);
+        ChoseLevelSocial();
     }
 
     /// <summary>A loading screen: its bar and the flag of the mode it loads (campaign when none).</summary>

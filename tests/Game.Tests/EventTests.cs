@@ -153,11 +153,13 @@ public class EventTests
         using (PlayerProcess player = new PlayerProcess())
         {
             Prepare(player, time.Url, ",\"Level\":3", "{" + Start(2024, 6, 4) + "}");
-            string output = player.Run("wait 300", "tap btnEvent", "wait 1", "screen", "tap btnLogin", "wait 1", "tap btnEvent", "wait 1", "screen", "quit");
-            string[] screens = output.Split("scene: ");
-            Assert.Contains("popups: PopupLoginFB(Clone)", screens[1]);
-            Assert.Contains("Pass 3 campaign levels first", screens[2]);
-            Assert.StartsWith("Home", screens[2]);
+            // Home signs in at start when the sign-in stand-in has a profile: first without one.
+            File.Move(Path.Combine(player.DataFolder, "facebook.json"), Path.Combine(player.DataFolder, "profile"));
+            Assert.Contains("popups: PopupLoginFB(Clone)", player.Run("wait 300", "tap btnEvent", "wait 1", "screen", "quit"));
+            File.Move(Path.Combine(player.DataFolder, "profile"), Path.Combine(player.DataFolder, "facebook.json"));
+            string output = player.Run("wait 300", "tap btnEvent", "wait 1", "screen", "quit");
+            Assert.Contains("Pass 3 campaign levels first", output);
+            Assert.Contains("scene: Home", output);
         }
         using (TimeServer time = new TimeServer())
         using (PlayerProcess player = new PlayerProcess())
