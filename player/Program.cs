@@ -44,34 +44,42 @@ public static class Host
         PlayerPrefs.Reload();
         EngineLoop.SceneTable = Scenes.Get;
         EngineLoop.PrefabTable = Prefabs.Get;
-        SceneManager.Load("Startup");
+        EngineLoop.RunOnMainLoop(() => SceneManager.Load("Startup"));
         EngineLoop.Step();
     }
 
+    /// <summary>Runs a command on the engine's main loop, as Unity runs input and scene loads.</summary>
     public static string Run(string line)
     {
         string[] parts = line.Trim().Split(new[] { ' ' }, 2);
         string rest = parts.Length > 1 ? parts[1].Trim() : "";
         try
         {
-            switch (parts[0])
-            {
-                case "wait": return Wait(float.Parse(rest, CultureInfo.InvariantCulture));
-                case "tap": return Tap(rest);
-                case "call": return Call(rest);
-                case "type": return Type(rest);
-                case "key": return Key(rest);
-                case "touch": return Touch(rest);
-                case "release": return Release();
-                case "screen": return Screen();
-                case "quit": Quit(); return "quit";
-                default: return "unknown command: " + parts[0];
-            }
+            string said = null;
+            EngineLoop.RunOnMainLoop(() => said = Command(parts[0], rest));
+            return said;
         }
         catch (Exception e)
         {
             Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
             return parts[0] + " failed: " + (e is TargetInvocationException ? e.InnerException : e).Message;
+        }
+    }
+
+    static string Command(string name, string rest)
+    {
+        switch (name)
+        {
+            case "wait": return Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+            case "tap": return Tap(rest);
+            case "call": return Call(rest);
+            case "type": return Type(rest);
+            case "key": return Key(rest);
+            case "touch": return Touch(rest);
+            case "release": return Release();
+            case "screen": return Screen();
+            case "quit": Quit(); return "quit";
+            default: return "unknown command: " + name;
         }
     }
 

@@ -128,6 +128,14 @@ namespace UnityEngine
             if (frame.IsFaulted) Debug.LogException(frame.Exception.InnerException);
         }
 
+        /// <summary>Runs the host's input (a tap, a call) on this loop, so the tasks it starts continue here too; rethrows what it throws.</summary>
+        public static void RunOnMainLoop(Action action)
+        {
+            Task task = new Task(action);
+            task.RunSynchronously(scheduler);
+            if (task.IsFaulted) throw task.Exception.InnerException;
+        }
+
         static void Frame()
         {
             RunStarts();

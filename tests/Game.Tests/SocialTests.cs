@@ -267,19 +267,20 @@ public class SocialTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            player.SaveHome();
-            string output = player.Run("wait 1", "call WaitScene.LoadScene GameManager", "wait 0.5", "tap btnSend", "wait 3", "screen", "tap btnSend",
-                "call WaitScene.LoadScene TestPVPRanking", "wait 1", "tap btnAddUser", "tap btnRanking",
-                "call WaitScene.LoadScene HomeManager", "wait 1", "tap btnTournament",
+            player.SaveHome(",\"NameUser\":\"Ann\",\"id\":\"me1\"");
+            TournamentTests.Server(player, 10, "\"req\":1000,\"bonusType\":\"Gold\"");
+            string output = player.Run("wait 1", "call WaitScene.LoadScene HomeManager", "wait 1", "tap btnTournament", "wait 3",
+                "call WaitScene.LoadScene GameManager", "wait 0.5", "tap btnSend", "wait 3", "tap btnSend", "wait 2", "screen",
+                "call WaitScene.LoadScene TestPVPRanking", "wait 1", "tap btnAddUser", "tap btnRanking", "wait 2",
                 "call WaitScene.LoadScene PvPWaitRoomDemo", "wait 1", "call WaitScene.LoadScene PvPQuickPlayDemo", "wait 30", "quit");
-            // The sample's score counts to its end (10 to 29) and only then offers to send it.
+            // The sample's score counts to its end (10 to 29), is sent to the running tournament and ranked there.
             Assert.Contains("tap: no active object named btnSend", output);
-            Assert.Matches(@"GameManager/score: [12]\d\n", output);
-            Assert.Contains("tapped button btnSend", output);
-            Assert.Contains("tapped button btnRanking", output);
-            Assert.Contains("tapped button btnTournament", output);
-            // Quick play alone reaches the waiting room.
+            Assert.Matches(@"Tournament\n(.|\n)*rows/row0/wave: [12]\d\n", output);
+            Assert.Contains("rows/row0/nickName: Ann", output);
+            Assert.Contains("waited 2 s, scene PvPRanking", output);
+            // Quick play alone reaches the waiting room, which the sample follows to Upgrade.
             Assert.Contains("OnGameFlowEvent: LoadingWaitingRoom", player.Log);
+            Assert.Contains("waited 30 s, scene Upgrade", output);
         }
     }
 }

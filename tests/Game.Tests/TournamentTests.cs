@@ -30,7 +30,7 @@ public class TournamentTests
     }
 
     /// <summary>The server's tournament data: today's config (tomorrow's too, for a run past midnight) and more nodes.</summary>
-    static void Server(PlayerProcess player, int startedMinutesAgo, string fee, string more = "")
+    internal static void Server(PlayerProcess player, int startedMinutesAgo, string fee, string more = "")
     {
         DateTime now = DateTime.Now, day = now.Date.AddDays(-1);
         int minutes = (int)(now.AddMinutes(-startedMinutesAgo) - day).TotalMinutes;
