@@ -1,6 +1,6 @@
 // Part of the prefab table (Prefabs.cs): the shop's popups in PopupManager: the store with its four
-// tabs of packs, the start packs, the sale packs and the subscription offer. Each pack's store id and
-// price are in Scenes.Products.
+// tabs of packs, the start packs, the sale packs, the best sale and the subscription offer. Each
+// pack's store id and price are in Scenes.Products.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,6 +25,27 @@ public static partial class Prefabs
         manager.startpackPrefab = StartPacks();
         manager.dialogSalePrefab = SaleItem();
         manager.uiSubscription = Subscription();
+        manager.uiBestSale = BestSale();
+    }
+
+    /// <summary>The best sale's packs (hidden until shown), by the type the offer names: 1 is 400 crystals, 2 ship 9; the regular and sale prices.</summary>
+    static UIBestSale BestSale()
+    {
+        UIBestSale sale = Popup<UIBestSale>();
+        sale.listPack = new GameObject[2];
+        for (int type = 1; type <= 2; type++)
+        {
+            InappBestSale pack = Scenes.Child<InappBestSale>(sale, "bestSale" + type);
+            pack.type = type;
+            pack.skuSale = "bestsale" + type;
+            pack.truePrice = type == 1 ? "99.99$" : "19.99$";
+            pack.salePrice = type == 1 ? "49.99$" : "9.99$";
+            pack.btnBuy = Scenes.Child<Button>(pack, "btnBuy");
+            Scenes.Child<Text>(pack.btnBuy, "txtBuy");
+            sale.listPack[type - 1] = pack.gameObject;
+            pack.gameObject.SetActive(false);
+        }
+        return sale;
     }
 
     /// <summary>The store: a tab button and a group of pack buttons per tab, the free gold video button and its reward effect (hidden), and a close button.</summary>

@@ -1,7 +1,8 @@
 // Part of the scene table (Scenes.cs): the store's products and what the shop, spin and chest jobs
 // add to the scenes: InAppManager with the product list (Startup); the lucky wheel popup with its
 // chest tab, the Pirate King wheel and the crystal exchange, the first start pack and the free gold
-// video button (Home); the result dialogs' gold doubling (Level).
+// video button, the best sale's button and the card feature's switch that closing a sale offer
+// turns on (Home); the result dialogs' gold doubling (Level).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -53,6 +54,14 @@ public static partial class Scenes
         ButtonController freeGold = Add<ButtonController>("freeGoldButton");
         freeGold.methodName = ButtonController.Method.FreeGold;
         freeGold.gameObject.AddComponent<BoxCollider2D>();
+        // The best sale's button carries its countdown, which hides it when the sale ends.
+        HomeController home = GameObject.Find("HomeController").GetComponent<HomeController>();
+        home.btnBestSale = Child<Button>(home, "btnBestSale");
+        home.btnBestSale.gameObject.AddComponent<CountTimeBestSale>();
+        // The card feature's switch, which closing the sale offer turns on from level 8; its card entry hidden until then.
+        CardStart card = Add<CardStart>("CardStart");
+        card.objCard = Child<Transform>(card, "objCard").gameObject;
+        card.objCard.SetActive(false);
     }
 
     /// <summary>The lucky wheel popup, closed: the spin tab (with the Pirate King wheel and the crystal exchange) and the chest tab.</summary>

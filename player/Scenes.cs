@@ -180,7 +180,6 @@ public static partial class Scenes
         foreach (EventClickButton claim in facebook.claimGold) claim.GetComponent<ImageChange>().listSprite = Sprites("claimGold", 3);
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);
-        Add<CountTimeBestSale>("CountTimeBestSale");
         HomePvP(canvas);
         HomeUpgrade();
         HomeEvent();

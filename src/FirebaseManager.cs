@@ -569,6 +569,8 @@ public bool loadSuccsess;
         PlayerPrefs.SetInt("ADSACTIVATE", Crt.adsactive);
         if (Crt.isLiveOps == 1)
             GetInforLiveOps();
+        if (Crt.isBestSale == 1)
+            GetInforBestSale();
     }
     public void GetInforBestSale()
     {
@@ -1072,6 +1074,9 @@ public bool loadSuccsess;
     }
     public void GetTimeBestSale()
     {
+        // The sale runs for the day that ends when it is out of date (UTC).
+        GAMESTATE.timeStartBestSale = DateTime.Parse(GAMESTATE.dataBestSale.outOfDate, System.Globalization.CultureInfo.InvariantCulture,
+            System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal).AddDays(-1);
     }
 
 

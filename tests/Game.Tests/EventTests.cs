@@ -87,7 +87,7 @@ public class EventTests
     }
 
     [Fact]
-    public void EventLevelWonPaysEventCoinsThatBuyATileAndTheBoardRanksByCoins()
+    public void EventLevelWonPaysEventCoinsThatBuyATileTheBoardRanksByCoinsAndTheBillingStandInDeclinesACoinPack()
     {
         using (TimeServer time = new TimeServer())
         using (PlayerProcess player = new PlayerProcess())
@@ -97,7 +97,8 @@ public class EventTests
                 + "\"2002\":{\"a\":150,\"b\":\"Cy\",\"c\":\"2002\",\"d\":2,\"e\":150},"
                 + "\"3003\":{\"a\":900,\"b\":\"Bo\",\"c\":\"3003\",\"d\":4,\"e\":900}}}");
             string output = player.Run(Commands(Login, new[] { "screen", "tap btnEvent", "wait 2", "tap btnPlay", "wait 150", "screen",
-                "tap btnHomeWin", "wait 3", "screen", "tap btnExchange", "tap tile1", "tap tile2", "tap btnBack", "tap btnLeaderBoard", "wait 1", "screen", "quit" }));
+                "tap btnHomeWin", "wait 3", "screen", "tap btnExchange", "tap tile1", "tap tile2", "tap btnBack", "tap btnLeaderBoard", "wait 1", "screen",
+                "tap btnBack", "tap btnShop", "tap pack1000", "wait 1", "screen", "quit" }));
             string[] screens = output.Split("scene: ");
             Assert.Contains("EventController/txtDay: 7 days", screens[1]);
             Assert.Contains("EventController/txtMinute: 23:5", screens[1]);
@@ -113,6 +114,9 @@ public class EventTests
             Assert.Contains("Leadboard/user/Level: 2", screens[4]);
             // Tile 1 gives 1000 gold and a power booster for its 300 coins.
             Assert.Contains("GoldInapp/txtGold: 2000", screens[4]);
+            // A coin pack is declined by the billing stand-in and pays no coins.
+            Assert.Contains("txtContent: Payment failed. Please try again.", screens[5]);
+            Assert.Contains("Manager/framecoin: 0", screens[5]);
             string prefs = player.Prefs();
             Assert.Contains("\"Dcoin\": 0", prefs);
             Assert.Contains("\"NumPower\": 1", prefs);

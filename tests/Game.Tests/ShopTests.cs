@@ -14,19 +14,27 @@ public class ShopTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            player.SaveHome(",\"Level\":4,\"Gold\":500,\"TotalCrystal\":5");
+            // The database offers the best sale for the next three hours; Home shows it once the offer has come.
+            player.SaveHome(",\"Level\":8,\"Gold\":500,\"TotalCrystal\":5");
+            File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), "{\"ControlDatabase\":{\"isBestSale\":1},"
+                + "\"BestSaleAlien\":{\"outOfDate\":\"" + DateTime.UtcNow.AddHours(3).ToString("o") + "\",\"type\":1}}");
             string output = player.Run("wait 1", "tap btnGold", "tap gold2000", "wait 1", "screen", "call DialogConfirm.Hide",
                 "tap btnCrystal", "tap crystal10", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
                 "tap btnFirsttime", "tap btnBuy", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
                 "tap startPack1", "wait 1", "screen", "call DialogConfirm.Hide",
-                "tap btnSubscription", "tap UiSubscription(Clone)/btnBuy", "wait 1", "screen", "quit");
+                "tap btnSubscription", "tap UiSubscription(Clone)/btnBuy", "wait 1", "screen", "call DialogConfirm.Hide",
+                "tap upgradeButton", "wait 3", "tap buy3", "wait 1", "screen", "call DialogConfirm.Hide", "key Escape", "wait 3",
+                "tap btnBestSale", "tap bestSale1/btnBuy", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
-            Assert.Equal(6, screens.Length);
+            Assert.Equal(8, screens.Length);
             for (int i = 1; i < screens.Length; i++) Assert.Contains(Declined, screens[i]);
-            Assert.Contains("GoldInapp/txtGold: 500\n", screens[5]);
-            Assert.Contains("GoldInapp/txtCrystal: 5\n", screens[5]);
-            Assert.DoesNotContain("StartPack", player.Prefs());
-            Assert.DoesNotContain("PointVip", player.Prefs());
+            Assert.StartsWith("Upgrade", screens[6]);
+            Assert.Contains("GoldInapp/txtGold: 500\n", screens[7]);
+            Assert.Contains("GoldInapp/txtCrystal: 5\n", screens[7]);
+            string prefs = player.Prefs();
+            Assert.DoesNotContain("StartPack", prefs);
+            Assert.DoesNotContain("PointVip", prefs);
+            Assert.DoesNotContain("CardSheildTime", prefs);
         }
     }
 
