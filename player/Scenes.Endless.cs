@@ -45,33 +45,14 @@ public static partial class Scenes
         chest.txtStar = Child<TextMesh>(chest.objReward.transform, "txtStar");
     }
 
-    /// <summary>What every mode's play scene holds besides its waves, ship and play screen.</summary>
-    static GameManager PlayScene()
-    {
-        Camera().AddComponent<CameraFollow>();
-        Add<SpawnPool>("Pools").poolName = "Pools";
-        GameManager game = Add<GameManager>("GameManager");
-        Add<FBManager>("FBManager");
-        Add<TimeController>("TimeController");
-        Add<EventBackButton>("EventBackButton").type = 3;
-        Add<GoldInapp>("GoldInapp");
-        Add<DropCrystalView>("DropCrystalView");
-        RewardAll();
-        return game;
-    }
-
     static void EndLess()
     {
-        PlayScene().endless = true;
-        Add<FirebaseManager>("FirebaseManager");
+        PlayScene<GameManager>().endless = true;
         LevelManager waves = Add<LevelManager>("LevelEndless");
         waves.endless = true;
         waves.titleWave = TitleWave(waves.transform);
         // Every tenth wave is a boss, named from level / 4.
-        NameBossView nameBoss = Add<NameBossView>("NameBossView");
-        nameBoss.gameObject.AddComponent<SpriteRenderer>();
-        nameBoss.nameBoss = Child<TextMesh>(nameBoss, "nameBoss");
-        nameBoss.listName = Enumerable.Range(1, 30).Select(i => "Boss " + i).ToArray();
+        BossNames();
         Ship();
         Interface();
         UIGameplay ui = Object.FindObjectOfType<UIGameplay>();
@@ -99,7 +80,7 @@ public static partial class Scenes
 
     static void BossCampaign()
     {
-        PlayScene().bossCampaign = true;
+        PlayScene<GameManager>().bossCampaign = true;
         // No waves: the boss prefab GameManager loads is the fight, and the wave count stays 0.
         LevelManager waves = Add<LevelManager>("LevelManager");
         waves.endless = true;

@@ -9,15 +9,7 @@ public static partial class Scenes
 {
     static void Level()
     {
-        Camera().AddComponent<CameraFollow>();
-        Add<SpawnPool>("Pools").poolName = "Pools";
-        Add<GameManager>("GameManager");
-        Add<FBManager>("FBManager");
-        Add<TimeController>("TimeController");
-        Add<EventBackButton>("EventBackButton").type = 3;
-        Add<GoldInapp>("GoldInapp");
-        Add<DropCrystalView>("DropCrystalView");
-        RewardAll();
+        PlayScene<GameManager>();
         if (TSingleton<GameContext>.Instance.isTutorial)
         {
             // Stands for the tutorial level, which GameManager doesn't load: its waves are
@@ -26,13 +18,50 @@ public static partial class Scenes
             tutorial.waveLength = 3;
             tutorial.titleWave = TitleWave(tutorial.transform);
         }
+        BossNames();
+        Ship();
+        Interface();
+    }
+
+    /// <summary>What every mode's play scene holds besides its waves, ship and play screen.</summary>
+    static T PlayScene<T>() where T : GameManager
+    {
+        Camera().AddComponent<CameraFollow>();
+        Add<SpawnPool>("Pools").poolName = "Pools";
+        T game = Add<T>(typeof(T).Name);
+        Add<FBManager>("FBManager");
+        Add<TimeController>("TimeController");
+        Add<EventBackButton>("EventBackButton").type = 3;
+        Add<GoldInapp>("GoldInapp");
+        Add<DropCrystalView>("DropCrystalView");
+        RewardAll();
+        return game;
+    }
+
+    /// <summary>The boss's name shown as a boss wave comes: a name for each boss level's boss (level / 4, up to level 120).</summary>
+    static void BossNames()
+    {
         NameBossView nameBoss = Add<NameBossView>("NameBossView");
         nameBoss.gameObject.AddComponent<SpriteRenderer>();
         nameBoss.nameBoss = Child<TextMesh>(nameBoss, "nameBoss");
-        // A name for each boss level's boss (level / 4, up to level 120).
         nameBoss.listName = Enumerable.Range(1, 30).Select(i => "Boss " + i).ToArray();
-        Ship();
-        Interface();
+    }
+
+    /// <summary>The play screen's top bar (power, level, lives, score), its dimmer and the save-me dialog.</summary>
+    static UIGameplay PlayScreen()
+    {
+        Canvas canvas = Add<Canvas>("Canvas");
+        UIGameplay ui = Child<UIGameplay>(canvas, "UIGameplay");
+        ui.uiObj = Child<Transform>(ui, "uiObj").gameObject;
+        Child<PowerController>(ui.uiObj.transform, "PowerController");
+        Child<LevelChontroller>(ui.uiObj.transform, "LevelChontroller");
+        Child<GroupLife>(ui.uiObj.transform, "GroupLife");
+        ui.scoreController = Child<Score>(ui.uiObj.transform, "Score");
+        ui.bgDark = Child<Image>(ui, "bgDark").gameObject;
+        ui.bgDark.SetActive(false);
+        ui.dialogSaveMe = Child<UISaveMe>(ui, "dialogSaveMe").gameObject;
+        ui.dialogSaveMe.SetActive(false);
+        return ui;
     }
 
     /// <summary>The wave caption (a level prefab's too): "1/6" on itself, "Round" on its first child.</summary>
@@ -93,19 +122,8 @@ public static partial class Scenes
     /// <summary>The play screen: the top bar, the pause button, and the save-me, win and lose dialogs.</summary>
     static void Interface()
     {
-        Canvas canvas = Add<Canvas>("Canvas");
-        UIGameplay ui = Child<UIGameplay>(canvas, "UIGameplay");
-        ui.uiObj = Child<Transform>(ui, "uiObj").gameObject;
-        Child<PowerController>(ui.uiObj.transform, "PowerController");
-        Child<LevelChontroller>(ui.uiObj.transform, "LevelChontroller");
-        Child<GroupLife>(ui.uiObj.transform, "GroupLife");
-        ui.scoreController = Child<Score>(ui.uiObj.transform, "Score");
+        UIGameplay ui = PlayScreen();
         ui.btnPause = Child<Button>(ui, "btnPause");
-        ui.bgDark = Child<Image>(ui, "bgDark").gameObject;
-        ui.bgDark.SetActive(false);
-
-        ui.dialogSaveMe = Child<UISaveMe>(ui, "dialogSaveMe").gameObject;
-        ui.dialogSaveMe.SetActive(false);
 
         UIEndgameController win = Child<UIEndgameController>(ui, "dialogWin");
         win.isWin = true;

@@ -58,9 +58,7 @@ public static partial class Scenes
     /// <summary>A match: the waves the master client generated, a slot per player, the result dialogs.</summary>
     static void Match(int players)
     {
-        Camera().AddComponent<CameraFollow>();
-        Add<SpawnPool>("Pools").poolName = "Pools";
-        PvPGameManager game = Add<PvPGameManager>("PvPGameManager");
+        PvPGameManager game = PlayScene<PvPGameManager>();
         game.endless = true;
         game.multiPlayer = players == 2;
         game.fourPvP = players == 4;
@@ -72,21 +70,12 @@ public static partial class Scenes
             slot.watingText = Child<TextMesh>(slot, "nickname").gameObject;
         }
         game.leaderPlayerLayoutPositions = Many<Transform>(game, "leaderPosition", players);
-        Add<FBManager>("FBManager");
-        Add<TimeController>("TimeController");
-        Add<EventBackButton>("EventBackButton").type = 3;
-        Add<GoldInapp>("GoldInapp");
-        Add<DropCrystalView>("DropCrystalView");
-        RewardAll();
         LevelManager level = Add<LevelManager>("LevelManager");
         level.endless = players == 2;
         level.multiPlayer = players == 2;
         level.fourPlayer = players == 4;
         level.titleWave = TitleWave(level.transform);
-        NameBossView nameBoss = Add<NameBossView>("NameBossView");
-        nameBoss.gameObject.AddComponent<SpriteRenderer>();
-        nameBoss.nameBoss = Child<TextMesh>(nameBoss, "nameBoss");
-        nameBoss.listName = Enumerable.Range(1, 30).Select(i => "Boss " + i).ToArray();
+        BossNames();
         Ship();
         MatchInterface();
     }
@@ -94,17 +83,7 @@ public static partial class Scenes
     /// <summary>The play screen of a match: the top bar, and the win and lose dialogs with replay, refind and home.</summary>
     static void MatchInterface()
     {
-        Canvas canvas = Add<Canvas>("Canvas");
-        UIGameplay ui = Child<UIGameplay>(canvas, "UIGameplay");
-        ui.uiObj = Child<Transform>(ui, "uiObj").gameObject;
-        Child<PowerController>(ui.uiObj.transform, "PowerController");
-        Child<LevelChontroller>(ui.uiObj.transform, "LevelChontroller");
-        Child<GroupLife>(ui.uiObj.transform, "GroupLife");
-        ui.scoreController = Child<Score>(ui.uiObj.transform, "Score");
-        ui.bgDark = Child<Image>(ui, "bgDark").gameObject;
-        ui.bgDark.SetActive(false);
-        ui.dialogSaveMe = Child<UISaveMe>(ui, "dialogSaveMe").gameObject;
-        ui.dialogSaveMe.SetActive(false);
+        UIGameplay ui = PlayScreen();
         MultiDialogWinLose win = Result(ui, "dialogWin");
         win.isWin = true;
         ui.btnHomeWin = Child<Button>(win, "btnHomeWin");

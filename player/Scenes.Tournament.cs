@@ -71,26 +71,16 @@ public static partial class Scenes
     /// <summary>The tournament's run: endless waves from TournamentLevelGenerator, three lives, the result sent at the end.</summary>
     static void GameTournament()
     {
-        Camera().AddComponent<CameraFollow>();
-        Add<SpawnPool>("Pools").poolName = "Pools";
-        GameManager game = Add<GameManager>("GameManager");
+        GameManager game = PlayScene<GameManager>();
         game.endless = true;
         game.isTournament = true;
-        Add<FBManager>("FBManager");
-        Add<TimeController>("TimeController");
-        Add<EventBackButton>("EventBackButton").type = 3;
-        Add<GoldInapp>("GoldInapp");
-        Add<DropCrystalView>("DropCrystalView");
-        RewardAll();
         LevelManager level = Add<LevelManager>("LevelManager");
         level.endless = true;
         level.isTournament = true;
         level.titleWave = TitleWave(level.transform);
         Add<TournamentLevelGenerator>("TournamentLevelGenerator");
         Add<HackChecker>("HackChecker");
-        NameBossView nameBoss = Add<NameBossView>("NameBossView");
-        nameBoss.gameObject.AddComponent<SpriteRenderer>();
-        nameBoss.nameBoss = Child<TextMesh>(nameBoss, "nameBoss");
+        BossNames();
         Ship();
         Interface();
         UIGameplay ui = Object.FindObjectOfType<UIGameplay>();
