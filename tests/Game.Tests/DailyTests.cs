@@ -17,13 +17,6 @@ public class DailyTests
         player.Save("{\"firstTutorialPass\":1,\"Day\":1,\"Year\":" + (DateTime.Now.Year - 1) + more + "}");
     }
 
-    /// <summary>The Firebase stand-in's store as the run reads it.</summary>
-    static void Store(PlayerProcess player, string json)
-    {
-        Directory.CreateDirectory(player.DataFolder);
-        File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), json);
-    }
-
     [Fact]
     public void DailyGiftOnlyTakesTodaysDayAndVip9DoublesItWithTheVipExtras()
     {
@@ -162,7 +155,7 @@ public class DailyTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome();
-            Store(player, "{\"GiftUsers\":{\"SPACE2024\":{\"Tit\":\"Welcome pack\",\"Set1\":\"{\\\"coin\\\":2000,\\\"B\\\":3}\","
+            player.SaveDatabase("{\"GiftUsers\":{\"SPACE2024\":{\"Tit\":\"Welcome pack\",\"Set1\":\"{\\\"coin\\\":2000,\\\"B\\\":3}\","
                 + "\"Set2\":\"{\\\"Data\\\":0}\",\"Set3\":\"{\\\"Data\\\":0}\"}}}");
             string[] enter(string code) => new[] { "wait 1", "tap btnService", "tap btnGift", "type _InputFiled " + code, "tap btnCheck", "wait 2", "screen", "quit" };
             string unknown = player.Run(enter("NOPE"));
@@ -186,10 +179,10 @@ public class DailyTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome();
-            Store(player, "{\"GiftUsers\":{\"OT7\":{\"Tit\":\"Once\",\"Set1\":\"{\\\"DanB\\\":5}\",\"Set2\":\"{\\\"Data\\\":0}\",\"Set3\":\"{\\\"Data\\\":0}\"}}}");
+            player.SaveDatabase("{\"GiftUsers\":{\"OT7\":{\"Tit\":\"Once\",\"Set1\":\"{\\\"DanB\\\":5}\",\"Set2\":\"{\\\"Data\\\":0}\",\"Set3\":\"{\\\"Data\\\":0}\"}}}");
             Assert.Contains("scene Gift", player.Run("wait 1", "tap btnService", "tap btnGift", "type _InputFiled OT7", "tap btnCheck", "wait 2", "quit"));
             Assert.Contains("\"TotalCrystal\": 5", player.Prefs());
-            Assert.DoesNotContain("OT7", File.ReadAllText(Path.Combine(player.DataFolder, "firebase-db.json")));
+            Assert.DoesNotContain("OT7", player.Database());
         }
     }
 
@@ -199,7 +192,7 @@ public class DailyTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"Level\":4");
-            Store(player, "{\"MessageAlien\":{\"type\":1,\"Content\":\"New season starts today!\",\"Url\":\"https://news.example/season\"}}");
+            player.SaveDatabase("{\"MessageAlien\":{\"type\":1,\"Content\":\"New season starts today!\",\"Url\":\"https://news.example/season\"}}");
             string output = player.Run("wait 3", "tap btnMessage", "screen", "tap btnGoPage", "tap btnOk", "tap btnMessage",
                 "tap btnService", "tap btnFanpage", "tap btnMore", "tap btnAbout", "screen", "quit");
             string[] screens = output.Split("scene: ");

@@ -23,7 +23,7 @@ public class EndlessBossTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"Level\":5");
-            File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"),
+            player.SaveDatabase(
                 "{\"EndLess\":{\"p1\":{\"id\":\"p1\",\"name\":\"Bob\",\"score\":7,\"hightWave\":7,\"Second\":90,\"idCountry\":\"us\"}}}");
             string first = player.Run(PlayEndless.Concat(new[] { "wait 3.5", "call Enemy.TakeDame 0", "wait 19", "screen", "quit" }).ToArray());
             string prefs = player.Prefs();
@@ -55,7 +55,7 @@ public class EndlessBossTests
             Assert.Contains("groupEndless/txtDataWave: 3", screens[4]);
             Assert.Contains("groupEndless/txtTimeEndless: 00:00:" + time.PadLeft(2, '0'), screens[4]);
             Assert.Equal(3, Pref(player.Prefs(), "HighWave"));
-            string board = File.ReadAllText(Path.Combine(player.DataFolder, "firebase-db.json"));
+            string board = player.Database();
             Assert.Matches("\"name\": \"NoName\",\\s+\"score\": 3,\\s+\"hightWave\": 3,\\s+\"Second\": " + time, board);
         }
     }

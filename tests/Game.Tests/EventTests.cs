@@ -68,7 +68,7 @@ public class EventTests
     {
         player.SaveHome(",\"Level\":5,\"TimeServer\":\"" + timeServer + "\"" + more);
         File.WriteAllText(Path.Combine(player.DataFolder, "facebook.json"), "{\"id\":\"1001\",\"first_name\":\"Ann\",\"last_name\":\"Lee\"}");
-        File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), database);
+        player.SaveDatabase(database);
     }
 
     static string Start(int year, int month, int day)
@@ -78,7 +78,7 @@ public class EventTests
 
     static JObject Database(PlayerProcess player)
     {
-        return JObject.Parse(File.ReadAllText(Path.Combine(player.DataFolder, "firebase-db.json")));
+        return JObject.Parse(player.Database());
     }
 
     static string[] Commands(params string[][] parts)

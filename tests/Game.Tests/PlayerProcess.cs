@@ -49,6 +49,19 @@ public sealed class PlayerProcess : IDisposable
         Save("{\"firstTutorialPass\":1,\"Level\":1,\"DayReturn\":1,\"Day\":" + DateTime.Now.DayOfYear + ",\"Year\":" + DateTime.Now.Year + more + "}");
     }
 
+    /// <summary>Writes the Firebase stand-in's store (firebase-db.json) the next run starts from.</summary>
+    public void SaveDatabase(string json)
+    {
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "firebase-db.json"), json);
+    }
+
+    /// <summary>The Firebase stand-in's store as the last run left it.</summary>
+    public string Database()
+    {
+        return File.ReadAllText(Path.Combine(DataFolder, "firebase-db.json"));
+    }
+
     public string Prefs()
     {
         string file = Path.Combine(DataFolder, "playerprefs.json");

@@ -59,12 +59,12 @@ public class PvPTests
             Assert.Contains("row0/txtName: AcePilot", first.Run(InLobby("tap btnPVPRanking", "wait 2", "key Escape", "wait 2", "tap btnPVPRanking", "wait 2", "screen", "quit")));
             // The second install reads and writes the board the first one wrote.
             second.SaveHome(",\"Level\":5,\"NameUser\":\"Rival\",\"RankPoint\":200");
-            File.Copy(Path.Combine(first.DataFolder, "firebase-db.json"), Path.Combine(second.DataFolder, "firebase-db.json"));
+            second.SaveDatabase(first.Database());
             string output = second.Run(InLobby("tap btnPVPRanking", "wait 2", "screen", "quit"));
             Assert.Contains("row0/txtName: AcePilot", output);
             Assert.Contains("row0/txtPointPVP: 120 points", output);
             Assert.Contains("txtNameUser: Rival", output);
-            string board = File.ReadAllText(Path.Combine(second.DataFolder, "firebase-db.json"));
+            string board = second.Database();
             Assert.Contains("\"nickname\": \"AcePilot\"", board);
             Assert.Contains("\"nickname\": \"Rival\"", board);
         }

@@ -16,7 +16,7 @@ public class ShopTests
         {
             // The database offers the best sale for the next three hours; Home shows it once the offer has come.
             player.SaveHome(",\"Level\":8,\"Gold\":500,\"TotalCrystal\":5");
-            File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), "{\"ControlDatabase\":{\"isBestSale\":1},"
+            player.SaveDatabase("{\"ControlDatabase\":{\"isBestSale\":1},"
                 + "\"BestSaleAlien\":{\"outOfDate\":\"" + DateTime.UtcNow.AddHours(3).ToString("o") + "\",\"type\":1}}");
             string output = player.Run("wait 1", "tap btnGold", "tap gold2000", "wait 1", "screen", "call DialogConfirm.Hide",
                 "tap btnCrystal", "tap crystal10", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",

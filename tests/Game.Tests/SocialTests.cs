@@ -30,11 +30,6 @@ public class SocialTests
         File.WriteAllText(Path.Combine(player.DataFolder, file), text);
     }
 
-    static string Read(PlayerProcess player, string file)
-    {
-        return File.ReadAllText(Path.Combine(player.DataFolder, file));
-    }
-
     [Fact]
     public void FacebookLoginIsCancelledWithoutAProfileThenTheSignInStandInsProfilePaysFirstLoginGoldAndInviteMilestones()
     {
@@ -57,7 +52,7 @@ public class SocialTests
             Assert.Contains("\"TotalCrystal\": 2", prefs);
             Assert.DoesNotContain("GoldInvite3", prefs);
             // The first player on an empty board is written to it.
-            Assert.Contains("\"n\": \"AdaLovelace\"", Read(player, "firebase-db.json"));
+            Assert.Contains("\"n\": \"AdaLovelace\"", player.Database());
         }
     }
 
@@ -85,7 +80,7 @@ public class SocialTests
         {
             player.SaveHome(",\"Level\":4,\"countryCode\":\"de\"");
             Write(player, "facebook.json", Profile);
-            Write(player, "firebase-db.json", Board);
+            player.SaveDatabase(Board);
             string output = player.Run("wait 2", "tap btnLeaderboard", "wait 2", "screen", "tap btnCountry", "screen",
                 "tap country1", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
@@ -96,7 +91,7 @@ public class SocialTests
             Assert.Contains("FRE/content/country1/txtName: FinnKopp", screens[2]);
             Assert.DoesNotContain("EveHart", screens[2]);
             Assert.Contains("UIFriendLeaderboard(Clone)/txtLevel: 2", screens[3]);
-            string db = Regex.Replace(Read(player, "firebase-db.json"), @"\s", "");
+            string db = Regex.Replace(player.Database(), @"\s", "");
             Assert.Contains("\"1001\":{\"n\":\"AdaLovelace\",\"a\":4000,\"b\":0,\"c\":4,", db);
             Assert.Contains("\"k\":\"1001\",\"idCountry\":\"de\"", db);
         }
@@ -109,7 +104,7 @@ public class SocialTests
         {
             player.SaveHome();
             Write(player, "facebook.json", Profile);
-            Write(player, "firebase-db.json", Board);
+            player.SaveDatabase(Board);
             Write(player, "facebook-scores.json", "{\"2002\":1417876520,\"3003\":1107429155}");
             string output = player.Run("wait 2", "tap btnLeaderBroad", "wait 2", "screen", "tap btnFriends", "wait 1", "tap row1", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
@@ -168,7 +163,7 @@ public class SocialTests
             player.Save(player.Prefs().Replace("\"Gold\": 100", "\"Gold\": 200"));
             Thread.Sleep(4000);
             player.Run(save);
-            Assert.Contains("\"gold\":100", Regex.Replace(Read(player, "firebase-db.json"), @"\s", ""));
+            Assert.Contains("\"gold\":100", Regex.Replace(player.Database(), @"\s", ""));
         }
     }
 

@@ -39,12 +39,7 @@ public class TournamentTests
             + "\",\"playDur\":60,\"rewardDur\":15,\"waitDur\":105}";
         string json = "{\"TournamentInfo\":{\"" + now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "\":" + config + ",\""
             + now.AddDays(1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "\":" + config + "}" + more.Replace("{date}", date).Replace("{start}", (minutes / 60).ToString("00") + ":" + (minutes % 60).ToString("00")) + "}";
-        File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), json);
-    }
-
-    static string Db(PlayerProcess player)
-    {
-        return File.ReadAllText(Path.Combine(player.DataFolder, "firebase-db.json"));
+        player.SaveDatabase(json);
     }
 
     [Fact]
@@ -69,8 +64,8 @@ public class TournamentTests
             Assert.Contains("rows/row0/reward: 120", screens[2]);
             Assert.Contains("OnGoingTournament/rewards: 2000", screens[3]);
             Assert.Contains("rows/row0/reward: 240", screens[3]);
-            Assert.Contains("\"me1\": {", Db(player));
-            Assert.Contains("\"wave\": 6", Db(player));
+            Assert.Contains("\"me1\": {", player.Database());
+            Assert.Contains("\"wave\": 6", player.Database());
             // 3000, the first sign-in's 1000, two fees.
             Assert.Contains("\"Gold\": 2000", player.Prefs());
             Assert.Contains("\"playerOnTop\": 1", player.Prefs());
@@ -122,7 +117,7 @@ public class TournamentTests
             string output = player.Run(Commands(OpenTournament, PlayOnce));
             Assert.Contains("OnGoingTournament/players: 0", output);
             Assert.Contains("OnGoingTournament/myWave: 0", output);
-            Assert.DoesNotContain("TournamentDetail", Db(player));
+            Assert.DoesNotContain("TournamentDetail", player.Database());
             string prefs = player.Prefs();
             Assert.Contains("\"GIANLAN1\": \"gianlan\"", prefs);
             Assert.Contains("\"Gold\": 3000", prefs);

@@ -15,12 +15,6 @@ public class UpgradeTests
         return all;
     }
 
-    /// <summary>The offers the database stand-in holds for Home to fetch.</summary>
-    static void Database(PlayerProcess player, string json)
-    {
-        File.WriteAllText(Path.Combine(player.DataFolder, "firebase-db.json"), json);
-    }
-
     const string RentPack4 = "{\\\"_id\\\":4,\\\"index\\\":4,\\\"_reference\\\":\\\"RentPack4\\\",\\\"_price1\\\":10,\\\"_price2\\\":50}";
 
     [Fact]
@@ -120,7 +114,7 @@ public class UpgradeTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"Level\":10,\"TotalCrystal\":30");
-            Database(player, "{\"MiniRentPackAlien\":" + RentPack4.Replace("\\\"", "\"") + "}");
+            player.SaveDatabase("{\"MiniRentPackAlien\":" + RentPack4.Replace("\\\"", "\"") + "}");
             string output = player.Run("wait 2", "tap btnRentOrLiveOps", "tap btnRent1d", "screen", "tap btnYes", "tap btnRent1h", "tap btnYes", "wait 1", "screen",
                 "tap btnNo", "tap upgradeButton", "wait 2", "tap next", "tap next", "tap next", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
@@ -158,7 +152,7 @@ public class UpgradeTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"Level\":10,\"TotalCrystal\":100,\"SpaceShip7\":1");
-            Database(player, "{\"ControlDatabase\":{\"isLiveOps\":1},\"LiveOps\":{\"id\":7,\"reference\":\"Skin72\",\"referenceShip\":\"SpaceShip7\",\"price\":30}}");
+            player.SaveDatabase("{\"ControlDatabase\":{\"isLiveOps\":1},\"LiveOps\":{\"id\":7,\"reference\":\"Skin72\",\"referenceShip\":\"SpaceShip7\",\"price\":30}}");
             string output = player.Run("wait 2", "tap btnRentOrLiveOps", "screen", "tap btnBuy", "tap btnYes", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("UILiveOps(Clone)/name: Ship 7", screens[1]);
