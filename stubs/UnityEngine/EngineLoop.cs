@@ -123,17 +123,22 @@ namespace UnityEngine
         /// <summary>Runs one frame; task continuations queued by the frame run on this loop.</summary>
         public static void Step()
         {
-            Task frame = new Task(Frame);
-            frame.RunSynchronously(scheduler);
-            if (frame.IsFaulted) Debug.LogException(frame.Exception.InnerException);
+            try
+            {
+                RunOnMainLoop(Frame);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
-        /// <summary>Runs the host's input (a tap, a call) on this loop, so the tasks it starts continue here too; rethrows what it throws.</summary>
+        /// <summary>Runs a frame, or the host's input (a tap, a call), on this loop, so the tasks it starts continue here too; rethrows what it throws with its own stack.</summary>
         public static void RunOnMainLoop(Action action)
         {
             Task task = new Task(action);
             task.RunSynchronously(scheduler);
-            if (task.IsFaulted) throw task.Exception.InnerException;
+            if (task.IsFaulted) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(task.Exception.InnerException).Throw();
         }
 
         static void Frame()
