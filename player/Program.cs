@@ -148,6 +148,8 @@ public static class Host
         string[] args = parts.Skip(1).ToArray();
         System.Type type = GameType(typeName);
         if (type == null) return "call: no game type " + typeName;
+        // The store's answers reach the game from the store alone: no command completes a payment.
+        if (typeof(UnityEngine.Purchasing.IStoreListener).IsAssignableFrom(type)) return "call: " + typeName + " takes the store's answers; only the store calls it";
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
         if (method == null) return "call: " + typeName + " has no public method " + methodName + " taking " + args.Length + " arguments";

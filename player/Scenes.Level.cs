@@ -146,6 +146,8 @@ public static partial class Scenes
         recommend.listIcon = Sprites("ship", 10).ToList();
         ui.uiRecommend = recommend;
         ui.uiDoubleGold = Child<UIDoubleGold>(ui, "uiDoubleGold");
+        ui.uiDoubleGold.btnVideo = Child<Button>(ui.uiDoubleGold, "btnVideo");
+        ui.uiDoubleGold.btnVideo.onClick.AddPersistentListener(ui.uiDoubleGold.btnVideo.gameObject.AddComponent<ButtonController>(), "DoubleGold");
         ui.uiDoubleGold.gameObject.SetActive(false);
         LevelShop(ui);
     }

@@ -713,6 +713,13 @@ public class ButtonController : MonoBehaviour
 
 	public void DoubleGold ()
 	{
+		if (ItemManager.typeAds == ItemManager.TypeAds.UNITY) {
+			Singleton<IronSourceManager>.Instance.AddAction (DoubleGoldDone ());
+			Singleton<IronSourceManager>.Instance.ShowVideoAds ();
+		} else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB) {
+			Singleton<AdmobManager>.Instance.AddAction (DoubleGoldDone ());
+			Singleton<AdmobManager>.Instance.ShowVideo ();
+		}
 	}
 
 	IEnumerator DoubleGoldDone ()

@@ -630,9 +630,8 @@ public class GameManager : PvPGameMonoBehaviour
 			}
 			else
 			{
-				// Boss mode pays no gold: a win gives the boss its star for the difficulty beaten
-				// (1 easy, 2 medium, 3 hard), which the boss tab reads.
-				GameManager.goldMake = 0;
+				// A win gives the boss its star for the difficulty beaten (1 easy, 2 medium, 3 hard),
+				// which the boss tab reads.
 				if (PlayerPrefs.GetInt("StarBoss" + GameManager.levelScene, 0) < GameManager.difficultLevelBoss)
 				{
 					PlayerPrefs.SetInt("StarBoss" + GameManager.levelScene, GameManager.difficultLevelBoss);
@@ -1010,7 +1009,7 @@ public class GameManager : PvPGameMonoBehaviour
 				"CrystalDrop",
 				GameManager.difficultLevelBoss + string.Empty,
 				GameManager.levelScene
-			}), 0) >= this.maxValueCr[System.Math.Min(GameManager.levelScene / 4, this.maxValueCr.Length) - 1])
+			}), 0) >= this.maxValueCr[Mathf.Min(GameManager.levelScene / 4, this.maxValueCr.Length) - 1])
 			{
 				return false;
 			}

@@ -78,15 +78,13 @@ public class TournamentHandler : TSingleton<TournamentHandler>
         mSynTopUserInfo = ParseLeaderUser(mAsynPlayerInfo);
 
         if (!isInited)
-        for (int i = 0; i < rewardPercentage.Length; i++)
-        {
-            rewardPercentage[i] = rewardPercentage[i] * DEGREASE_REWARD_PERCENTAGE;
-            rewardPercentage[i] = Mathf.Round(rewardPercentage[i]);
-        }
-
-        if (!isInited)
         {
             isInited = true;
+            for (int i = 0; i < rewardPercentage.Length; i++)
+            {
+                rewardPercentage[i] = rewardPercentage[i] * DEGREASE_REWARD_PERCENTAGE;
+                rewardPercentage[i] = Mathf.Round(rewardPercentage[i]);
+            }
             //Init and Sync Time always
             AsynDateTime.Instance.AsynInternetTime();
             mFirebaseTour.init(FIREBASE_URL);

@@ -1,9 +1,9 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// End-of-level offer: watching a video adds the level's gold once more, doubling it.
+/// End-of-level offer: its video button's ButtonController (DoubleGold) plays a video that adds the
+/// level's gold once more, doubling it; the offer closes with either button.
 /// </summary>
 public class UIDoubleGold : MonoBehaviour
 {
@@ -12,7 +12,7 @@ public class UIDoubleGold : MonoBehaviour
 
     void Start()
     {
-        btnVideo.onClick.AddListener(ClickVideo);
+        btnVideo.onClick.AddListener(ClickClose);
         btnClose.onClick.AddListener(ClickClose);
     }
 
@@ -28,34 +28,9 @@ public class UIDoubleGold : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    void ClickVideo()
-    {
-        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        // The ad manager runs the reward once the video has been watched.
-        if (ItemManager.typeAds == ItemManager.TypeAds.IRONSOURCE)
-        {
-            Singleton<IronSourceManager>.Instance.AddAction(DoubleGoldDone());
-            Singleton<IronSourceManager>.Instance.ShowVideoAds();
-        }
-        else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
-        {
-            Singleton<AdmobManager>.Instance.AddAction(DoubleGoldDone());
-            Singleton<AdmobManager>.Instance.ShowVideo();
-        }
-    }
-
     void ClickClose()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        gameObject.SetActive(false);
-    }
-
-    IEnumerator DoubleGoldDone()
-    {
-        yield return new WaitForSeconds(0f);
-        Singleton<AnalysticManager>.Instance.VideoWatching("DoubleGold");
-        Singleton<GoldInapp>.Instance.UpdateGold(GameManager.goldMake, CollectGold.DoubleGold);
-        Singleton<GoldDoubleView>.Instance.RunDouble();
         gameObject.SetActive(false);
     }
 }

@@ -15,33 +15,14 @@ public static class Util
         return list.ToArray();
     }
 
-    /// <summary>
-    /// A missing key or a null value gives an empty string.
-    /// </summary>
     public static string TryGetDictString(Dictionary<string, object> dict, string key)
     {
-        object obj = null;
-        dict.TryGetValue(key, out obj);
-        if (obj != null)
-        {
-            return obj.ToString();
-        }
-        return string.Empty;
+        return TourUtil.TryGetDictString(dict, key);
     }
 
-    /// <summary>
-    /// A missing key or a value that is not a whole number gives 0.
-    /// </summary>
     public static int TryGetDictInt(Dictionary<string, object> dict, string key)
     {
-        object obj = null;
-        dict.TryGetValue(key, out obj);
-        int re = 0;
-        if (obj != null)
-        {
-            int.TryParse(obj.ToString(), out re);
-        }
-        return re;
+        return TourUtil.TryGetDictInt(dict, key);
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
-// Stand-in for the AdUnion SDK's AdUnionPlugin.Adunion4Unity and AdPayCallback: the banner keeps
-// a shown flag; Pay goes to the billing stand-in (UnityEngine.Purchasing.StoreStandIn), which
+// Stand-in for the AdUnion SDK's AdUnionPlugin.Adunion4Unity and AdPayCallback: closing the banner
+// is logged; Pay goes to the billing stand-in (UnityEngine.Purchasing.StoreStandIn), which
 // declines it unless a test approved it. A paid order calls the callback set on AdPayCallback on
 // the next frame.
 using System;
@@ -11,7 +11,6 @@ namespace AdUnionPlugin
     public class Adunion4Unity
     {
         static readonly Adunion4Unity instance = new Adunion4Unity();
-        bool bannerShown;
 
         public static Adunion4Unity Instance
         {
@@ -20,7 +19,6 @@ namespace AdUnionPlugin
 
         public void CloseBanner()
         {
-            bannerShown = false;
             Debug.Log("Adunion: banner closed");
         }
 

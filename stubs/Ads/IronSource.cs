@@ -65,7 +65,7 @@ public class IronSource
         IronSourceEvents.InterstitialShown();
     }
 
-    // For the other half of IronSourceManager (ShowVideoAds), which is not in src yet.
+    // For IronSourceManager.ShowVideoAds.
     public bool isRewardedVideoAvailable()
     {
         return true;

@@ -52,11 +52,6 @@ namespace Firebase.RemoteConfig
             get { return text == "" ? 0 : (long)double.Parse(text, CultureInfo.InvariantCulture); }
         }
 
-        public double DoubleValue
-        {
-            get { return text == "" ? 0 : double.Parse(text, CultureInfo.InvariantCulture); }
-        }
-
         public bool BooleanValue
         {
             get

@@ -18,49 +18,23 @@ public static class PhotonNetwork
     /// <summary>Receives the events raised in the room that reach the local client.</summary>
     public static EventCallback OnEventCall;
     public static bool autoJoinLobby = true;
-    public static bool automaticallySyncScene;
-    public static int sendRate = 20;
     /// <summary>While false, answers and events wait in the queue.</summary>
     public static bool isMessageQueueRunning = true;
 
     static State state;
-    static bool offline;
     static Room current;
     static readonly List<Room> rooms = new List<Room>();
     static readonly PhotonPlayer localPlayer = new PhotonPlayer(true, string.Empty);
     static readonly System.Random idSource = new System.Random(1);
 
-    public static bool offlineMode
-    {
-        get { return offline; }
-        set
-        {
-            if (value == offline) return;
-            if (value && state != State.Disconnected)
-            {
-                Debug.LogError("Can't start OFFLINE mode while connected.");
-                return;
-            }
-            if (current != null) ExitRoom();
-            offline = value;
-            state = value ? State.ConnectedToMaster : State.Disconnected;
-            if (value) PhotonCallbacks.Post(() => PhotonCallbacks.Send("OnConnectedToMaster"));
-        }
-    }
-
     public static bool connected
     {
-        get { return offline || (state != State.Disconnected && state != State.Connecting); }
+        get { return state != State.Disconnected && state != State.Connecting; }
     }
 
     public static bool connectedAndReady
     {
         get { return state == State.ConnectedToMaster || state == State.JoinedLobby || state == State.Joined; }
-    }
-
-    public static bool insideLobby
-    {
-        get { return state == State.JoinedLobby; }
     }
 
     public static bool inRoom
@@ -90,18 +64,7 @@ public static class PhotonNetwork
 
     public static bool isMasterClient
     {
-        get { return offline || (current != null && localPlayer.IsMasterClient); }
-    }
-
-    public static PhotonPlayer masterClient
-    {
-        get { return current == null ? null : current.Master; }
-    }
-
-    public static string playerName
-    {
-        get { return localPlayer.NickName; }
-        set { localPlayer.NickName = value; }
+        get { return current != null && localPlayer.IsMasterClient; }
     }
 
     /// <summary>Server time in seconds, the same for every client of this process.</summary>
@@ -110,15 +73,9 @@ public static class PhotonNetwork
         get { return Time.realtimeSinceStartup; }
     }
 
-    /// <summary>The round trip to the in-process server: answers come one frame later.</summary>
-    public static int GetPing()
-    {
-        return connected ? (int)Math.Round(Time.FrameSeconds * 1000f) : 0;
-    }
-
     public static bool ConnectUsingSettings(string gameVersion)
     {
-        if (offline || state != State.Disconnected)
+        if (state != State.Disconnected)
         {
             Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while in state 'Disconnected'. Current state: " + state);
             return false;
@@ -137,7 +94,7 @@ public static class PhotonNetwork
 
     public static bool JoinLobby()
     {
-        if (offline || (state != State.ConnectedToMaster && state != State.JoinedLobby))
+        if (state != State.ConnectedToMaster && state != State.JoinedLobby)
         {
             Debug.LogError("JoinLobby() failed. Client is not on the Master Server. State: " + state);
             return false;
@@ -164,7 +121,7 @@ public static class PhotonNetwork
         PhotonCallbacks.Post(() =>
         {
             if (state != State.Joining) return;
-            if (!offline && roomName != null && FindRoom(roomName) != null)
+            if (roomName != null && FindRoom(roomName) != null)
                 Fail(back, "OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist.");
             else
                 Enter(new Room(roomName ?? NewId(), roomOptions, typedLobby), true);
@@ -185,10 +142,7 @@ public static class PhotonNetwork
         PhotonCallbacks.Post(() =>
         {
             if (state != State.Joining) return;
-            if (offline)
-                Enter(new Room(roomName, null, null), true);
-            else
-                JoinExisting(FindRoom(roomName), back);
+            JoinExisting(FindRoom(roomName), back);
         });
         return true;
     }
@@ -206,7 +160,7 @@ public static class PhotonNetwork
         PhotonCallbacks.Post(() =>
         {
             if (state != State.Joining) return;
-            Room found = offline ? null : FindRoom(roomName);
+            Room found = FindRoom(roomName);
             if (found == null)
                 Enter(new Room(roomName, roomOptions, typedLobby), true);
             else
@@ -228,11 +182,6 @@ public static class PhotonNetwork
         PhotonCallbacks.Post(() =>
         {
             if (state != State.Joining) return;
-            if (offline)
-            {
-                Enter(new Room(NewId(), null, null), true);
-                return;
-            }
             Room found = rooms.FirstOrDefault(r => r.MatchesRandom(expected, expectedMaxPlayers, TypedLobby.Default));
             if (found == null)
                 Fail(back, "OnPhotonRandomJoinFailed", 32760, "No match found");
@@ -266,13 +215,12 @@ public static class PhotonNetwork
 
     public static void Disconnect()
     {
-        if (state == State.Disconnected && !offline) return;
+        if (state == State.Disconnected) return;
         state = State.Disconnecting;
         PhotonCallbacks.Post(() =>
         {
             if (state != State.Disconnecting) return;
             if (current != null) ExitRoom();
-            offline = false;
             state = State.Disconnected;
             PhotonCallbacks.Send("OnDisconnectedFromPhoton");
         });
@@ -346,11 +294,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static void SetPlayerCustomProperties(Hashtable customProperties)
-    {
-        localPlayer.SetCustomProperties(customProperties ?? new Hashtable());
-    }
-
     // --- the in-process server ---
 
     static bool ReadyToMatch(string operation)
@@ -362,7 +305,7 @@ public static class PhotonNetwork
 
     static void ArriveOnMaster()
     {
-        if (autoJoinLobby && !offline)
+        if (autoJoinLobby)
         {
             state = State.JoinedLobby;
             PhotonCallbacks.Send("OnJoinedLobby");
@@ -399,7 +342,7 @@ public static class PhotonNetwork
 
     static void Enter(Room r, bool created)
     {
-        if (created && !offline) rooms.Add(r);
+        if (created) rooms.Add(r);
         r.Add(localPlayer);
         current = r;
         state = State.Joined;

@@ -26,26 +26,4 @@ public static class PhotonTestPeers
         PhotonNetwork.PlayerJoined(r, p);
         return p;
     }
-
-    /// <summary>For tests only: a simulated player raises an event, as PhotonNetwork.RaiseEvent does.</summary>
-    public static void RaiseEvent(PhotonPlayer sender, byte eventCode, object content, RaiseEventOptions options)
-    {
-        if (sender == null || sender.IsLocal || sender.room == null)
-        {
-            Debug.LogError("RaiseEvent failed: the sender is not a simulated player in a room.");
-            return;
-        }
-        PhotonNetwork.Deliver(sender.room, sender, eventCode, content, options);
-    }
-
-    /// <summary>For tests only: a simulated player leaves its room (OnPhotonPlayerDisconnected).</summary>
-    public static void RemoveRemotePlayer(PhotonPlayer p)
-    {
-        if (p == null || p.IsLocal || p.room == null)
-        {
-            Debug.LogError("RemoveRemotePlayer failed: not a simulated player in a room.");
-            return;
-        }
-        PhotonNetwork.PlayerLeft(p.room, p);
-    }
 }

@@ -90,12 +90,6 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier

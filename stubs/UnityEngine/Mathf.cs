@@ -13,6 +13,11 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
+
         public static float Max(float a, float b)
         {
             return a > b ? a : b;

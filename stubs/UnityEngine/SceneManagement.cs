@@ -29,21 +29,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string sceneName;
-        internal int index;
 
         public string name
         {
             get { return sceneName; }
-        }
-
-        public int buildIndex
-        {
-            get { return index; }
-        }
-
-        public bool IsValid()
-        {
-            return sceneName != null;
         }
     }
 
@@ -52,7 +41,6 @@ namespace UnityEngine.SceneManagement
         static Scene active;
         static string pending;
         static AsyncOperation pendingOperation;
-        static int loads;
 
         public static Scene GetActiveScene()
         {
@@ -114,7 +102,7 @@ namespace UnityEngine.SceneManagement
                 return false;
             }
             EngineLoop.ClearScene();
-            active = new Scene { sceneName = sceneName, index = ++loads };
+            active = new Scene { sceneName = sceneName };
             EngineLoop.BeginBuild(false);
             build();
             EngineLoop.EndBuild(false, true);

@@ -123,11 +123,6 @@ namespace UnityEngine.Networking
             get { return isDone && networkError; }
         }
 
-        public bool isHttpError
-        {
-            get { return isDone && code >= 400; }
-        }
-
         public long responseCode
         {
             get { return isDone ? code : 0; }

@@ -32,6 +32,7 @@ public class LevelTests
         {
             string output = player.Run("wait 1", "screen", "wait 44", "screen", "tap btnHomeWin", "wait 2", "quit");
             string[] screens = output.Split("scene: ");
+            Assert.StartsWith("Level", screens[1]);
             Assert.Contains("LevelTutorial/titleWave: 1/3", screens[1]);
             Assert.Contains("NameBossView/nameBoss: Soklo Guardian", screens[2]);
             Assert.Contains("dialogWin/txtTotalGold: 1000", screens[2]);

@@ -39,6 +39,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void ADeclinedPaymentCanNotBeCompletedByAHostCommand()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome();
+            string output = player.Run("wait 1", "tap startPack1", "wait 1", "screen", "call InAppManager.OnPurchaseSuccess", "wait 1", "quit");
+            Assert.Contains(Declined, output);
+            Assert.Contains("call: InAppManager takes the store's answers", output);
+            string prefs = player.Prefs();
+            Assert.DoesNotContain("StartPack1", prefs);
+            Assert.DoesNotContain("PointVip", prefs);
+            Assert.DoesNotContain("\"Gold\"", prefs);
+        }
+    }
+
+    [Fact]
     public void OffersAfterTheDailyGiftAreDeclinedByTheBillingStandIn()
     {
         using (PlayerProcess player = new PlayerProcess())

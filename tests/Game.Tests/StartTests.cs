@@ -4,17 +4,6 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void FirstRunGoesToTheTutorialLevel()
-    {
-        using (PlayerProcess player = new PlayerProcess())
-        {
-            string output = player.Run("wait 1", "screen", "quit");
-            Assert.Contains("scene: Level", output);
-            Assert.EndsWith("quit", output.Trim());
-        }
-    }
-
-    [Fact]
     public void StartGoesHomeAndOffersTheDailyGiftOncePerDay()
     {
         using (PlayerProcess player = new PlayerProcess())

@@ -31,11 +31,6 @@ namespace Firebase.Database
             return Child(database.NextPushKey());
         }
 
-        public Task SetValueAsync(object value)
-        {
-            return Write(DataTree.FromValue(value));
-        }
-
         public Task SetRawJsonValueAsync(string jsonValue)
         {
             return Write(DataTree.Parse(jsonValue));

@@ -1,5 +1,5 @@
 // Stand-in for the Firebase SDK's Firebase.Database.Query: a read of the node at a path, ordered by
-// key, child or value, then cut to a range (StartAt/EndAt/EqualTo), then to a limit, as Firebase
+// key (the default) or child, then cut to a range (StartAt/EndAt/EqualTo), then to a limit, as Firebase
 // applies them. GetValueAsync returns an already completed task, so a ContinueWith runs on the main
 // loop.
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace Firebase.Database
 {
     public class Query
     {
-        enum Order { Key, Child, Value }
+        enum Order { Key, Child }
 
         internal readonly FirebaseDatabase database;
         internal readonly string[] path;
@@ -57,16 +57,6 @@ namespace Firebase.Database
         public Query OrderByChild(string path)
         {
             return With(Order.Child, DataTree.Split(path));
-        }
-
-        public Query OrderByKey()
-        {
-            return With(Order.Key, null);
-        }
-
-        public Query OrderByValue()
-        {
-            return With(Order.Value, new string[0]);
         }
 
         public Query StartAt(string value)
