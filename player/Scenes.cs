@@ -173,10 +173,14 @@ public static partial class Scenes
         Add<ButtonEvent>("ButtonEvent");
         Add<UIQuest>("UIQuest");
         Add<AchivementNotiController>("AchivementNotiController");
-        FaceBookLoginButton facebook = Add<FaceBookLoginButton>("FaceBookLoginButton");
+        // The Facebook panel draws over popups: HomeController hides it (its avatar) while one is open.
+        GameObject avatar = new GameObject("avatar");
+        GameObject.Find("HomeController").GetComponent<HomeController>().avatar = avatar;
+        FaceBookLoginButton facebook = Child<FaceBookLoginButton>(avatar.transform, "FaceBookLoginButton");
         facebook.gameObject.AddComponent<SpriteRenderer>();
+        facebook.gameObject.AddComponent<BoxCollider2D>();
         facebook.gameObject.AddComponent<ImageChange>().listSprite = Sprites("facebook", 2);
-        facebook.claimGold = Many<EventClickButton>(facebook, "claimGold", 4, typeof(SpriteRenderer), typeof(ImageChange));
+        facebook.claimGold = Many<EventClickButton>(facebook, "claimGold", 4, typeof(SpriteRenderer), typeof(ImageChange), typeof(BoxCollider2D));
         foreach (EventClickButton claim in facebook.claimGold) claim.GetComponent<ImageChange>().listSprite = Sprites("claimGold", 3);
         facebook.listGold = Many<ImageChange>(facebook, "listGold", 4, typeof(SpriteRenderer));
         foreach (ImageChange gold in facebook.listGold) gold.listSprite = Sprites("listGold", 2);

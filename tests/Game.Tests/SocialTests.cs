@@ -57,6 +57,28 @@ public class SocialTests
     }
 
     [Fact]
+    public void HomesFacebookPanelLogsInOnATapThenShowsTheFriendsWhenShownAgainAndPaysAMilestoneAndInvitesOnTaps()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome();
+            player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "quit");
+            // The start's login and the tap's, both cancelled without a profile.
+            Assert.Equal(2, Regex.Matches(player.Log, "Facebook: login cancelled").Count);
+            Write(player, "facebook.json", Profile);
+            // Signed in at start, after the panel read its friends; a popup hides it, the back key shows it again.
+            string output = player.Run("wait 2", "screen", "tap btnGold", "key Escape", "screen", "tap claimGold0", "tap claimGold2", "wait 1", "screen",
+                "tap FaceBookLoginButton", "wait 1", "quit");
+            string[] screens = output.Split("scene: ");
+            Assert.Contains("FaceBookLoginButton/coutFriend: 0", screens[1]);
+            Assert.Contains("FaceBookLoginButton/coutFriend: 3", screens[2]);
+            // The first login's 1000 and the first friend's 1000; ten friends are not there.
+            Assert.Contains("GoldInapp/txtGold: 2000", screens[3]);
+            Assert.Contains("Facebook: app request", player.Log);
+        }
+    }
+
+    [Fact]
     public void FriendsFromTheSignInStandInsScoresStandOnTheirLevelsAndOpenTheirProfile()
     {
         using (PlayerProcess player = new PlayerProcess())
