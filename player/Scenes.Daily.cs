@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Home's service menu, older daily gift, quest screen, shortcut buttons, gift launcher and reward claim.</summary>
+    /// <summary>Home's service menu, quest screen, shortcut buttons, gift launcher and reward claim.</summary>
     static void HomeDaily()
     {
         Canvas canvas = Object.FindObjectOfType<Canvas>();
@@ -14,13 +14,6 @@ public static partial class Scenes
         service.gameObject.AddComponent<Canvas>();
         service.gameObject.SetActive(false);
         Child<Button>(canvas, "btnService").onClick.AddPersistentListener(service, "Show");
-        // The older seven-day gift, a day's gold on each slot.
-        UIDailyGift gift = Child<UIDailyGift>(canvas, "UIDailyGift");
-        gift.gameObject.AddComponent<Canvas>();
-        gift.listChange = Many<Image>(gift, "change", 7, typeof(Animator));
-        gift.goldGift = new[] { 500, 1000, 1500, 2000, 2500, 3000, 3500 };
-        gift.gameObject.SetActive(false);
-        Child<Button>(canvas, "btnDailyGiftOld").onClick.AddPersistentListener(gift, "Show");
 
         // The quest screen, opened over Home; its button carries the quest badge.
         UIQuest quest = Object.FindObjectOfType<UIQuest>();

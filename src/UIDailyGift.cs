@@ -18,7 +18,7 @@ public class UIDailyGift : SingletonPopup<UIDailyGift>
 
 	private bool showDaily;
 
-	public int[] goldGift;
+	private int[] goldGift;
 
 	private void Start()
 	{
@@ -68,7 +68,8 @@ public class UIDailyGift : SingletonPopup<UIDailyGift>
 		// Stores the day of year of the claim so a later check can tell whether today was already
 		// claimed.
 		PlayerPrefs.SetInt("Day", DateTime.Now.DayOfYear);
-		// goldGift holds the day's gold, set on the popup.
+		// goldGift is never assigned in this class, so it must be filled before a claim is made or
+		// this line throws.
 		GoldInapp.Instance.UpdateGold(goldGift[HomeController.dayReturn], CollectGold.DailyGift);
 		if (ItemManager.vip > 0)
 		{

@@ -37,20 +37,6 @@ public class DailyTests
     }
 
     [Fact]
-    public void OlderDailyGiftPaysTheDaysGoldAndItem()
-    {
-        using (PlayerProcess player = new PlayerProcess())
-        {
-            player.SaveHome();
-            string output = player.Run("wait 1", "tap btnDailyGiftOld", "screen", "tap btnAccept", "wait 1", "screen", "quit");
-            string[] screens = output.Split("scene: ");
-            Assert.Contains("popups: UIDailyGift", screens[1]);
-            Assert.Contains("GoldInapp/txtGold: 1000", screens[2]);
-            Assert.Contains("\"NumPower\": 1", player.Prefs());
-        }
-    }
-
-    [Fact]
     public void QuestsDrawnAtTheStartAreKeptForTheDay()
     {
         using (PlayerProcess player = new PlayerProcess())
