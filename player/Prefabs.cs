@@ -49,6 +49,8 @@ public static partial class Prefabs
         manager.uiCustomItemPrefab = CustomItem();
         manager.uiBuyItemPrefab = Popup<UIDialogBuyItem>();
         manager.uiBuyItemPrefab.listSprItem = Scenes.Sprites("item", 6).ToList();
+        Scenes.Child<Button>(manager.uiBuyItemPrefab, "btnYes").onClick.AddPersistentListener(manager.uiBuyItemPrefab, "OnClickYes");
+        Scenes.Child<Button>(manager.uiBuyItemPrefab, "btnNo").onClick.AddPersistentListener(manager.uiBuyItemPrefab, "OnClickNo");
         manager.uiGiftCodePrefab = GiftCode();
         manager.uiDialogMessage = Popup<UIDialogMessage>();
         manager.uiChooseSpaceshipPrefab = Popup<UIChooseSpaceship>();
@@ -58,6 +60,9 @@ public static partial class Prefabs
         manager.uiChooseLangaguePrefab = Popup<UIChooseLanguage>();
         manager.uiChooseLangaguePrefab.listImgSelect = Scenes.Many<Transform>(manager.uiChooseLangaguePrefab, "select", 11).Select(t => t.gameObject).ToList();
         manager.uiChooseLangaguePrefab.listName = Scenes.Many<Text>(manager.uiChooseLangaguePrefab, "name", 11).ToList();
+        // A button beside each name passes its 1-based index.
+        Button[] languages = Scenes.Many<Button>(manager.uiChooseLangaguePrefab, "language", 11);
+        for (int i = 0; i < 11; i++) languages[i].onClick.AddPersistentListener(manager.uiChooseLangaguePrefab, "ClickLanguage", (i + 1).ToString());
         manager.uiHelpVipPrefab = Popup<UIDialogHelpVip>();
         manager.uiQuickPlay1vs1Prefab = Popup<UIQuickPlay1vs1>();
         manager.uiQuickPlay1vs3Prefab = Popup<UIQuickPlay1vs3>();

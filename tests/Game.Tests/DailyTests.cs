@@ -56,10 +56,11 @@ public class DailyTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"IsNewDailyQuest\":1,\"ItemQuestId1\":1,\"ItemQuestId2\":5,\"ItemQuestId3\":9,\"ItemQuestId4\":12,"
-                + "\"ItemQuestId5\":15,\"ItemQuestId6\":18,\"ItemQuestProgress5\":2,\"DTBoss\":300");
-            string output = player.Run(PlayLevel1.Concat(new[] { "wait 6", "call ItemInGamePlay.BoomClick", "wait 3", "touch 0 -4", "wait 75",
+                + "\"ItemQuestId5\":15,\"ItemQuestId6\":18,\"ItemQuestProgress5\":2,\"DTBoss\":300,\"NumBoom\":1");
+            string output = player.Run(new[] { "wait 1", "tap btnPlay", "wait 2", "tap level1", "tap btnBomb", "tap btnStart",
+                "wait 6", "touch 0 -4", "release", "tap objBoom", "touch 0 -4", "wait 78",
                 "tap btnHomeWin", "wait 3", "tap dailyTaskButton/notification", "tap btnQuest/notiQuest", "tap dailyTaskButton", "wait 2", "screen",
-                "tap quest4/btnClaim", "wait 2", "tap btnClaimStep1", "wait 2", "screen", "quit" }).ToArray());
+                "tap quest4/btnClaim", "wait 2", "tap btnClaimStep1", "wait 2", "screen", "quit" });
             // A badge that shows is found (and has nothing to tap).
             Assert.Contains("dailyTaskButton/notification has no button", output);
             Assert.Contains("btnQuest/notiQuest has no button", output);

@@ -15,8 +15,8 @@ using Xunit;
 /// </summary>
 public class EventTests
 {
-    /// <summary>Signs in once the time has come: game time runs faster than the web request's real time.</summary>
-    static readonly string[] Login = { "wait 300", "call FBManager.OnLoginClick", "wait 1" };
+    /// <summary>Home signs in at start as the profile; this waits for the time: game time runs faster than the web request's real time.</summary>
+    static readonly string[] Login = { "wait 301" };
 
     /// <summary>A web server on this machine whose every answer carries the same Date header.</summary>
     sealed class TimeServer : IDisposable
@@ -181,7 +181,7 @@ public class EventTests
         using (PlayerProcess player = new PlayerProcess())
         {
             Prepare(player, "", "", "{\"BossTurn\":{\"startHpBoss\":1000000,\"currentHpBoss\":800000,\"0\":{\"2002\":{\"idUser\":\"2002\",\"name\":\"Bo\",\"score\":5000}}}}");
-            string output = player.Run("wait 2", "call FBManager.OnLoginClick", "wait 1", "call WaitScene.LoadScene BossWorldLoopy", "wait 5", "screen", "wait 600", "screen",
+            string output = player.Run("wait 3", "call WaitScene.LoadScene BossWorldLoopy", "wait 5", "screen", "wait 600", "screen",
                 "tap btnHomeBossWorld", "wait 3", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.StartsWith("BossWorldLoopy", screens[1]);

@@ -126,12 +126,14 @@ public class LevelTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            player.SaveHome(",\"Level\":2");
-            string output = player.Run(Commands(PlayLevel2, new[] { "wait 1", "call ItemInGamePlay.InviClick", "wait 8", "screen",
-                "call ItemInGamePlay.BoomClick", "wait 1.5", "screen", "wait 6", "screen", "quit" }));
+            player.SaveHome(",\"Level\":2,\"NumBoom\":1,\"NumShield\":1");
+            // Both chosen in the loadout; their buttons show while the finger is lifted, the bomb's once the shield is over.
+            string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap level2", "tap btnBomb", "tap btnShield", "tap btnStart",
+                "wait 1", "touch 0 -4", "release", "tap objInvisiable", "touch 0 -4", "wait 8", "screen",
+                "wait 2", "release", "tap objBoom", "touch 0 -4", "wait 1.5", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.DoesNotContain("dialogSaveMe", screens[1]);
-            Assert.Contains("Level2(Clone)/titleWave: 2/7", screens[3]);
+            Assert.Contains("Level2(Clone)/titleWave: 2/7", screens[2]);
             Assert.Contains("\"coutBoosterUse\": 2", player.Prefs());
         }
     }

@@ -18,12 +18,12 @@ public class ShopTests
             player.SaveHome(",\"Level\":8,\"Gold\":500,\"TotalCrystal\":5");
             player.SaveDatabase("{\"ControlDatabase\":{\"isBestSale\":1},"
                 + "\"BestSaleAlien\":{\"outOfDate\":\"" + DateTime.UtcNow.AddHours(3).ToString("o") + "\",\"type\":1}}");
-            string output = player.Run("wait 1", "tap btnGold", "tap gold2000", "wait 1", "screen", "call DialogConfirm.Hide",
-                "tap btnCrystal", "tap crystal10", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
-                "tap btnFirsttime", "tap btnBuy", "wait 1", "screen", "call DialogConfirm.Hide", "tap btnClose",
-                "tap startPack1", "wait 1", "screen", "call DialogConfirm.Hide",
-                "tap btnSubscription", "tap UiSubscription(Clone)/btnBuy", "wait 1", "screen", "call DialogConfirm.Hide",
-                "tap upgradeButton", "wait 3", "tap buy3", "wait 1", "screen", "call DialogConfirm.Hide", "key Escape", "wait 3",
+            string output = player.Run("wait 1", "tap btnGold", "tap gold2000", "wait 1", "screen", "tap btnNo",
+                "tap btnCrystal", "tap crystal10", "wait 1", "screen", "tap btnNo", "tap btnClose",
+                "tap btnFirsttime", "tap btnBuy", "wait 1", "screen", "tap btnNo", "tap btnClose",
+                "tap startPack1", "wait 1", "screen", "tap btnNo",
+                "tap btnSubscription", "tap UiSubscription(Clone)/btnBuy", "wait 1", "screen", "tap btnNo",
+                "tap upgradeButton", "wait 3", "tap buy3", "wait 1", "screen", "tap btnNo", "key Escape", "wait 3",
                 "tap btnBestSale", "tap bestSale1/btnBuy", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Equal(8, screens.Length);
@@ -44,7 +44,7 @@ public class ShopTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.Save("{\"firstTutorialPass\":1,\"Level\":1}");
-            string startPack = player.Run("wait 2", "call UIDailyGiftNew.ClickGetDailyGift 0", "wait 2", "screen",
+            string startPack = player.Run("wait 2", "tap day0", "wait 2", "screen",
                 "tap UIRecommendStartpack(Clone)/btnBuy", "wait 1", "screen", "quit");
             Assert.Contains("popups: UIRecommendStartpack(Clone)\n", startPack);
             Assert.Contains("popups: DialogConfirm(Clone), UIRecommendStartpack(Clone)\n", startPack);
@@ -53,7 +53,7 @@ public class ShopTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.Save("{\"firstTutorialPass\":1,\"Level\":1,\"Pass3Days\":1}");
-            string sale = player.Run("wait 2", "call UIDailyGiftNew.ClickGetDailyGift 0", "wait 2", "screen", "tap btnBuy", "wait 1", "screen", "quit");
+            string sale = player.Run("wait 2", "tap day0", "wait 2", "screen", "tap btnBuy", "wait 1", "screen", "quit");
             Assert.Contains("popups: DialogSaleItem(Clone)\n", sale);
             Assert.Contains("popups: DialogConfirm(Clone)\n", sale);
             Assert.Contains(Declined, sale);
@@ -81,7 +81,7 @@ public class ShopTests
             Host.Run("tap startPack1");
             Host.Run("wait 1");
             Assert.Contains("txtContent: You got 1 VIP points!", Host.Screen());
-            Host.Run("call DialogConfirm.Hide");
+            Host.Run("tap btnNo");
             Host.Run("tap btnGold");
             Host.Run("tap tab1");
             StoreStandIn.ApproveNextPurchase();
@@ -95,7 +95,7 @@ public class ShopTests
             Assert.Equal(1, PlayerPrefs.GetInt("SpaceShipNew9"));
             Assert.Equal(51, PlayerPrefs.GetInt("PointVip"));
             Assert.Equal(5, PlayerPrefs.GetInt("Vip"));
-            Host.Run("call DialogConfirm.Hide");
+            Host.Run("tap btnNo");
             Host.Run("tap pack22");
             Host.Run("wait 1");
             Assert.Contains(Declined, Host.Screen());
@@ -129,7 +129,7 @@ public class ShopTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(",\"TotalCrystal\":12");
-            string output = player.Run("wait 1", "tap btnLuckySpin", "tap convert10", "screen", "call DialogConfirm.Hide",
+            string output = player.Run("wait 1", "tap btnLuckySpin", "tap convert10", "screen", "tap btnNo",
                 "tap convert10", "tap btnYes", "tap convert5", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("Warning: Pirate King is not unlocked! Exchange?", screens[1]);

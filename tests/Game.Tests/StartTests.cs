@@ -20,7 +20,7 @@ public class StartTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.Save("{\"firstTutorialPass\":1,\"Level\":1}");
-            string output = player.Run("wait 2", "screen", "call UIDailyGiftNew.ClickGetDailyGift 0", "wait 2", "quit");
+            string output = player.Run("wait 2", "screen", "tap day0", "wait 2", "quit");
             Assert.Contains("scene: Home", output);
             Assert.Contains("popups: UIDailyGiftNew(Clone)", output);
             Assert.Contains("\"Gold\": 1000", player.Prefs());
@@ -36,7 +36,7 @@ public class StartTests
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome();
-            string output = player.Run("wait 1", "tap btnSetting", "tap btnLanguage", "call UIChooseLanguage.ClickLanguage 10", "screen", "quit");
+            string output = player.Run("wait 1", "tap btnSetting", "tap btnLanguage", "tap language9", "screen", "quit");
             Assert.Contains("UISetting/txtLanguage: Deutsch", output);
             Assert.Contains("\"Language\": 9", player.Prefs());
             Assert.Contains("UISetting/txtLanguage: Deutsch", player.Run("wait 1", "tap btnSetting", "screen", "quit"));
@@ -94,14 +94,30 @@ public class StartTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            player.SaveHome(",\"Gold\":1500");
+            player.SaveHome();
             string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap level2", "screen",
-                "tap level1", "tap btnNext", "tap btnStart", "key Escape", "screen", "call DialogConfirm.Hide",
-                "tap btnBack", "tap btnBullet", "call UIDialogBuyItem.OnClickYes", "tap btnStart", "wait 3", "screen", "quit");
+                "tap level1", "tap btnNext", "tap btnStart", "key Escape", "screen", "tap btnNo",
+                "tap btnBack", "tap btnStart", "wait 3", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("popups: \n", screens[1]);
             Assert.Contains("Pass Medium mode first.", screens[2]);
             Assert.StartsWith("Level", screens[3]);
+        }
+    }
+
+    [Fact]
+    public void TheLoadoutsBuyDialogKeepsTheGoldOnNoAndOnYesTakesItForABoosterThatPowersUpTheShip()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Gold\":1500");
+            string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap level1", "tap btnBullet", "tap btnNo", "screen",
+                "tap btnBullet", "tap btnYes", "tap btnStart", "wait 12", "screen", "quit");
+            string[] screens = output.Split("scene: ");
+            Assert.Contains("popups: UICustomItem(Clone)\n", screens[1]);
+            Assert.Contains("GoldInapp/txtGold: 1500", screens[1]);
+            // The first enemy shot down drops the booster's power-up.
+            Assert.Contains("PowerController/mesh: 2", screens[2]);
             Assert.Contains("\"Gold\": 500", player.Prefs());
         }
     }
