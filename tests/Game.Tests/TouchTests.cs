@@ -58,4 +58,21 @@ public class TouchTests
             Assert.Contains("finger at 9 -2, ship at (2.8,", output);
         }
     }
+
+    [Fact]
+    public void AFingerWhilePausedOrDeadLeavesTheShipAndTheTimeAloneAndLaterMovesItByItsNewTravelOnly()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":2");
+            string output = player.Run(Then("touch 0 -4", "tap btnPause", "touch 2 -4", "wait 6", "screen", "tap btnResume", "touch 2 -3",
+                "wait 6", "release", "tap btnRelifeVideo", "wait 1", "touch -2 -4", "tap btnResume", "wait 1", "touch -2 -3", "quit"));
+            Assert.Contains("finger at 2 -4, ship at (0.0, -4.0, 0.0)", output);
+            Assert.Contains("popups: UIPause(Clone)", output);
+            Assert.DoesNotContain("dialogSaveMe", output);
+            Assert.Contains("finger at 2 -3, ship at (0.0, -3.0, 0.0)", output);
+            // Put down while the ship was dead, the finger moves the revived ship by its travel since.
+            Assert.Contains("finger at -2 -3, ship at (0.0, -3.0, 0.0)", output);
+        }
+    }
 }
