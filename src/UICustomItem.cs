@@ -113,7 +113,14 @@ public class UICustomItem : SingletonPopup<UICustomItem>
         imgSpace = btnSpaceship.GetComponent<Image>();
         UpdateValueItem();
         CheckRecommentItem();
+    }
 
+    /// <summary>
+    /// The level picked now: its title, the stars counted and the difficulty it opens on. The popup
+    /// is kept and shown again, so each Show sets them.
+    /// </summary>
+    void ShowLevel()
+    {
         txtLevelCampaign.text = LocalizationManager.Instance.GetLocalizedValue
                 (LocalizationKey.title_level_with_value, GameManager.levelScene);
         // Total stars are the sum of the stored per-level values from level 1 up to the highest
@@ -240,6 +247,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                 ClickStart(false);
             });
         }
+        ShowLevel();
         Show(true, false, false);
     }
 
@@ -459,7 +467,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                     }
                 });
         }
-        ItemManager.Instance.UpdateNumPower();
+        ItemManager.Instance.UpdateNumPower(false);
         txtBullet.text = string.Format("x{0}", ItemManager.numPower);
     }
 
@@ -507,7 +515,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                      }
                  });
         }
-        ItemManager.Instance.UpdateNumSuper();
+        ItemManager.Instance.UpdateNumSuper(false);
         if (ItemManager.vip > 8)
             txtSuper.text = LocalizationManager.Instance.GetLocalizedValue("title_unlimit");
         else
@@ -556,7 +564,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                     }
                 });
         }
-        ItemManager.Instance.UpdateNumLife();
+        ItemManager.Instance.UpdateNumLife(false);
         if (ItemManager.vip > 9)
             txtHealth.text = LocalizationManager.Instance.GetLocalizedValue("title_unlimit");
         else
@@ -606,7 +614,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                     }
                 });
         }
-        ItemManager.Instance.UpdateNumBoom();
+        ItemManager.Instance.UpdateNumBoom(false);
         if (ItemManager.vip > 6)
             txtBomb.text = LocalizationManager.Instance.GetLocalizedValue("title_unlimit");
         else
@@ -656,7 +664,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                     }
                 });
         }
-        ItemManager.Instance.UpdateNumShield();
+        ItemManager.Instance.UpdateNumShield(false);
         if (ItemManager.vip > 7)
             txtShield.text = LocalizationManager.Instance.GetLocalizedValue("title_unlimit");
         else
@@ -695,31 +703,31 @@ public class UICustomItem : SingletonPopup<UICustomItem>
                 {
                     ItemManager.life = false;
                     ItemManager.numLife++;
-                    ItemManager.Instance.UpdateNumLife();
+                    ItemManager.Instance.UpdateNumLife(false);
                 }
                 if (ItemManager.powerUp)
                 {
                     ItemManager.powerUp = false;
                     ItemManager.numPower++;
-                    ItemManager.Instance.UpdateNumPower();
+                    ItemManager.Instance.UpdateNumPower(false);
                 }
                 if (ItemManager.superPower)
                 {
                     ItemManager.superPower = false;
                     ItemManager.numSuper++;
-                    ItemManager.Instance.UpdateNumSuper();
+                    ItemManager.Instance.UpdateNumSuper(false);
                 }
                 if (ItemManager.activeBoom)
                 {
                     ItemManager.activeBoom = false;
                     ItemManager.numBoom++;
-                    ItemManager.Instance.UpdateNumBoom();
+                    ItemManager.Instance.UpdateNumBoom(false);
                 }
                 if (ItemManager.activeInvi)
                 {
                     ItemManager.activeInvi = false;
                     ItemManager.numShield++;
-                    ItemManager.Instance.UpdateNumShield();
+                    ItemManager.Instance.UpdateNumShield(false);
                 }
                 WaitScene.Instance.LoadScene("Home");
             });
@@ -734,31 +742,31 @@ public class UICustomItem : SingletonPopup<UICustomItem>
             {
                 ItemManager.life = false;
                 ItemManager.numLife++;
-                ItemManager.Instance.UpdateNumLife();
+                ItemManager.Instance.UpdateNumLife(false);
             }
             if (ItemManager.powerUp)
             {
                 ItemManager.powerUp = false;
                 ItemManager.numPower++;
-                ItemManager.Instance.UpdateNumPower();
+                ItemManager.Instance.UpdateNumPower(false);
             }
             if (ItemManager.superPower)
             {
                 ItemManager.superPower = false;
                 ItemManager.numSuper++;
-                ItemManager.Instance.UpdateNumSuper();
+                ItemManager.Instance.UpdateNumSuper(false);
             }
             if (ItemManager.activeBoom)
             {
                 ItemManager.activeBoom = false;
                 ItemManager.numBoom++;
-                ItemManager.Instance.UpdateNumBoom();
+                ItemManager.Instance.UpdateNumBoom(false);
             }
             if (ItemManager.activeInvi)
             {
                 ItemManager.activeInvi = false;
                 ItemManager.numShield++;
-                ItemManager.Instance.UpdateNumShield();
+                ItemManager.Instance.UpdateNumShield(false);
             }
             Hide();
         }

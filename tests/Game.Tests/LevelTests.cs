@@ -214,4 +214,32 @@ public class LevelTests
             Assert.Contains("dialogSaveMe/txtCountdown", screens[2]);
         }
     }
+
+    [Fact]
+    public void TheLoadoutShownAgainIsForTheLevelPickedNow()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":3,\"PassCampaign2\":1");
+            string output = player.Run("wait 1", "tap btnPlay", "wait 2", "tap level2", "tap btnClose", "wait 1", "tap level3", "screen",
+                "tap btnStart", "wait 3", "screen", "quit");
+            string[] screens = output.Split("scene: ");
+            Assert.Contains("txtLevelCampaign: Level 3", screens[1]);
+            Assert.StartsWith("Level", screens[2]);
+            Assert.Contains("LevelChontroller/mesh: 3", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void ABombChosenInTheLoadoutAndUsedIsGoneFromTheSave()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":2,\"NumBoom\":1");
+            string output = player.Run(Commands(PlayLevel2.Take(4), new[] { "tap btnBomb", "tap btnStart", "wait 1", "touch 0 -4", "release",
+                "tap objBoom", "quit" }));
+            Assert.Contains("tapped button objBoom", output);
+            Assert.Contains("\"NumBoom\": 0", player.Prefs());
+        }
+    }
 }
