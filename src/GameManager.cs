@@ -101,6 +101,7 @@ public class GameManager : PvPGameMonoBehaviour
 			GameObject original = (GameObject)Resources.Load("DataBossCampaign/LevelBoss" + GameManager.levelScene + "-" + GameManager.difficultLevelBoss);
 			Object.Instantiate<GameObject>(original, Vector3.zero, Quaternion.identity);
 			Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.BossMode);
+			DailyQuestManager.UpdateData(1, TypeDailyQuest.BOSS, 5);
 		}
 		else if (!this.endless)
 		{
@@ -637,6 +638,9 @@ public class GameManager : PvPGameMonoBehaviour
 				{
 					PlayerPrefs.SetInt("StarBoss" + GameManager.levelScene, GameManager.difficultLevelBoss);
 				}
+				DailyQuestManager.UpdateData(1, TypeDailyQuest.BOSS, 6);
+				DailyQuestManager.UpdateData(GameManager.difficultLevelBoss > 1 ? 1 : 0, TypeDailyQuest.BOSS, 7);
+				DailyQuestManager.UpdateData(GameManager.goldMake, TypeDailyQuest.BOSS, 8);
 			}
 			this.uiGameplayController.dialogWin.SetActive(true);
 		}
@@ -741,6 +745,8 @@ public class GameManager : PvPGameMonoBehaviour
 				}
 				base.StartCoroutine(this.ShowGold(GameManager.goldMake));
 				AchivermentManager.timesPlayEndless++;
+				DailyQuestManager.UpdateData(1, TypeDailyQuest.ENDLESS, 9);
+				DailyQuestManager.UpdateData(LevelManager.Instance.GetWave(), TypeDailyQuest.ENDLESS, 10);
 				if (AchivermentManager.maxWavePassEndless < LevelManager.Instance.GetWave())
 				{
 					AchivermentManager.maxWavePassEndless = LevelManager.Instance.GetWave();

@@ -204,4 +204,21 @@ public class DailyTests
             Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/dev?id=0000000000000000000", player.Log);
         }
     }
+
+    [Fact]
+    public void ABossModeWinAndAnEndlessRunAdvanceTheDaysBossAndEndlessQuests()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            // The day's boss quest is 6 (defeat bosses), its endless quest 10 (reach a wave).
+            player.SaveHome(",\"Level\":5,\"LevelBoss\":4,\"LevelBossSee\":4,\"IsNewDailyQuest\":1,\"ItemQuestId1\":1,\"ItemQuestId2\":6,"
+                + "\"ItemQuestId3\":10,\"ItemQuestId4\":12,\"ItemQuestId5\":15,\"ItemQuestId6\":18");
+            player.Run("wait 1", "tap btnPlay", "wait 2", "tap btnBoss", "tap btnEasy", "wait 40", "tap btnHomeWin", "wait 2",
+                "tap btnPlay", "wait 2", "tap btnEndless", "tap btnPlayEndless", "tap btnStart", "wait 120", "quit");
+            string prefs = player.Prefs();
+            Assert.Contains("\"ItemQuestProgress2\": 1", prefs);
+            string wave = System.Text.RegularExpressions.Regex.Match(prefs, "\"HighWave\": (\\d+)").Groups[1].Value;
+            Assert.Contains("\"ItemQuestProgress3\": " + wave, prefs);
+        }
+    }
 }
