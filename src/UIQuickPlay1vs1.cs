@@ -18,11 +18,14 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
     }
 
     /// <summary>
-    /// Listeners are added on every call and never removed here, so each later call stacks another
-    /// handler on every button.
+    /// The listeners of the last call are removed first, so each button runs only the mode shown now.
     /// </summary>
     public void Show(bool isCreate)
     {
+        btnGold1000.onClick.RemoveAllListeners();
+        btnGold3000.onClick.RemoveAllListeners();
+        btnGold5000.onClick.RemoveAllListeners();
+        btnCrystal5.onClick.RemoveAllListeners();
        if(!isCreate)
         {
             btnGold1000.onClick.AddListener(() => { ClickGoldQuickPlay(1000, 1); });

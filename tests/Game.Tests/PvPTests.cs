@@ -17,12 +17,13 @@ public class PvPTests
     }
 
     [Fact]
-    public void CodeRoomWithNoOneElseOnTheServerTimesOutAfterFiveMinutesBackToTheLobbyAndTheStakeIsNeverTaken()
+    public void CodeRoomOpenedAfterQuickPlayWithNoOneElseOnTheServerTimesOutAfterFiveMinutesBackToTheLobbyAndTheStakeIsNeverTaken()
     {
         using (PlayerProcess player = new PlayerProcess())
         {
             player.SaveHome(Pilot);
-            string output = player.Run(InLobby("tap btnCreate1vs1", "tap btnGold1000", "wait 3", "screen", "wait 298", "screen", "quit"));
+            string output = player.Run(InLobby("tap btnQuickMatch1vs1", "tap btnClose", "tap btnCreate1vs1", "tap btnGold1000", "wait 3", "screen", "wait 298", "screen", "quit"));
+            Assert.DoesNotContain("Joining Random Room", player.Log);
             string[] screens = output.Split("scene: ");
             Assert.StartsWith("FindMatchMulti", screens[1]);
             Assert.Matches(@"RoomManager/roomCode: 1\d{5}\n", screens[1]);
