@@ -59,12 +59,12 @@ public static partial class Scenes
         ui.endless = true;
         Object.FindObjectOfType<LevelChontroller>().endless = true;
         // The result: time and gold at once, then the high wave, the endless board (a row per
-        // entry read, up to 10) and the home and replay buttons.
+        // entry read, up to 30) and the home and replay buttons.
         UIEndgameController result = Child<UIEndgameController>(ui, "dialogEndless");
         Child<RollNumber>(result, "txtHighWave").highWave = true;
         result.ui = Child<Transform>(result, "ui").gameObject;
         ControllerEndLess board = Child<ControllerEndLess>(result.ui.transform, "ControllerEndLess");
-        Endless[] rows = Many<Endless>(board, "row", 10);
+        Endless[] rows = Many<Endless>(board, "row", 30);
         board.listUser = rows.Select(row => row.gameObject).ToArray();
         for (int i = 0; i < rows.Length; i++)
         {

@@ -396,7 +396,7 @@ public bool loadSuccsess;
     }
     public void GetTopEvent()
     {
-        mDatabaseRef.Child("Event").OrderByChild("a").LimitToFirst(10).GetValueAsync().ContinueWith(task =>
+        mDatabaseRef.Child("Event").OrderByChild("a").LimitToLast(10).GetValueAsync().ContinueWith(task =>
         {
 
             if (task.IsFaulted)
@@ -828,7 +828,7 @@ public bool loadSuccsess;
     }
     public void GetTop30EndLess()
     {
-        mDatabaseRef.Child("EndLess").OrderByChild("score").LimitToFirst(30).GetValueAsync().ContinueWith(task =>
+        mDatabaseRef.Child("EndLess").OrderByChild("score").LimitToLast(30).GetValueAsync().ContinueWith(task =>
         {
             if (task.IsFaulted)
             {

@@ -61,6 +61,22 @@ public class EndlessBossTests
     }
 
     [Fact]
+    public void EndlessBoardOf35RowsShowsTheBestThirtyBestFirst()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            player.SaveHome(",\"Level\":5");
+            player.SaveDatabase("{\"EndLess\":{" + string.Join(",", Enumerable.Range(4, 35).Select(i =>
+                "\"p" + i + "\":{\"id\":\"p" + i + "\",\"name\":\"P" + i + "\",\"score\":" + i + ",\"hightWave\":" + i + ",\"Second\":90,\"idCountry\":\"us\"}")) + "}}");
+            string output = player.Run(PlayEndless.Concat(new[] { "wait 45", "screen", "quit" }).ToArray());
+            Assert.Contains("dialogEndless/txtHighWave/mesh: 3", output);
+            Assert.Contains("row0/name: P38", output);
+            Assert.Contains("row29/name: P9", output);
+            Assert.DoesNotContain("row30/", output);
+        }
+    }
+
+    [Fact]
     public void EndlessIsLockedBeforeLevel4AndAMilestoneChestIsClaimedOnceItsWaveIsReached()
     {
         using (PlayerProcess player = new PlayerProcess())

@@ -92,8 +92,9 @@ public class EventTests
         using (TimeServer time = new TimeServer())
         using (PlayerProcess player = new PlayerProcess())
         {
-            // The event started a day ago; two other players are on its board.
+            // The event started a day ago; twelve other players are on its board, more than it reads.
             Prepare(player, time.Url, "", "{" + Start(2024, 6, 4) + ",\"Event\":{"
+                + string.Concat(Enumerable.Range(1, 10).Select(i => "\"40" + i + "\":{\"a\":" + i * 10 + ",\"b\":\"P\",\"c\":\"40" + i + "\",\"d\":1,\"e\":" + i * 10 + "},"))
                 + "\"2002\":{\"a\":150,\"b\":\"Cy\",\"c\":\"2002\",\"d\":2,\"e\":150},"
                 + "\"3003\":{\"a\":900,\"b\":\"Bo\",\"c\":\"3003\",\"d\":4,\"e\":900}}}");
             string output = player.Run(Commands(Login, new[] { "screen", "tap btnEvent", "wait 2", "tap btnPlay", "wait 150", "screen",
@@ -110,6 +111,9 @@ public class EventTests
             Assert.Contains("tap: tile2's collider is off", output);
             Assert.Contains("Manager/framecoin: 0", screens[4]);
             Assert.Contains("Leadboard/top0/Acoin: 900", screens[4]);
+            // The board reads the best ten.
+            Assert.Contains("Leadboard/top9/Acoin: 30", screens[4]);
+            Assert.DoesNotContain("Leadboard/top10/", screens[4]);
             Assert.Contains("Leadboard/user/Name: AnnLee", screens[4]);
             Assert.Contains("Leadboard/user/Level: 2", screens[4]);
             // Tile 1 gives 1000 gold and a power booster for its 300 coins.
