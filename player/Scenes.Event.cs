@@ -48,7 +48,8 @@ public static partial class Scenes
         manager.Title = Child<Text>(gift, "Title");
         manager.GiftCoin = Child<Text>(gift, "GiftCoin");
         manager.GifCrystal = Child<Text>(gift, "GifCrystal");
-        Child<Button>(gift, "btnClaim").onClick.AddPersistentListener(manager, "ClamGiveEvent");
+        // The claim sits with the amounts: shown only while a gift waits.
+        Child<Button>(manager.GiftCoin, "btnClaim").onClick.AddPersistentListener(manager, "ClamGiveEvent");
         manager.topeventMain = Enumerable.Range(0, 3).Select(i => TopEventRow(main, "topMain" + i, i, false)).ToArray();
 
         // Ten tiles, each bought once for its price in event coins.

@@ -513,6 +513,7 @@ public bool loadSuccsess;
         childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + GAMESTATE.user_id] = JsonUtility.ToJson(ck);
 
         mDatabaseRef.UpdateChildrenAsync(childUpdates);
+        mDatabaseRef.Child("ID").Child(GAMESTATE.user_id).SetRawJsonValueAsync(JsonUtility.ToJson(new Check(GAMESTATE.user_id)));
         string up = PlayerPrefs.GetInt("DoubleCoin", 0).ToString();
         string us = PlayerPrefs.GetInt("GiveGiftCoin", 0).ToString();
         FirebaseAnalytics.LogEvent("DoubleCoin", up, us);

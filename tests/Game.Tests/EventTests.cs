@@ -133,14 +133,15 @@ public class EventTests
     }
 
     [Fact]
-    public void AfterTheEventTheClosingGiftFromTheDatabaseIsClaimedOnce()
+    public void AfterTheEventTheClosingGiftFromTheDatabaseIsClaimedOnceAcrossTwoVisits()
     {
         using (TimeServer time = new TimeServer())
         using (PlayerProcess player = new PlayerProcess())
         {
             // Ten days after the start: the nine-day event is over, its gift waits for two days.
             Prepare(player, time.Url, ",\"Dcoin\":700", "{" + Start(2024, 5, 26) + ",\"Award\":{\"1001\":{\"gift\":{\"Gold\":5000,\"Crytals\":20}}}}");
-            string output = player.Run(Commands(Login, new[] { "tap btnEvent", "wait 2", "screen", "tap btnClaim", "screen", "quit" }));
+            string output = player.Run(Commands(Login, new[] { "tap btnEvent", "wait 2", "screen", "tap btnClaim", "screen",
+                "tap btnBack", "wait 2", "tap btnEvent", "wait 2", "screen", "tap btnClaim", "quit" }));
             string[] screens = output.Split("scene: ");
             Assert.Contains("GiveGift/Title: Your reward", screens[1]);
             Assert.Contains("GiveGift/GiftCoin: 5000", screens[1]);
@@ -150,6 +151,10 @@ public class EventTests
             Assert.DoesNotContain("GiveGift/GiftCoin", screens[2]);
             Assert.Contains("GoldInapp/txtGold: 6000", screens[2]);
             Assert.Contains("GoldInapp/txtCrystal: 20", screens[2]);
+            // The next visit finds the claim written where the gift check reads it.
+            Assert.Contains("GiveGift/Title: You have already received your gift.", screens[3]);
+            Assert.Contains("tap: no active object named btnClaim", output);
+            Assert.Contains("\"Gold\": 6000", player.Prefs());
             Assert.NotNull(Database(player)["DataActive"]["EventAlien"]["CheckGiveCoin"]["1001"]);
         }
     }
