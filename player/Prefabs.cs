@@ -51,6 +51,7 @@ public static partial class Prefabs
         manager.uiBuyItemPrefab.listSprItem = Scenes.Sprites("item", 6).ToList();
         manager.uiGiftCodePrefab = GiftCode();
         manager.uiDialogMessage = Popup<UIDialogMessage>();
+        manager.uiDialogMessage.btnGoPage = Hidden(manager.uiDialogMessage, "btnGoPage").AddComponent<Button>();
         manager.uiChooseSpaceshipPrefab = Popup<UIChooseSpaceship>();
         manager.uiChooseSpaceshipPrefab.btnSpaceship = Scenes.Many<Button>(manager.uiChooseSpaceshipPrefab, "btnSpaceship", 9, typeof(Image));
         manager.uiChooseSpaceshipPrefab.txtCountSpaceship = Scenes.Many<Text>(manager.uiChooseSpaceshipPrefab, "txtCountSpaceship", 9);

@@ -202,6 +202,9 @@ public class DailyTests
             Assert.Contains("Application.OpenURL: https://news.example/season", player.Log);
             Assert.Contains("Application.OpenURL: https://www.facebook.com/ExampleGamePage/", player.Log);
             Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/dev?id=0000000000000000000", player.Log);
+            // A message of type 0 has no link to open.
+            player.SaveDatabase("{\"MessageAlien\":{\"type\":0,\"Content\":\"Thanks for playing!\"}}");
+            Assert.Contains("tap: no active object named btnGoPage", player.Run("wait 3", "tap btnMessage", "tap btnGoPage", "quit"));
         }
     }
 }
