@@ -112,8 +112,8 @@ public class FBManager : SingletonGame<FBManager>
         bitData += Convert10to2(PlayerPrefs.GetInt("LimitPower" + spaceship, 0), 2);
         bitData += Convert10to2(PlayerPrefs.GetInt("Level", 1), 7);
         bitData += Convert10to2(AchivermentManager.maxWavePassEndless, 8);
-        // Combat power is stored in hundreds, so 25,499 packs as 254 and unpacks as 254.
-        bitData += Convert10to2(PlayerPrefs.GetInt("CombatPower", 0)/100, 8);
+        // Combat power is stored in thousands, so 25,499 packs as 25 and shows as 25000.
+        bitData += Convert10to2(PlayerPrefs.GetInt("CombatPower", 0)/1000, 8);
         // A leading 1 bit lands on 2^31, which overflows int and comes back negative;
         // GetScoreCallback only unpacks scores above 0.
         return Convert2to10(bitData);

@@ -70,6 +70,9 @@ public class SocialTests
             Assert.Contains("UIProfileFriend(Clone)/txtCampaign: 3", output);
             Assert.Contains("UIProfileFriend(Clone)/txtEndless: 20", output);
             Assert.Contains("UIProfileFriend(Clone)/txtCombat: 40000", output);
+            // Ada's own score packs her combat power, 30000, in thousands in its last 8 bits.
+            long score = long.Parse(Regex.Match(File.ReadAllText(Path.Combine(player.DataFolder, "facebook-scores.json")), "\"1001\": (\\d+)").Groups[1].Value);
+            Assert.Equal(30, score % 256);
         }
     }
 
