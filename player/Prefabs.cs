@@ -53,6 +53,7 @@ public static partial class Prefabs
         Scenes.Child<Button>(manager.uiBuyItemPrefab, "btnNo").onClick.AddPersistentListener(manager.uiBuyItemPrefab, "OnClickNo");
         manager.uiGiftCodePrefab = GiftCode();
         manager.uiDialogMessage = Popup<UIDialogMessage>();
+        manager.uiDialogMessage.btnGoPage = Hidden(manager.uiDialogMessage, "btnGoPage").AddComponent<Button>();
         manager.uiChooseSpaceshipPrefab = Popup<UIChooseSpaceship>();
         manager.uiChooseSpaceshipPrefab.btnSpaceship = Scenes.Many<Button>(manager.uiChooseSpaceshipPrefab, "btnSpaceship", 9, typeof(Image));
         manager.uiChooseSpaceshipPrefab.txtCountSpaceship = Scenes.Many<Text>(manager.uiChooseSpaceshipPrefab, "txtCountSpaceship", 9);

@@ -396,7 +396,7 @@ public bool loadSuccsess;
     }
     public void GetTopEvent()
     {
-        mDatabaseRef.Child("Event").OrderByChild("a").LimitToFirst(10).GetValueAsync().ContinueWith(task =>
+        mDatabaseRef.Child("Event").OrderByChild("a").LimitToLast(10).GetValueAsync().ContinueWith(task =>
         {
 
             if (task.IsFaulted)
@@ -513,6 +513,7 @@ public bool loadSuccsess;
         childUpdates["/DataActive/EventAlien/CheckGiveCoin/" + GAMESTATE.user_id] = JsonUtility.ToJson(ck);
 
         mDatabaseRef.UpdateChildrenAsync(childUpdates);
+        mDatabaseRef.Child("ID").Child(GAMESTATE.user_id).SetRawJsonValueAsync(JsonUtility.ToJson(new Check(GAMESTATE.user_id)));
         string up = PlayerPrefs.GetInt("DoubleCoin", 0).ToString();
         string us = PlayerPrefs.GetInt("GiveGiftCoin", 0).ToString();
         FirebaseAnalytics.LogEvent("DoubleCoin", up, us);
@@ -828,7 +829,7 @@ public bool loadSuccsess;
     }
     public void GetTop30EndLess()
     {
-        mDatabaseRef.Child("EndLess").OrderByChild("score").LimitToFirst(30).GetValueAsync().ContinueWith(task =>
+        mDatabaseRef.Child("EndLess").OrderByChild("score").LimitToLast(30).GetValueAsync().ContinueWith(task =>
         {
             if (task.IsFaulted)
             {
