@@ -1,8 +1,10 @@
-// Part of the prefab table (Prefabs.cs): the event levels "DataEvent/Level{n}" and the world boss.
+// Part of the prefab table (Prefabs.cs): the event levels "DataEvent/Level{n}", the world boss and
+// the boss world's board.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Prefabs
 {
@@ -49,5 +51,19 @@ public static partial class Prefabs
         move.speed = 2f;
         move.coutMove = 1.2f;
         boss.gameObject.AddComponent<BossCampain>();
+    }
+
+    /// <summary>The boss world's board: 20 rows, closed until the popup shows them, each with a name and a damage.</summary>
+    static UiLeadeboardEndLess LeadeboardEndLess()
+    {
+        UiLeadeboardEndLess board = Popup<UiLeadeboardEndLess>();
+        foreach (Transform row in Scenes.Many<Transform>(board, "row", 20))
+        {
+            Scenes.Child<Text>(row, "name");
+            Scenes.Child<Text>(row, "dame");
+            row.gameObject.SetActive(false);
+            board.listUser.Add(row.gameObject);
+        }
+        return board;
     }
 }

@@ -72,7 +72,7 @@ public static partial class Prefabs
         manager.uiDailyGiftNewPrefab = DailyGiftNew();
         manager.uiLiveOpsPrefab = LiveOps();
         manager.uiRecommendStartpack = RecommendStartpack();
-        manager.uiLeadboardEndLess = Popup<UiLeadeboardEndLess>();
+        manager.uiLeadboardEndLess = LeadeboardEndLess();
         manager.uiSubscription = Popup<UiSubscription>();
         manager.savedGamePopup = Popup<SavedGamePopup>();
         manager.aboutUsPopup = Popup<AboutUs>();

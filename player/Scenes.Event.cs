@@ -7,13 +7,17 @@ using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
-    /// <summary>Home's event buttons: EventController's button with its art, and the older collider button.</summary>
+    /// <summary>Home's event buttons: EventController's button with its art, the older collider button and the boss world's.</summary>
     static void HomeEvent()
     {
         EventController controller = Object.FindObjectOfType<EventController>();
         controller.btnEvent = Child<Button>(controller, "btnEvent");
         controller.btnEvent.gameObject.AddComponent<Image>();
         Object.FindObjectOfType<ButtonEvent>().gameObject.AddComponent<BoxCollider2D>();
+        // Beside it, the boss world's collider button and its board button.
+        ButtonBossWorld bossWorld = Add<ButtonBossWorld>("btnBossWorld");
+        bossWorld.gameObject.AddComponent<BoxCollider2D>();
+        bossWorld.btnLeaderBoard = Child<Button>(bossWorld, "btnBoardBossWorld");
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ public enum LocalizationKey
     btn_medium,
     btn_quick_play,
     msg_boss_not_discovered,
+    msg_boss_world_wait,
     msg_check_internet,
     msg_code_room_not_valid,
     msg_combat_power,

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -176,32 +177,39 @@ public class EventTests
     }
 
     [Fact]
-    public void BossWorldTurnSendsItsDamageRanksTheTotalAndKeepsTheCooldown()
+    public void BossWorldButtonWantsASignInWaitsBetweenTurnsKeepsEachTurnsRowAndTheBoardShowsTheTotal()
     {
         using (PlayerProcess player = new PlayerProcess())
         {
             Prepare(player, "", "", "{\"BossTurn\":{\"startHpBoss\":1000000,\"currentHpBoss\":800000,\"0\":{\"2002\":{\"idUser\":\"2002\",\"name\":\"Bo\",\"score\":5000}}}}");
-            string output = player.Run("wait 2", "call FBManager.OnLoginClick", "wait 1", "call WaitScene.LoadScene BossWorldLoopy", "wait 5", "screen", "wait 600", "screen",
-                "tap btnHomeBossWorld", "wait 3", "screen", "quit");
-            string[] screens = output.Split("scene: ");
-            Assert.StartsWith("BossWorldLoopy", screens[1]);
-            Assert.Contains("DameInTurn/txtTotalDame: ", screens[1]);
-            Assert.Contains("dialogOutOfTime/txtTime: 600", screens[2]);
-            int dame = int.Parse(screens[2].Split("dialogOutOfTime/txtTotalDame: ")[1].Split('\n')[0]);
-            Assert.True(dame > 0);
-            // The next turn starts at once in the same scene.
-            Assert.StartsWith("BossWorldLoopy", screens[3]);
-            Assert.DoesNotContain("dialogOutOfTime", screens[3]);
+            File.Move(Path.Combine(player.DataFolder, "facebook.json"), Path.Combine(player.DataFolder, "profile"));
+            Assert.Contains("popups: PopupLoginFB(Clone)", player.Run("wait 2", "tap btnBossWorld", "wait 1", "screen", "quit"));
+            File.Move(Path.Combine(player.DataFolder, "profile"), Path.Combine(player.DataFolder, "facebook.json"));
+            string first = player.Run("wait 2", "tap btnBossWorld", "wait 605", "screen", "quit");
+            Assert.Contains("dialogOutOfTime/txtTime: 600", first);
+            int dame1 = int.Parse(first.Split("dialogOutOfTime/txtTotalDame: ")[1].Split('\n')[0]);
+            Assert.True(dame1 > 0);
+            // The turn set the next one 30 minutes ahead: a tap now is refused.
+            string refused = player.Run("wait 2", "tap btnBossWorld", "wait 1", "screen", "quit");
+            Assert.Contains("txtContent: Your next boss world turn opens in ", refused);
+            Assert.Contains("scene: Home", refused);
+            // Half an hour later: the second turn, then the result's button starts another at once.
+            player.Save(Regex.Replace(player.Prefs(), "\"IntervalTime\": \"[-0-9]+\"", "\"IntervalTime\": \"0\""));
+            string second = player.Run("wait 2", "tap btnBossWorld", "wait 605", "screen", "tap btnHomeBossWorld", "wait 3", "screen", "quit");
+            string[] screens = second.Split("scene: ");
+            int dame2 = int.Parse(screens[1].Split("dialogOutOfTime/txtTotalDame: ")[1].Split('\n')[0]);
+            Assert.StartsWith("BossWorldLoopy", screens[2]);
+            Assert.DoesNotContain("dialogOutOfTime", screens[2]);
             JObject db = Database(player);
-            Assert.Equal(dame, (int)db["DataDame"]["10010"]["dame"]);
-            Assert.Equal(dame, (int)db["BossTurn"]["0"]["1001"]["score"]);
-            Assert.Equal(5000, (int)db["BossTurn"]["0"]["2002"]["score"]);
-            // Quitting during the second turn took the player off the boss world's active list.
+            Assert.Equal(dame1, (int)db["DataDame"]["10011"]["dame"]);
+            Assert.Equal(dame2, (int)db["DataDame"]["10012"]["dame"]);
+            // Quitting during the third turn took the player off the boss world's active list.
             Assert.Null(db["UserActive"]);
-            string prefs = player.Prefs();
-            Assert.Contains("\"DamgeInBosWolrd\": " + dame, prefs);
-            long next = long.Parse(prefs.Split("\"IntervalTime\": \"")[1].Split('"')[0]);
-            Assert.InRange((DateTime.FromBinary(next) - DateTime.Now).TotalMinutes, 29, 31);
+            string board = player.Run("wait 2", "tap btnBoardBossWorld", "wait 1", "screen", "quit");
+            Assert.Contains("row0/name: Bo", board);
+            Assert.Contains("row0/dame: 5000", board);
+            Assert.Contains("row1/name: Ann", board);
+            Assert.Contains("row1/dame: " + (dame1 + dame2), board);
         }
     }
 }
