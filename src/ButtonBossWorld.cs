@@ -5,7 +5,7 @@ using Facebook.Unity;
 
 /// <summary>
 /// Lobby boss-world button: after the wait between turns and the login check it counts the turn,
-/// fetches the world boss and opens the boss world; its board button shows the damage ranking.
+/// fetches the world boss and opens the boss world; its board button shows the players' damage totals.
 /// </summary>
 public class ButtonBossWorld : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class ButtonBossWorld : MonoBehaviour
         SoundManager.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         // UiWinBossWorld sets the next turn 30 minutes after a turn ends; until then the tap only
         // says how many minutes are left.
-        DateTime next = ReadTimestamp("IntervalTime", DateTime.MinValue);
+        DateTime next = DataTimeUtils.GetDate("IntervalTime");
         if (next > UnbiasedTime.Instance.Now())
         {
             int minutes = (int)(next - UnbiasedTime.Instance.Now()).TotalMinutes + 1;
@@ -66,15 +66,5 @@ public class ButtonBossWorld : MonoBehaviour
                 SingletonPopup<UiLeadeboardEndLess>.Instance.Show();
             }
         });
-    }
-
-    private DateTime ReadTimestamp(string key, DateTime defaultValue)
-    {
-        long temp = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
-        if (temp == 0)
-        {
-            return defaultValue;
-        }
-        return DateTime.FromBinary(temp);
     }
 }
