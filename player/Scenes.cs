@@ -147,7 +147,7 @@ public static partial class Scenes
     static void Home()
     {
         Camera();
-        Add<HomeController>("HomeController");
+        HomeController controller = Add<HomeController>("HomeController");
         Add<FBManager>("FBManager");
         ButtonHomeController home = Add<ButtonHomeController>("ButtonHomeController");
         Canvas canvas = Add<Canvas>("Canvas");
@@ -175,7 +175,7 @@ public static partial class Scenes
         Add<AchivementNotiController>("AchivementNotiController");
         // The Facebook panel draws over popups: HomeController hides it (its avatar) while one is open.
         GameObject avatar = new GameObject("avatar");
-        GameObject.Find("HomeController").GetComponent<HomeController>().avatar = avatar;
+        controller.avatar = avatar;
         FaceBookLoginButton facebook = Child<FaceBookLoginButton>(avatar.transform, "FaceBookLoginButton");
         facebook.gameObject.AddComponent<SpriteRenderer>();
         facebook.gameObject.AddComponent<BoxCollider2D>();

@@ -21,10 +21,10 @@ public class ButtonBossWorld : MonoBehaviour
         SoundManager.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         // UiWinBossWorld sets the next turn 30 minutes after a turn ends; until then the tap only
         // says how many minutes are left.
-        DateTime next = DataTimeUtils.GetDate("IntervalTime");
-        if (next > UnbiasedTime.Instance.Now())
+        TimeSpan left = DataTimeUtils.GetDate("IntervalTime") - UnbiasedTime.Instance.Now();
+        if (left > TimeSpan.Zero)
         {
-            int minutes = (int)(next - UnbiasedTime.Instance.Now()).TotalMinutes + 1;
+            int minutes = (int)left.TotalMinutes + 1;
             DialogConfirm.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_boss_world_wait, minutes, null), null, null);
             return;
         }
