@@ -33,7 +33,8 @@ public class BaseRankItem : MonoBehaviour
 
     public BaseRankItem Clone(string name)
     {
-        GameObject obj = new GameObject(name);
-        return obj.AddComponent<BaseRankItem>();
+        GameObject obj = Instantiate(gameObject);
+        obj.name = name;
+        return obj.GetComponent<BaseRankItem>();
     }
 }
