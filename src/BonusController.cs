@@ -62,11 +62,15 @@ public class BonusController : MonoBehaviour
         for (var shipIndex = 4; shipIndex <= BULLET_ITEM_INDEX; shipIndex++) //lock, 6=thunder
             if (Rentmanager._is_count_time && GAMESTATE.isPvP)
             {
-                // During a timed rent in PvP, the rented ship's slot is skipped, so that entry is
-                // left out of the list and later entries shift down by one.
+                // During a timed rent in PvP, the rented ship's slot is marked locked, so later
+                // entries keep their indexes.
                 if (shipIndex != Rentmanager.instance._current_minirent.index)
                 {
                     unlockStatus.Add(PlayerPrefs.GetInt(UpgradeWP.GetSpaceShipPrefs(shipIndex), 0));
+                }
+                else
+                {
+                    unlockStatus.Add(0);
                 }
             }
             else
