@@ -127,6 +127,7 @@ public class BulletController : MonoBehaviour
         else if (type == BULLET_SKILL10)
         {
             isSkill10 = true;
+            mRigidbody2D.gravityScale = 0;
 
             fxSkill10.SetActive(true);
 
@@ -148,6 +149,9 @@ public class BulletController : MonoBehaviour
     public void setBullet(float dmg, float sp, Transform dir = null, int type = 20, float dirMaxDelta = 15)
     {
         typeBull = type;
+        isSkill10 = false;
+        mRigidbody2D.gravityScale = 0;
+        if (fxSkill10.activeInHierarchy) fxSkill10.SetActive(false);
 
         CalculateCardDamage(ref dmg);
 
@@ -200,6 +204,9 @@ public class BulletController : MonoBehaviour
     public void setBulletRocket(float dmg, float sp, Transform dir = null, int type = 30, float dirMaxDelta = 15)
     {
         typeBull = type;
+        isSkill10 = false;
+        mRigidbody2D.gravityScale = 0;
+        if (fxSkill10.activeInHierarchy) fxSkill10.SetActive(false);
 
         int indexCard = PlayerPrefs.GetInt("CardDamage", 0);
         if (indexCard > 4) indexCard = 0;
@@ -335,6 +342,12 @@ public class BulletController : MonoBehaviour
         {
             // Despawning here does not stop the rest of this method, so the state check and the
             // split can still run in the same call.
+            for (int i = 0; i < coll.Length; i++)
+            {
+                coll[i].enabled = false;
+            }
+            mTransform.rotation = Quaternion.Euler(Vector3.zero);
+            mRigidbody2D.velocity = Vector2.zero;
             PoolUtils.Despawn(mTransform, 0);
         }
 
