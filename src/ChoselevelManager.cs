@@ -44,11 +44,13 @@ public class ChoselevelManager : MonoBehaviour
             highWaveEndless.text = PlayerPrefs.GetInt("HighWave", 0) + "";
         txtHighWaveEndless.text = PlayerPrefs.GetInt("HighWave", 0).ToString();
         #endregion
+
+        StartCoroutine(ActiveClick());
     }
 
     /// <summary>
-    /// The button handlers are hooked up only after 2 seconds, so early taps are ignored. Nothing
-    /// in this file starts this coroutine.
+    /// The button handlers are hooked up only after 2 seconds, so early taps are ignored. Start
+    /// runs this coroutine.
     /// </summary>
     IEnumerator ActiveClick()
     {
