@@ -53,7 +53,7 @@ public class CollectVip : MonoBehaviour
                 case 1:
                     Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.VIPreward);
                     // Card grants only raise the level and never lower an owned higher level.
-                    if (PlayerPrefs.GetInt("CardSheildTime", 0) != 1)
+                    if (PlayerPrefs.GetInt("CardSheildTime", 0) < 1)
                         PlayerPrefs.SetInt("CardSheildTime", 1);
                     // ShowItem takes item ids and amounts in matching order; card items are listed
                     // with an amount of 0.

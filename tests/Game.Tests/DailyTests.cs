@@ -117,6 +117,10 @@ public class DailyTests
             Assert.Contains("\"Gold\": 1000", prefs);
             Assert.Contains("\"CardSheildTime\": 1", prefs);
             Assert.Contains("\"TotalCrystal\": 0", prefs);
+            // A card already above the reward's level keeps its level.
+            player.Save(prefs.Replace("\"CollectVip1\": 2", "\"CollectVip1\": 1").Replace("\"CardSheildTime\": 1", "\"CardSheildTime\": 3"));
+            player.Run("wait 1", "tap vipButton", "wait 2", "tap vip1", "quit");
+            Assert.Contains("\"CardSheildTime\": 3", player.Prefs());
         }
     }
 
