@@ -22,6 +22,7 @@ public class ConfigDifficulCampaign : MonoBehaviour {
 		for (int i=1;i<=PlayerPrefs.GetInt("Level");i++) {
 			coutStar+= PlayerPrefs.GetInt("PassCampaign"+i,1);
 		}
+		UpdateUI();
 	}
 	void OnEnable () {
 		int levelEndless=GameManager.levelScene;
