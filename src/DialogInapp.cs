@@ -119,7 +119,7 @@ public class DialogInapp : SingletonPopup<DialogInapp>
         finalMinGold = (minGold / 100) * 100;
         finalMaxGold = (maxGold / 100) * 100;
 
-        txtContentFreeGold.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_watch_video, TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.txt_upto_gold, finalMaxGold));
+        txtContentFreeGold.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_watch_video, TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.txt_upto_gold, 400));
     }
 
     /// <summary>
