@@ -216,11 +216,11 @@ public class Enemy : MonoBehaviour
             this.randomTimeShot = tmpRandom;
         }
 
-        // This compares and writes the parameter, not the field, so the field timeLoop stays as it
-        // was assigned above.
-        if ((timeLoop + randomTimeShot) < 2f && randomTimeShot != 0)
+        // This compares and writes the fields, so the loop time plus the picked offset is at
+        // least 2 seconds.
+        if ((this.timeLoop + this.randomTimeShot) < 2f && randomTimeShot != 0)
         {
-            timeLoop = 2f - randomTimeShot;
+            this.timeLoop = 2f - this.randomTimeShot;
         }
     }
 
