@@ -40,6 +40,7 @@ public class EnemyFly : MonoBehaviour
         mTransform.DOKill();
         CancelInvoke();
         checkHit = false;
+        checkStun = false;
         this.paths = paths;
         this.delayTimeStart = delayTimeStart;
         this.loopPath = loopPath;
@@ -96,7 +97,7 @@ public class EnemyFly : MonoBehaviour
         {
             Invoke("Jump", delayJump);
         }
-        if (flyEndless > 0)
+        if (flyEndless > 0 && !jumpToChar)
         {
             Invoke("Jump", flyEndless + 1);
         }
@@ -177,7 +178,7 @@ public class EnemyFly : MonoBehaviour
         {
             checkHit = true;
         }
-        if (flyEndless > 0)
+        if (flyEndless > 0 && !jumpToChar)
         {
             Invoke("Jump", delayFlyEndless);
         }
