@@ -45,8 +45,11 @@ public class FBManager : SingletonGame<FBManager>
                     FB.LogAppEvent(AppEventName.ActivatedApp, null);
                     FB.ActivateApp();
 
-                    Debug.Log("+++ FB.IsLoggedin = ture");
-                    OnLoginClick(null);
+                    if (FB.IsLoggedIn)
+                    {
+                        Debug.Log("+++ FB.IsLoggedin = ture");
+                        OnLoginClick(null);
+                    }
                 }, null);
             }
             
@@ -114,8 +117,8 @@ public class FBManager : SingletonGame<FBManager>
         bitData += Convert10to2(AchivermentManager.maxWavePassEndless, 8);
         // Combat power is stored in thousands, so 25,499 packs as 25 and shows as 25000.
         bitData += Convert10to2(PlayerPrefs.GetInt("CombatPower", 0)/1000, 8);
-        // A leading 1 bit lands on 2^31, which overflows int and comes back negative;
-        // GetScoreCallback only unpacks scores above 0.
+        // A leading 1 bit lands on 2^31, so the packed int comes back negative;
+        // GetScoreCallback unpacks any score other than 0.
         return Convert2to10(bitData);
     }
 
@@ -169,7 +172,7 @@ public class FBManager : SingletonGame<FBManager>
             if (temp != 0)
             {
                 // Adds 2 raised to the bit's distance from the right end of the string.
-                result += (int) Mathf.Pow(2, a.Length - 1 - i);
+                result += 1 << (a.Length - 1 - i);
             }
         }
 
@@ -338,8 +341,13 @@ public class FBManager : SingletonGame<FBManager>
         Debug.Log(result.RawResult);
 
 
-        // Reads the raw reply without checking result.Error, so a failed request puts empty or
-        // missing fields into GAMESTATE.
+        // A failed request leaves GAMESTATE untouched.
+        if (result.Error != null)
+        {
+            Debug.LogError(result.Error);
+            return;
+        }
+
         JSONNode json = JSON.Parse(result.RawResult);
 
         GAMESTATE.user_id = (string) json["id"];
@@ -561,11 +569,11 @@ public class FBManager : SingletonGame<FBManager>
             Friends fr = new Friends();
             fr.name = userName;
             fr.id = userId;
-            if (la > 0)
+            if (la != 0)
             {
                 // Unpacks the 32-bit layout written by EndCode. Offsets 0, 4, 7, 9, 16 and 24
                 // match its field widths of 4, 3, 2, 7, 8 and 8.
-                var temp = Convert10to2(la, 32);
+                var temp = Convert.ToString(la, 2).PadLeft(32, '0');
                 fr.bestSpaceship = Convert2to10(temp.Substring(0, 4));
                 fr.power = Convert2to10(temp.Substring(4, 3));
                 fr.limit = Convert2to10(temp.Substring(7, 2));
@@ -575,7 +583,7 @@ public class FBManager : SingletonGame<FBManager>
             }
             else
             {
-                // A score of zero or below leaves every packed field at its default except level,
+                // A score of zero leaves every packed field at its default except level,
                 // which is set to 0.
                 fr.level = 0;
             }

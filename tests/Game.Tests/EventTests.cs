@@ -16,8 +16,8 @@ using Xunit;
 /// </summary>
 public class EventTests
 {
-    /// <summary>Home signs in at start as the profile; this waits for the time: game time runs faster than the web request's real time.</summary>
-    static readonly string[] Login = { "wait 301" };
+    /// <summary>Waits for the time (game time runs faster than the web request's real time), then signs in on Home as the profile.</summary>
+    static readonly string[] Login = { "wait 300", "tap FaceBookLoginButton", "wait 1" };
 
     /// <summary>A web server on this machine whose every answer carries the same Date header.</summary>
     sealed class TimeServer : IDisposable
@@ -167,11 +167,11 @@ public class EventTests
         using (PlayerProcess player = new PlayerProcess())
         {
             Prepare(player, time.Url, ",\"Level\":3", "{" + Start(2024, 6, 4) + "}");
-            // Home signs in at start when the sign-in stand-in has a profile: first without one.
+            // Home's login button signs in when the sign-in stand-in has a profile: first without one.
             File.Move(Path.Combine(player.DataFolder, "facebook.json"), Path.Combine(player.DataFolder, "profile"));
             Assert.Contains("popups: PopupLoginFB(Clone)", player.Run("wait 300", "tap btnEvent", "wait 1", "screen", "quit"));
             File.Move(Path.Combine(player.DataFolder, "profile"), Path.Combine(player.DataFolder, "facebook.json"));
-            string output = player.Run("wait 300", "tap btnEvent", "wait 1", "screen", "quit");
+            string output = player.Run(Commands(Login, new[] { "tap btnEvent", "wait 1", "screen", "quit" }));
             Assert.Contains("Pass 3 campaign levels first", output);
             Assert.Contains("scene: Home", output);
         }
@@ -194,17 +194,17 @@ public class EventTests
             File.Move(Path.Combine(player.DataFolder, "facebook.json"), Path.Combine(player.DataFolder, "profile"));
             Assert.Contains("popups: PopupLoginFB(Clone)", player.Run("wait 2", "tap btnBossWorld", "wait 1", "screen", "quit"));
             File.Move(Path.Combine(player.DataFolder, "profile"), Path.Combine(player.DataFolder, "facebook.json"));
-            string first = player.Run("wait 2", "tap btnBossWorld", "wait 605", "screen", "quit");
+            string first = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnBossWorld", "wait 605", "screen", "quit");
             Assert.Contains("dialogOutOfTime/txtTime: 600", first);
             int dame1 = int.Parse(first.Split("dialogOutOfTime/txtTotalDame: ")[1].Split('\n')[0]);
             Assert.True(dame1 > 0);
             // The turn set the next one 30 minutes ahead: a tap now is refused.
-            string refused = player.Run("wait 2", "tap btnBossWorld", "wait 1", "screen", "quit");
+            string refused = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnBossWorld", "wait 1", "screen", "quit");
             Assert.Contains("txtContent: Your next boss world turn opens in ", refused);
             Assert.Contains("scene: Home", refused);
             // Half an hour later: the second turn, then the result's button starts another at once.
             player.Save(Regex.Replace(player.Prefs(), "\"IntervalTime\": \"[-0-9]+\"", "\"IntervalTime\": \"0\""));
-            string second = player.Run("wait 2", "tap btnBossWorld", "wait 605", "screen", "tap btnHomeBossWorld", "wait 3", "screen", "quit");
+            string second = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnBossWorld", "wait 605", "screen", "tap btnHomeBossWorld", "wait 3", "screen", "quit");
             string[] screens = second.Split("scene: ");
             int dame2 = int.Parse(screens[1].Split("dialogOutOfTime/txtTotalDame: ")[1].Split('\n')[0]);
             Assert.StartsWith("BossWorldLoopy", screens[2]);

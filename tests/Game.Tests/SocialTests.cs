@@ -41,7 +41,7 @@ public class SocialTests
             Assert.Contains("UILoginFBReward(Clone)/txtFriend: 0", cancelled);
             Assert.Contains("GoldInapp/txtGold: 0", cancelled);
             Write(player, "facebook.json", Profile);
-            string output = player.Run(invite.Concat(new[] { "screen", "tap btnClaim0", "tap btnClaim1", "tap btnClaim2", "wait 1", "screen", "quit" }).ToArray());
+            string output = player.Run(invite.Concat(new[] { "tap btnLogin", "wait 1", "screen", "tap btnClaim0", "tap btnClaim1", "tap btnClaim2", "wait 1", "screen", "quit" }).ToArray());
             string[] screens = output.Split("scene: ");
             Assert.Contains("UILoginFBReward(Clone)/txtFriend: 3", screens[1]);
             Assert.Contains("GoldInapp/txtGold: 1000", screens[1]);
@@ -63,11 +63,11 @@ public class SocialTests
         {
             player.SaveHome();
             player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "quit");
-            // The start's login and the tap's, both cancelled without a profile.
-            Assert.Equal(2, Regex.Matches(player.Log, "Facebook: login cancelled").Count);
+            // No login at start; the tap's is cancelled without a profile.
+            Assert.Equal(1, Regex.Matches(player.Log, "Facebook: login cancelled").Count);
             Write(player, "facebook.json", Profile);
-            // Signed in at start, after the panel read its friends; a popup hides it, the back key shows it again.
-            string output = player.Run("wait 2", "screen", "tap btnGold", "key Escape", "screen", "tap claimGold0", "tap claimGold2", "wait 1", "screen",
+            // Signed in on the tap, after the panel read its friends; a popup hides it, the back key shows it again.
+            string output = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "screen", "tap btnGold", "key Escape", "screen", "tap claimGold0", "tap claimGold2", "wait 1", "screen",
                 "tap FaceBookLoginButton", "wait 1", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("FaceBookLoginButton/coutFriend: 0", screens[1]);
@@ -85,13 +85,16 @@ public class SocialTests
         {
             player.SaveHome(",\"Level\":4");
             Write(player, "facebook.json", Profile);
-            // Scores as the friends' games packed them: Bob at level 3 with ship 5, Cy at level 2.
-            Write(player, "facebook-scores.json", "{\"2002\":1417876520,\"3003\":1107429155}");
-            string output = player.Run("wait 2", "tap btnPlay", "wait 3", "tap level3/FriendAvatar(Clone)", "wait 1", "screen", "quit");
+            // Scores as the friends' games packed them: Bob at level 3 with ship 5, Cy at level 2, Di at level 1 with
+            // ship 8, whose leading bit makes her score negative.
+            Write(player, "facebook-scores.json", "{\"2002\":1417876520,\"3003\":1107429155,\"4004\":-2147418112}");
+            string output = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnPlay", "wait 3", "tap level3/FriendAvatar(Clone)", "wait 1", "screen",
+                "tap level1/FriendAvatar(Clone)", "quit");
             Assert.Contains("UIProfileFriend(Clone)/txtName: Bob Stone", output);
             Assert.Contains("UIProfileFriend(Clone)/txtCampaign: 3", output);
             Assert.Contains("UIProfileFriend(Clone)/txtEndless: 20", output);
             Assert.Contains("UIProfileFriend(Clone)/txtCombat: 40000", output);
+            Assert.Contains("tapped level1/FriendAvatar(Clone)", output);
             // Ada's own score packs her combat power, 30000, in thousands in its last 8 bits.
             long score = long.Parse(Regex.Match(File.ReadAllText(Path.Combine(player.DataFolder, "facebook-scores.json")), "\"1001\": (\\d+)").Groups[1].Value);
             Assert.Equal(30, score % 256);
@@ -106,7 +109,7 @@ public class SocialTests
             player.SaveHome(",\"Level\":4,\"countryCode\":\"de\"");
             Write(player, "facebook.json", Profile);
             player.SaveDatabase(Board);
-            string output = player.Run("wait 2", "tap btnLeaderboard", "wait 2", "screen", "tap btnCountry", "screen",
+            string output = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnLeaderboard", "wait 2", "screen", "tap btnCountry", "screen",
                 "tap country1", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("GLOBLA/content/global0/txtName: EveHart", screens[1]);
@@ -131,7 +134,7 @@ public class SocialTests
             Write(player, "facebook.json", Profile);
             player.SaveDatabase(Board);
             Write(player, "facebook-scores.json", "{\"2002\":1417876520,\"3003\":1107429155}");
-            string output = player.Run("wait 2", "tap btnLeaderBroad", "wait 2", "screen", "tap btnFriends", "wait 1", "tap row1", "wait 1", "screen", "quit");
+            string output = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnLeaderBroad", "wait 2", "screen", "tap btnFriends", "wait 1", "tap row1", "wait 1", "screen", "quit");
             string[] screens = output.Split("scene: ");
             Assert.Contains("list/scroll/content/row0/name: EveHart", screens[1]);
             Assert.Contains("list/scroll/content/row0/name: Bob Stone", screens[2]);
@@ -168,9 +171,9 @@ public class SocialTests
         {
             player.SaveHome(",\"Level\":6,\"Gold\":777");
             Write(player, "facebook.json", Profile);
-            player.Run("wait 2", "tap btnSetting", "tap btnSaveData", "tap btnYes", "wait 1", "quit");
+            player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "tap btnSetting", "tap btnSaveData", "tap btnYes", "wait 1", "quit");
             player.SaveHome();
-            string output = player.Run("wait 2", "screen", "tap btnRestore", "wait 6", "quit");
+            string output = player.Run("wait 2", "tap FaceBookLoginButton", "wait 1", "screen", "tap btnRestore", "wait 6", "quit");
             Assert.Contains("SavedGamePopup(Clone)/txtLevel: 6", output);
             Assert.Contains("\"Gold\": 1777", player.Prefs());
             Assert.Contains("\"syncCounter\": 1", player.Prefs());
@@ -208,7 +211,7 @@ public class SocialTests
             player.Save(player.Prefs().Replace("/127.0.0.1:" + closed, "/127.0.0.1:" + port));
             Write(player, "facebook.json", Profile);
             // An unknown country is looked up again.
-            string output = player.Run("wait 600", "tap btnLeaderboard", "wait 2", "screen", "quit");
+            string output = player.Run("wait 600", "tap FaceBookLoginButton", "wait 1", "tap btnLeaderboard", "wait 2", "screen", "quit");
             Assert.Contains("txtCountry: Germany", output);
             Assert.Contains("\"countryCode\": \"de\"", player.Prefs());
         }
