@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Threading;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -94,14 +95,17 @@ public bool loadSuccsess;
     }
     public void creatldfriend(List<string> listid)
     {
+        loadSuccsess = false;
         if (listid != null)
         {
+            dem = listid.Count;
             for (int i = listid.Count, j = 0; j < i; j++)
             {
                 GetDataByIdyFR(listid[j]);
             }
         }
-        loadSuccsess = true;
+        if (listid == null || listid.Count == 0)
+            loadSuccsess = true;
     }
     public void GetDataByIdyFR(string id)
     {
@@ -113,9 +117,9 @@ public bool loadSuccsess;
             else if (task.IsCompleted)
             {
                 DataSnapshot snapshot = task.Result;
-                foreach (DataSnapshot a in snapshot.Children)
+                foreach (DataSnapshot a in new[] { snapshot })
                 {
-                    if (a.Child("score") == null || a.Child("score").Value == null)
+                    if (a.Child("a") == null || a.Child("a").Value == null)
                     {
                         break;
                     }
@@ -132,6 +136,8 @@ public bool loadSuccsess;
                     GAMESTATE.USfr.Add(User);
                 }
             }
+            if (Interlocked.Decrement(ref dem) == 0)
+                loadSuccsess = true;
         });
     }
     public void Gettop40ByCountry()
@@ -236,7 +242,7 @@ public bool loadSuccsess;
     public void Gettop30scorebylive(Action<bool> actionFirebase)
     {
         this.actionFirebase = actionFirebase;
-        mDatabaseRef.Child("Users").OrderByChild("n").LimitToFirst(40).GetValueAsync().ContinueWith(task =>
+        mDatabaseRef.Child("Users").OrderByChild("a").LimitToLast(40).GetValueAsync().ContinueWith(task =>
         {
             if (task.IsFaulted)
             {
