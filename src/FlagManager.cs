@@ -126,7 +126,11 @@ public class FlagManager : TSingleton<FlagManager> {
              WWW www = new WWW(url);
              yield return www; 
 			var jo = new CountryInfo();
-            jo=JsonReader.Deserialize<CountryInfo>(www.text);
+            try{
+                jo=JsonReader.Deserialize<CountryInfo>(www.text);
+            }catch(Exception){
+                jo = null;
+            }
 			if(jo != null && !string.IsNullOrEmpty(jo.country)){
 				// Lowercased, for example "US" becomes "us", to match the sprite and data keys.
 				countryCode = jo.country.ToLower();
