@@ -40,19 +40,15 @@ public class GoldInapp : Singleton<GoldInapp>
 		}
 		if (this.btnGold != null)
 		{
-			// A listener is added on every enable and never removed, so repeated enables call
-			// ClickGold more than once per click.
-			this.btnGold.onClick.AddListener(delegate
-			{
-				this.ClickGold();
-			});
+			// The listener is removed before it is added on every enable, so repeated enables call
+			// ClickGold once per click.
+			this.btnGold.onClick.RemoveListener(this.ClickGold);
+			this.btnGold.onClick.AddListener(this.ClickGold);
 		}
 		if (this.btnCrystal != null)
 		{
-			this.btnCrystal.onClick.AddListener(delegate
-			{
-				this.ClickCrystal();
-			});
+			this.btnCrystal.onClick.RemoveListener(this.ClickCrystal);
+			this.btnCrystal.onClick.AddListener(this.ClickCrystal);
 		}
 		if (this.inGame)
 		{
