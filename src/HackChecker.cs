@@ -60,9 +60,9 @@ public class HackChecker : MonoBehaviour
 		else
 		{
 			int num = this.CountStar();
-			// Up to three stars for each level below MAX_LEVEL; a negative total also counts as
+			// Up to three stars for each level up to MAX_LEVEL; a negative total also counts as
 			// tampering.
-			if (num > (SyncDataUtil.MAX_LEVEL - 1) * 3 || num < 0)
+			if (num > SyncDataUtil.MAX_LEVEL * 3 || num < 0)
 			{
 				HackChecker.isHacker = true;
 				this.WriteDataHacker();

@@ -47,7 +47,8 @@ public class TournamentTests
     {
         using (PlayerProcess player = new PlayerProcess())
         {
-            Player(player, ",\"Gold\":3000");
+            // Three stars on every campaign level, the last one reached, are no sign of a tampered save.
+            Player(player, ",\"Gold\":3000,\"Level\":120" + string.Concat(Enumerable.Range(1, 120).Select(i => ",\"PassCampaign" + i + "\":3")));
             Server(player, 10, "\"req\":1000,\"bonusType\":\"Gold\"");
             string output = player.Run(Commands(OpenTournament, new[] { "screen" }, PlayOnce, PlayOnce));
             string[] screens = output.Split("scene: ");
