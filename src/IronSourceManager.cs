@@ -7,8 +7,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 	#region API IRONSOURCE
 
 	/// <summary>
-	/// Both keys are filled in the inspector, but only the Android key is ever passed to init, on
-	/// every platform.
+	/// Both keys are filled in the inspector; each init passes the key for the running platform.
 	/// </summary>
 	[Header("ANDROID")]
 	public string MY_APP_KEY_ANDROID;
@@ -58,7 +57,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 		// object.
 		DontDestroyOnLoad(gameObject);
 		// Init AppID
-		IronSource.Agent.init (MY_APP_KEY_ANDROID);
+		IronSource.Agent.init (Application.platform == RuntimePlatform.IPhonePlayer ? MY_APP_KEY_IOS : MY_APP_KEY_ANDROID);
 		// Load Ad for the first time
 		this.LoadInterAd();
 		// This calls init again with the rewarded-video unit; the close handler repeats it after
@@ -107,7 +106,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 		BPDebug.LogMessage ("Requesting...", false);
 
 		// Init AppID
-		IronSource.Agent.init (MY_APP_KEY_ANDROID, IronSourceAdUnits.REWARDED_VIDEO);
+		IronSource.Agent.init (Application.platform == RuntimePlatform.IPhonePlayer ? MY_APP_KEY_IOS : MY_APP_KEY_ANDROID, IronSourceAdUnits.REWARDED_VIDEO);
 		IronSource.Agent.shouldTrackNetworkState (true);
 	}
 
