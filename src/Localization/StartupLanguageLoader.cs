@@ -35,9 +35,9 @@ namespace Localization
 				// Use this for initialization
 				private IEnumerator Start ()
 				{
-						// Leaves the loop as soon as either the language table or the flag data is
-						// ready.
-						while (!LocalizationManager.Instance.GetIsReady() && !FlagManager.Instance.GetIsReady()) {
+						// Leaves the loop once the language table is ready; the flag data may still
+						// be on its way from the country lookup.
+						while (!LocalizationManager.Instance.GetIsReady()) {
 								yield return null;
 						}
 						LoadNextScene ();
