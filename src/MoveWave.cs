@@ -38,7 +38,7 @@ public class MoveWave : MonoBehaviour {
 			mTransform.DOLocalMoveX(min,speed).OnComplete(StartMove).SetEase(Ease.Linear);
 		}
 		if(moveY){
-			mTransform.DOLocalMoveY(min,speed).OnComplete(StartMove).SetEase(Ease.Linear);
+			mTransform.DOLocalMoveY(min,speed).OnComplete(moveX ? null : (TweenCallback)StartMove).SetEase(Ease.Linear);
 		}
 	}
 
