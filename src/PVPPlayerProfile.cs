@@ -100,11 +100,13 @@ public class PvPPlayerProfile : MonoBehaviour {
     // Cứ 3 mức sẽ update một lần
     void SetActiveStar (int pvpPoint) {
         int player = RoomManager.GetLevelPvP (pvpPoint);
-        // Gives 1 to 3 stars within each group of 3 levels. Stars that were already lit are never
-        // reset here.
+        // Gives 1 to 3 stars within each group of 3 levels. Stars beyond that count are hidden.
         int numStar = ((player - 1) % 3) + 1;
-        for (int i = 0; i < numStar; i++) {
-            stars[i].ChangeImageUI (0);
+        for (int i = 0; i < stars.Length; i++) {
+            stars[i].gameObject.SetActive (i < numStar);
+            if (i < numStar) {
+                stars[i].ChangeImageUI (0);
+            }
         }
     }
 
