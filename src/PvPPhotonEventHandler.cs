@@ -234,6 +234,7 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     public override void OnPhotonCreateRoomFailed(object[] codeAndMsg)
     {
         BPDebug.LogMessage("OnPhotonCreateRoomFailed");
+        isJoiningRoom = false;
     }
 
     public override void OnPhotonJoinRoomFailed(object[] codeAndMsg)
