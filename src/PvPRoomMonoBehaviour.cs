@@ -12,9 +12,11 @@ public class PvPRoomMonoBehaviour : MonoBehaviour, IRoomCallback
 
     public virtual void OnDisable()
     {
-        // Clears the callback unconditionally, even if another room screen registered after this
-        // one.
-        PvPGameFlowHandler.Instance.roomCallback = null;
+        // Clears the callback only if this screen is still the registered one.
+        if (PvPGameFlowHandler.Instance.roomCallback == this)
+        {
+            PvPGameFlowHandler.Instance.roomCallback = null;
+        }
     }
 
     public virtual PvPPlayerData InitLocalPlayerData()
