@@ -32,6 +32,7 @@ public class RandomBonusManager : MonoBehaviour
     public ShipType GetRandomShip(int currentShip)
     {
         mSortedShipList = GetSortedOwnedShipList();
+        mOwnedShipList.Clear();
         float totalNotOwnedShipPercent = GetTotalNotOwnedShipPercent(ref mOwnedShipList);
         RecalculateOwnedShipsPercentage(ref mOwnedShipList, totalNotOwnedShipPercent, currentShip);
         RemoveCurrentShipPercent(ref mOwnedShipList, currentShip);
@@ -116,6 +117,7 @@ public class RandomBonusManager : MonoBehaviour
     private void RemoveCurrentShipPercent(ref List<BonusShipInfo> ownedShipList, int currentShip)
     {
         int removeShipIndex = -1;
+        mTotalPercent = 0;
         for (int i = 0; i < ownedShipList.Count; i++)
         {
             if (ownedShipList[i].id == currentShip)
@@ -124,7 +126,7 @@ public class RandomBonusManager : MonoBehaviour
             }
             else
             {
-                // mTotalPercent is never reset, so it keeps growing from one call to the next.
+                // mTotalPercent is reset at the start of each call, so it holds only this call's sum.
                 mTotalPercent += ownedShipList[i].percentBonus;
             }
         }
