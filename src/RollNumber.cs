@@ -82,7 +82,7 @@ public class RollNumber : MonoBehaviour
         roll = false;
         this.begin = start;
         this.end = finish;
-        speed = (end - begin);
+        speed = (end - begin) / time;
         tmp = begin;
         timeRoll = time;
     }
