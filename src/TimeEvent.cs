@@ -37,12 +37,11 @@ public class TimeEvent : Singleton<TimeEvent> {
 			if (seconds < 0) {
 				if (status == 1) {
 					status = 2;
-					// 18720 seconds is 312 minutes, far shorter than the nine days set by
-					// GetInternetTime for status 2.
-					seconds =  18720;
+					// Nine days in seconds, matching GetInternetTime for status 2.
+					seconds = 9 * 24 * 60 * 60;
 				} else if (status == 2) {
 					status = 3;
-					seconds = 2880;
+					seconds = 2880 * 60;
 				}
 			}
 		}
