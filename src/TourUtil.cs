@@ -118,7 +118,9 @@ public class TourUtil
 
 	public static Dictionary<string, object> TryGetDictByDict(Dictionary<string, object> topUser, string key)
 	{
-		// Indexer access throws when the key is missing; a non-dictionary value gives null.
-		return topUser[key] as Dictionary<string, object>;
+		// A missing key or a non-dictionary value gives null.
+		object obj = null;
+		topUser.TryGetValue (key, out obj);
+		return obj as Dictionary<string, object>;
 	}
 }
