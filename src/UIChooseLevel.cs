@@ -128,6 +128,7 @@ public class UIChooseLevel : MonoBehaviour
 		else if (ItemManager.isPassCampaign)
 		{
 			StartCoroutine(WaitShowNextLv());
+			ItemManager.isPassCampaign = false;
 		}
 
 		TSingleton<SavedGameManager>.Instance.SyncOnReinstall(new SysnFacebookDataEvent(OnCheckSyncCallback));
