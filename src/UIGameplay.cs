@@ -404,16 +404,11 @@ public class UIGameplay : MonoBehaviour
 		{
 			CrossAdPlugin.Singleton<CrossAdPlugin.CrossAdsManager>.Instance.HideFloatAds();
 			
-			TSingleton<PvPGameFlowHandler>.Instance.LeaveRoom(delegate
-			{
-				CheckShowAdClickHome();
-				Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
-			});
+			CheckShowAdClickHome();
 		}
 		else
 		{
 			CheckShowAdClickHome();
-			Singleton<WaitScene>.Instance.LoadScene("Home");
 		}
 	}
 

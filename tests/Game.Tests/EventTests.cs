@@ -130,6 +130,10 @@ public class EventTests
             JToken row = Database(player)["Event"]["1001"];
             Assert.Equal("AnnLee", (string)row["b"]);
             Assert.Equal(1, (int)row["d"]);
+            // Flown into the second level's fire, the ship is lost; the lose dialog goes back to the event.
+            string lost = player.Run(Commands(Login, new[] { "tap btnEvent", "wait 2", "tap btnPlay", "wait 3", "touch 0 -4", "touch 0 3", "wait 20",
+                "tap btnHomeLose", "wait 3", "quit" }));
+            Assert.Contains("tapped button btnHomeLose\nwaited 3 s, scene Event", lost);
         }
     }
 
