@@ -214,8 +214,8 @@ public class UIPVPRanking : MonoBehaviour
         }
 
         imgBadgeUser.sprite = listSprRank[badge];
-        // At the top level the next level's badge can be one past the last sprite.
-        imgBadgeUserNext.sprite = listSprRank[badgeNext];
+        // At the top level the next level's badge is held at the last sprite.
+        imgBadgeUserNext.sprite = listSprRank[Mathf.Min(badgeNext, listSprRank.Count - 1)];
     }
     /// <summary>
     /// Builds the player's own entry for the leaderboard request. Unlike SetInfoOwnerRank, the
