@@ -56,10 +56,14 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
     }
 
     /// <summary>
-    /// As in the one-on-one popup, repeated calls stack listeners.
+    /// Each call replaces the bet button listeners.
     /// </summary>
     public void Show()
     {
+        btnGold1000.onClick.RemoveAllListeners();
+        btnGold5000.onClick.RemoveAllListeners();
+        btnGold10000.onClick.RemoveAllListeners();
+        btnCrystal5.onClick.RemoveAllListeners();
         btnGold1000.onClick.AddListener(() => { ClickGoldQuickPlay(1000, 1); });
         btnGold5000.onClick.AddListener(() => { ClickGoldQuickPlay(5000, 5); });
         btnGold10000.onClick.AddListener(() => { ClickGoldQuickPlay(10000, 10); });
