@@ -131,7 +131,7 @@ public class demo : MonoBehaviour {
    // appears on the next call.
    if (!check){
 			check = true;
-				Debug.Log ("cunt liss fre" + GAMESTATE.USfr.Count);
+				Debug.Log ("cunt liss fre" + listFriend.Count);
 				if (listFriend.Count == 2) {
 					if (listFriend[0].a < listFriend[1].a) {
 						User  Item = listFriend[0];
