@@ -4,8 +4,8 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// J26 daily gift, J27 daily quests and tasks, J28 achievements, J29 VIP, J30 subscription bonus,
-/// J31 gift code, J32 service menu and messages.
+/// The daily gift, daily quests and tasks, achievements, VIP, subscription bonus,
+/// gift code, service menu and messages.
 /// </summary>
 public class DailyTests
 {

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// J12 endless and J13 boss mode, from Home through ChoseLevel's endless and boss tabs. The ship is
+/// Endless and boss mode, from Home through ChoseLevel's endless and boss tabs. The ship is
 /// left at the bottom centre: each endless row's middle gunner costs it a life, so a run of three
 /// lives ends on wave 3; the boss fires beside it.
 /// </summary>

@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 
 /// <summary>
-/// J14 event and J15 boss world, signed in as the sign-in stand-in's profile. The event's phase
+/// The event and the boss world, signed in as the sign-in stand-in's profile. The event's phase
 /// comes from its start in the Firebase stand-in and the time a web server on this machine gives
 /// (the "TimeServer" setting): 15:13 on 5 June 2024.
 /// </summary>

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// J2 tutorial, J7 play a level, J8 revive, J9 pause, J10 boosters in play, J11 after a result.
+/// The tutorial, playing a level, revive, pause, boosters in play, after a result.
 /// The ship is left at the bottom centre: level 1's enemies and bosses fire beside it, and from
 /// level 2 on each wave's middle gunner hits it about 4.5 s after the level starts.
 /// </summary>

@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using Xunit;
 
 /// <summary>
-/// J17 PvP: the lobby (EndLessChose), a code room that no one joins, a two-player match against a
+/// PvP: the lobby (EndLessChose), a code room that no one joins, a two-player match against a
 /// simulated opponent on the Photon stand-in, and the ranking on the Firebase stand-in.
 /// </summary>
 public class PvPTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J19 shop, J20 free rewards by video, J21 crystals to gold, J24 chests, J25 spins.</summary>
+/// <summary>The shop, free rewards by video, crystals to gold, chests, spins.</summary>
 public class ShopTests
 {
     const string Declined = "txtContent: Payment failed. Please try again.";

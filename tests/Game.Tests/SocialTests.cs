@@ -10,8 +10,8 @@ using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
-/// J33 Facebook login, J34 friends, J35 leaderboards, J36 cloud save, J37 country flag, J38 ads and
-/// analytics, J40 designer tools, J41 sample scenes.
+/// Facebook login, friends, leaderboards, cloud save, country flag, ads and
+/// analytics, designer tools, sample scenes.
 /// </summary>
 public class SocialTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J1 start, J3 language, J4 settings, J5 back key, J6 pick a level.</summary>
+/// <summary>The start, language, settings, back key, pick a level.</summary>
 public class StartTests
 {
     [Fact]

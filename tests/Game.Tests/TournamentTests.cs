@@ -5,7 +5,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// J16 tournament and J39 cheat check. The tournament's server is the Firebase stand-in: each test
+/// The tournament and the cheat check. The tournament's server is the Firebase stand-in: each test
 /// writes today's config (<data>/firebase-db.json) with one tour that started some minutes ago, so
 /// the tour is in its play phase (under 60 minutes) or its reward phase (60 to 75 minutes).
 /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>J18 upgrade, J22 cards, J23 rent a ship and the LiveOps ship.</summary>
+/// <summary>Upgrades, cards, rent a ship and the LiveOps ship.</summary>
 public class UpgradeTests
 {
     static readonly string[] ToUpgrade = { "wait 1", "tap upgradeButton", "wait 2" };
