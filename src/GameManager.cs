@@ -1055,10 +1055,10 @@ public class GameManager : PvPGameMonoBehaviour
 			// Endless uses one cap per block of ten waves: waves 10-19 use index 0 and the key
 			// "CrystalDrop14". Waves below 10, or from 110 on, fall outside the table and never
 			// drop.
-			int num2 = LevelManager.Instance.GetWave() / 10 - 1;
-			if (this.maxValueCr.Length > num2 && num2 >= 0)
+			int capIndex = LevelManager.Instance.GetWave() / 10 - 1;
+			if (this.maxValueCr.Length > capIndex && capIndex >= 0)
 			{
-				if (PlayerPrefs.GetInt("CrystalDrop1" + LevelManager.Instance.GetWave() / 10 * 4, 0) >= this.maxValueCr[num2])
+				if (PlayerPrefs.GetInt("CrystalDrop1" + LevelManager.Instance.GetWave() / 10 * 4, 0) >= this.maxValueCr[capIndex])
 				{
 					return false;
 				}
@@ -1194,10 +1194,10 @@ public class GameManager : PvPGameMonoBehaviour
 				// paid separately and adds no gold.
 				num += config.bet * 2;
 			}
-			int num2 = PlayerPrefs.GetInt("RankPoint", 0);
+			int rankPoint = PlayerPrefs.GetInt("RankPoint", 0);
 			// Rank points are added here and clamped at zero on a loss.
-			num2 += RoomManager.winPointEnd;
-			PlayerPrefs.SetInt("RankPoint", num2);
+			rankPoint += RoomManager.winPointEnd;
+			PlayerPrefs.SetInt("RankPoint", rankPoint);
 			DailyTaskManager.UpdateData(0, 0, 0, num);
 			base.StartCoroutine(this.GoldUp(num));
 			this.uiGameplayController.HideUiObj();
@@ -1242,13 +1242,13 @@ public class GameManager : PvPGameMonoBehaviour
 			{
 				num = 0;
 			}
-			int num2 = PlayerPrefs.GetInt("RankPoint", 0);
-			num2 -= RoomManager.losePointEnd;
-			if (num2 < 0)
+			int rankPoint = PlayerPrefs.GetInt("RankPoint", 0);
+			rankPoint -= RoomManager.losePointEnd;
+			if (rankPoint < 0)
 			{
-				num2 = 0;
+				rankPoint = 0;
 			}
-			PlayerPrefs.SetInt("RankPoint", num2);
+			PlayerPrefs.SetInt("RankPoint", rankPoint);
 			DailyTaskManager.UpdateData(0, 0, 0, num);
 			base.StartCoroutine(this.GoldUp(num));
 			this.uiGameplayController.HideUiObj();
@@ -1284,13 +1284,13 @@ public class GameManager : PvPGameMonoBehaviour
 				num = 0;
 			}
 			GameManager.goldAddMulti = num;
-			int num2 = PlayerPrefs.GetInt("RankPoint", 0);
-			num2 -= RoomManager.losePointEnd;
-			if (num2 < 0)
+			int rankPoint = PlayerPrefs.GetInt("RankPoint", 0);
+			rankPoint -= RoomManager.losePointEnd;
+			if (rankPoint < 0)
 			{
-				num2 = 0;
+				rankPoint = 0;
 			}
-			PlayerPrefs.SetInt("RankPoint", num2);
+			PlayerPrefs.SetInt("RankPoint", rankPoint);
 			base.StartCoroutine(this.GoldUp(num));
 			this.uiGameplayController.HideUiObj();
 			ItemManager.loadSuccess = false;
@@ -1334,9 +1334,9 @@ public class GameManager : PvPGameMonoBehaviour
 				base.StartCoroutine(this.GoldUp(num));
 				DailyTaskManager.UpdateData(0, 0, 0, num);
 			}
-			int num2 = PlayerPrefs.GetInt("RankPoint", 0);
-			num2 += RoomManager.winPointEnd;
-			PlayerPrefs.SetInt("RankPoint", num2);
+			int rankPoint = PlayerPrefs.GetInt("RankPoint", 0);
+			rankPoint += RoomManager.winPointEnd;
+			PlayerPrefs.SetInt("RankPoint", rankPoint);
 			this.uiGameplayController.HideUiObj();
 			ItemManager.loadSuccess = false;
 			PlayerPrefs.SetInt("WinMulti4", PlayerPrefs.GetInt("WinMulti4", 0) + 1);

@@ -32,27 +32,27 @@ public class Gradient : BaseMeshEffect
 		{
 			return;
 		}
-		float num = vertexList[0].position.y;
-		float num2 = vertexList[0].position.y;
+		float bottom = vertexList[0].position.y;
+		float top = vertexList[0].position.y;
 		for (int i = 1; i < count; i++)
 		{
 			float y = vertexList[i].position.y;
-			if (y > num2)
+			if (y > top)
 			{
-				num2 = y;
+				top = y;
 			}
-			else if (y < num)
+			else if (y < bottom)
 			{
-				num = y;
+				bottom = y;
 			}
 		}
 		// Zero when all vertices share one y, which makes the lerp factor a division by zero.
-		float d = num2 - num;
+		float d = top - bottom;
 		for (int j = 0; j < count; j++)
 		{
 			UIVertex uivertex = vertexList[j];
 			// Factor 0 at the bottom, 1 at the top; y halfway between gives the midpoint colour.
-			uivertex.color = Color32.Lerp(this.bottomColor, this.topColor, (uivertex.position.y - num) / d);
+			uivertex.color = Color32.Lerp(this.bottomColor, this.topColor, (uivertex.position.y - bottom) / d);
 			vertexList[j] = uivertex;
 		}
 	}

@@ -59,26 +59,26 @@ public class HackChecker : MonoBehaviour
 		}
 		else
 		{
-			int num = this.CountStar();
+			int stars = this.CountStar();
 			// Up to three stars for each level up to MAX_LEVEL; a negative total also counts as
 			// tampering.
-			if (num > SyncDataUtil.MAX_LEVEL * 3 || num < 0)
+			if (stars > SyncDataUtil.MAX_LEVEL * 3 || stars < 0)
 			{
 				HackChecker.isHacker = true;
 				this.WriteDataHacker();
 			}
 			else
 			{
-				int @int = PlayerPrefs.GetInt("Level");
-				if (@int < 0 || @int > SyncDataUtil.MAX_LEVEL)
+				int level = PlayerPrefs.GetInt("Level");
+				if (level < 0 || level > SyncDataUtil.MAX_LEVEL)
 				{
 					HackChecker.isHacker = true;
 					this.WriteDataHacker();
 				}
 				else
 				{
-					int int2 = PlayerPrefs.GetInt("HighWave");
-					if (int2 < 0 || int2 > 400)
+					int highWave = PlayerPrefs.GetInt("HighWave");
+					if (highWave < 0 || highWave > 400)
 					{
 						HackChecker.isHacker = true;
 						this.WriteDataHacker();
@@ -90,8 +90,8 @@ public class HackChecker : MonoBehaviour
 						int levelPvP = RoomManager.GetLevelPvP(pvPRankUser.pvpPoint);
 						// Three PvP levels per badge: levels 1 to 3 give badge 1, 4 to 6 give
 						// badge 2.
-						int num2 = (levelPvP - 1) / 3 + 1;
-						pvPRankUser.badge = (PvPBadge)num2;
+						int badge = (levelPvP - 1) / 3 + 1;
+						pvPRankUser.badge = (PvPBadge)badge;
 						if (pvPRankUser.pvpPoint < RoomManager.PointDatas[1])
 						{
 							pvPRankUser.stars = 0;

@@ -394,9 +394,9 @@ public class ItemManager : Singleton<ItemManager>
 	/// </summary>
 	public void UpdateWLPercent(int maxPlayer)
 	{
-		int @int = PlayerPrefs.GetInt("WinMulti" + maxPlayer);
-		int int2 = PlayerPrefs.GetInt("LoseMulti" + maxPlayer);
-		if (@int + int2 == 0)
+		int wins = PlayerPrefs.GetInt("WinMulti" + maxPlayer);
+		int losses = PlayerPrefs.GetInt("LoseMulti" + maxPlayer);
+		if (wins + losses == 0)
 		{
 			wlPercent = 0;
 		}
@@ -404,21 +404,21 @@ public class ItemManager : Singleton<ItemManager>
 		{
 			// Integer percentage of wins; 3 wins and 1 loss give 75. The zero check avoids
 			// dividing by zero when no matches are stored.
-			wlPercent = @int * 100 / (@int + int2);
+			wlPercent = wins * 100 / (wins + losses);
 		}
 	}
 
 	public int GetWLPercent(int maxPlayer)
 	{
-		int @int = PlayerPrefs.GetInt("WinMulti" + maxPlayer);
-		int int2 = PlayerPrefs.GetInt("LoseMulti" + maxPlayer);
-		if (@int + int2 == 0)
+		int wins = PlayerPrefs.GetInt("WinMulti" + maxPlayer);
+		int losses = PlayerPrefs.GetInt("LoseMulti" + maxPlayer);
+		if (wins + losses == 0)
 		{
 			wlPercent = 0;
 		}
 		else
 		{
-			wlPercent = @int * 100 / (@int + int2);
+			wlPercent = wins * 100 / (wins + losses);
 		}
 		return wlPercent;
 	}
@@ -427,15 +427,15 @@ public class ItemManager : Singleton<ItemManager>
 	{
 		// Reads the keys without a player-count suffix, unlike the per-size WinMulti/LoseMulti
 		// keys above.
-		int @int = PlayerPrefs.GetInt("WinMulti");
-		int int2 = PlayerPrefs.GetInt("LoseMulti");
-		return isWin ? @int : int2;
+		int wins = PlayerPrefs.GetInt("WinMulti");
+		int losses = PlayerPrefs.GetInt("LoseMulti");
+		return isWin ? wins : losses;
 	}
 
 	public void AddNumSpaceShip(int typeSpaceShip, int value)
 	{
-		int @int = PlayerPrefs.GetInt("NumSpaceship" + typeSpaceShip);
-		PlayerPrefs.SetInt("NumSpaceship" + typeSpaceShip, @int + value);
+		int count = PlayerPrefs.GetInt("NumSpaceship" + typeSpaceShip);
+		PlayerPrefs.SetInt("NumSpaceship" + typeSpaceShip, count + value);
 	}
 
 	public int GetPiece()

@@ -597,20 +597,20 @@ public class Player : MonoBehaviour
 		}
 		// indexSkinSpaceship5 must be a valid index into both laserSkills and lazeMain.
 		laserSkills[ItemManager.indexSkinSpaceship5].SetActive(value: true);
-		int num = playerCtrl.levelBull;
+		int level = playerCtrl.levelBull;
 		if (sp || playerCtrl.super)
 		{
-			num = 13;
+			level = 13;
 		}
 		// Laser width grows by 0.15 per power level from a base of 0.3, or 0.5 for skin 1. At
 		// level 4 this gives 0.9. Super power forces level 13, giving 2.25.
-		float num2 = 0.3f + 0.15f * (float)num;
+		float width = 0.3f + 0.15f * level;
 		if (ItemManager.indexSkinSpaceship5 == 1)
 		{
-			num2 = 0.5f + 0.15f * (float)num;
+			width = 0.5f + 0.15f * level;
 		}
-		lazeMain[ItemManager.indexSkinSpaceship5].startWidth = num2;
-		lazeMain[ItemManager.indexSkinSpaceship5].endWidth = num2;
+		lazeMain[ItemManager.indexSkinSpaceship5].startWidth = width;
+		lazeMain[ItemManager.indexSkinSpaceship5].endWidth = width;
 		if (sp || playerCtrl.super)
 		{
 			TwoDLaserPack.LineBasedLaser componentInChildren = playerType[playerCtrl.typeBull].GetComponentInChildren<TwoDLaserPack.LineBasedLaser>();
@@ -629,19 +629,18 @@ public class Player : MonoBehaviour
 
 	public void SetLevelLaze9(bool sp = false)
 	{
-		int num = playerCtrl.levelBull;
+		int level = playerCtrl.levelBull;
 		if (sp || playerCtrl.super)
 		{
-			num = 13;
+			level = 13;
 		}
-		float num2 = 0f;
 		// The sp flag sets a fixed width of 1.4. Super without sp uses level 13, giving 0.5 +
 		// 0.975 = 1.475.
-		num2 = ((!sp) ? (0.5f + 0.075f * (float)num) : 1.4f);
-		ship9MainFire.localScale = new Vector3(num2, ship9MainFire.localScale.y, ship9MainFire.localScale.z);
+		float width = ((!sp) ? (0.5f + 0.075f * level) : 1.4f);
+		ship9MainFire.localScale = new Vector3(width, ship9MainFire.localScale.y, ship9MainFire.localScale.z);
 		// The head flame scales uniformly at 0.7 plus the main-fire width.
-		float num3 = 0.7f + num2;
-		ship9HeadFire.localScale = new Vector3(num3, num3, num3);
+		float headScale = 0.7f + width;
+		ship9HeadFire.localScale = new Vector3(headScale, headScale, headScale);
 	}
 
 	public void SetLevelLaze10(bool sp = false)
@@ -652,18 +651,18 @@ public class Player : MonoBehaviour
 		}
 		// This uses the same laserSkills array and skin index as ship type 4.
 		laserSkills[ItemManager.indexSkinSpaceship5].SetActive(value: true);
-		int num = playerCtrl.levelBull;
+		int level = playerCtrl.levelBull;
 		if (sp || playerCtrl.super)
 		{
-			num = 13;
+			level = 13;
 		}
 		// Both ship type 9 beams use 0.6 + 0.1 * level. At level 3 this gives 0.9, and under super
 		// it gives 1.9.
-		float num2 = 0.6f + 0.1f * (float)num;
-		lazeMainLeft10.startWidth = num2;
-		lazeMainLeft10.endWidth = num2;
-		lazeMainRight10.startWidth = num2;
-		lazeMainRight10.endWidth = num2;
+		float width = 0.6f + 0.1f * level;
+		lazeMainLeft10.startWidth = width;
+		lazeMainLeft10.endWidth = width;
+		lazeMainRight10.startWidth = width;
+		lazeMainRight10.endWidth = width;
 		if (sp || playerCtrl.super)
 		{
 			TwoDLaserPack.LineBasedLaser componentInChildren = playerType[playerCtrl.typeBull].GetComponentInChildren<TwoDLaserPack.LineBasedLaser>();

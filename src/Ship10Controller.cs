@@ -103,11 +103,11 @@ public class Ship10Controller : MonoBehaviour
     /// </summary>
     private void FireSkill(Vector3 posFire, float dmg)
     {
-        int num = PlayerPrefs.GetInt("PowerUpShip10", 0);
+        int powerLevel = PlayerPrefs.GetInt("PowerUpShip10", 0);
         BulletController controller = PoolUtils.Spawn<BulletController>("BullPlayer", posFire, Quaternion.Euler(Vector3.zero), (string)null);
-        float num2 = dmg;
-        num2 += (num * 9f) * dmg / 100f;
-        controller.setBull(56, 14, num2, 17f, null, 56, 0, 0f, 0f, 0f);
+        float damage = dmg;
+        damage += (powerLevel * 9f) * dmg / 100f;
+        controller.setBull(56, 14, damage, 17f, null, 56, 0, 0f, 0f, 0f);
     }
 
     /// <summary>
