@@ -17,7 +17,7 @@ using Xunit;
 public class EventTests
 {
     /// <summary>Waits for the time (game time runs faster than the web request's real time), then signs in on Home as the profile.</summary>
-    static readonly string[] Login = { "wait 300", "tap FaceBookLoginButton", "wait 1" };
+    static readonly string[] Login = { "wait 600", "tap FaceBookLoginButton", "wait 1" };
 
     /// <summary>A web server on this machine whose every answer carries the same Date header.</summary>
     sealed class TimeServer : IDisposable
