@@ -149,9 +149,7 @@ public class BulletController : MonoBehaviour
     public void setBullet(float dmg, float sp, Transform dir = null, int type = 20, float dirMaxDelta = 15)
     {
         typeBull = type;
-        isSkill10 = false;
-        mRigidbody2D.gravityScale = 0;
-        if (fxSkill10.activeInHierarchy) fxSkill10.SetActive(false);
+        ClearSkill10();
 
         CalculateCardDamage(ref dmg);
 
@@ -188,6 +186,17 @@ public class BulletController : MonoBehaviour
         else mRigidbody2D.velocity = mTransform.up.normalized * speed * .5f;
     }
 
+    /// <summary>
+    /// A pooled instance may still carry the negative gravity and the skill-10 state of a type 30,
+    /// NIGHT_MARE or skill-10 shot.
+    /// </summary>
+    void ClearSkill10()
+    {
+        isSkill10 = false;
+        mRigidbody2D.gravityScale = 0;
+        if (fxSkill10.activeInHierarchy) fxSkill10.SetActive(false);
+    }
+
     public void DecreaseDamageAfterHitEnemy(float downPercentage)
     {
         dmgPerEnemy -= dmgPerEnemy * downPercentage / 100f;
@@ -204,9 +213,7 @@ public class BulletController : MonoBehaviour
     public void setBulletRocket(float dmg, float sp, Transform dir = null, int type = 30, float dirMaxDelta = 15)
     {
         typeBull = type;
-        isSkill10 = false;
-        mRigidbody2D.gravityScale = 0;
-        if (fxSkill10.activeInHierarchy) fxSkill10.SetActive(false);
+        ClearSkill10();
 
         int indexCard = PlayerPrefs.GetInt("CardDamage", 0);
         if (indexCard > 4) indexCard = 0;
@@ -342,13 +349,7 @@ public class BulletController : MonoBehaviour
         {
             // Despawning here does not stop the rest of this method, so the state check and the
             // split can still run in the same call.
-            for (int i = 0; i < coll.Length; i++)
-            {
-                coll[i].enabled = false;
-            }
-            mTransform.rotation = Quaternion.Euler(Vector3.zero);
-            mRigidbody2D.velocity = Vector2.zero;
-            PoolUtils.Despawn(mTransform, 0);
+            ResetAndDespawn();
         }
 
         if (GameManager.state != GameManager.State.Playing) return;
@@ -407,8 +408,14 @@ public class BulletController : MonoBehaviour
             DestryFireBallParticle();
         }
 
-        // Colliders are disabled before despawning so that the next setBull enables only its own
-        // box.
+        ResetAndDespawn();
+    }
+
+    /// <summary>
+    /// Colliders are disabled before despawning so that the next setBull enables only its own box.
+    /// </summary>
+    void ResetAndDespawn()
+    {
         for (int i = 0; i < coll.Length; i++)
         {
             coll[i].enabled = false;
@@ -464,13 +471,7 @@ public class BulletController : MonoBehaviour
             PlayerController.Instance.FireSubBull10(mTransform.position + new Vector3(0.8f, 0, 0), -60, getDirRight());
             PlayerController.Instance.FireSubBull10(mTransform.position + new Vector3(-0.8f, 0, 0), 60, getDirLeft());
         }
-        for (int i = 0; i < coll.Length; i++)
-        {
-            coll[i].enabled = false;
-        }
-        mTransform.rotation = Quaternion.Euler(Vector3.zero);
-        mRigidbody2D.velocity = Vector2.zero;
-        PoolUtils.Despawn(mTransform, 0);
+        ResetAndDespawn();
     }
 
     Transform getDirRight()
