@@ -116,13 +116,10 @@ public bool loadSuccsess;
             }
             else if (task.IsCompleted)
             {
-                DataSnapshot snapshot = task.Result;
-                foreach (DataSnapshot a in new[] { snapshot })
+                DataSnapshot a = task.Result;
+                // The user's node holds the fields itself; without a score ("a") no friend is added.
+                if (a.Child("a") != null && a.Child("a").Value != null)
                 {
-                    if (a.Child("a") == null || a.Child("a").Value == null)
-                    {
-                        break;
-                    }
                     User User = new User();
                     int.TryParse(a.Child("c").Value.ToString(), out User.c);
                     int.TryParse(a.Child("b").Value.ToString(), out User.b);
