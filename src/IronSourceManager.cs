@@ -17,6 +17,10 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 	public string MY_APP_KEY_IOS;
 	public string placeIdiOS;
 
+	string AppKey {
+		get { return Application.platform == RuntimePlatform.IPhonePlayer ? MY_APP_KEY_IOS : MY_APP_KEY_ANDROID; }
+	}
+
 	/// <summary>
 	/// Starting from Start means the agent is set up once this singleton is live; Init also keeps
 	/// the object alive across scene loads.
@@ -57,7 +61,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 		// object.
 		DontDestroyOnLoad(gameObject);
 		// Init AppID
-		IronSource.Agent.init (Application.platform == RuntimePlatform.IPhonePlayer ? MY_APP_KEY_IOS : MY_APP_KEY_ANDROID);
+		IronSource.Agent.init (AppKey);
 		// Load Ad for the first time
 		this.LoadInterAd();
 		// This calls init again with the rewarded-video unit; the close handler repeats it after
@@ -106,7 +110,7 @@ public partial class IronSourceManager : Singleton<IronSourceManager> {
 		BPDebug.LogMessage ("Requesting...", false);
 
 		// Init AppID
-		IronSource.Agent.init (Application.platform == RuntimePlatform.IPhonePlayer ? MY_APP_KEY_IOS : MY_APP_KEY_ANDROID, IronSourceAdUnits.REWARDED_VIDEO);
+		IronSource.Agent.init (AppKey, IronSourceAdUnits.REWARDED_VIDEO);
 		IronSource.Agent.shouldTrackNetworkState (true);
 	}
 
