@@ -121,7 +121,10 @@ public class ButtonController : MonoBehaviour
 
 	void OnDisable ()
 	{
-		transform.localScale = saveScale;
+		// A revive button that OnEnable hides before Start keeps its scale.
+		if (saveScale != Vector3.zero) {
+			transform.localScale = saveScale;
+		}
 	}
 
 	void Update ()
@@ -339,7 +342,7 @@ public class ButtonController : MonoBehaviour
 			AudioListener.volume = 1;
 			if (ItemManager.statusFirstGame) {
 				// The rate prompt appears only after levels 4, 7 and 10, during the first game,
-				// until the player agrees once; otherwise no scene is loaded here.
+				// until the player agrees once; otherwise Home loads at once.
 				if (GameManager.levelScene == 4 || GameManager.levelScene == 7 || GameManager.levelScene == 10){
 					if (PlayerPrefs.GetInt ("RateGame", 0) == 0) {
 						SingletonPopup<DialogConfirm>.Instance.Show (Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.popup_do_you_like_game),
@@ -351,9 +354,11 @@ public class ButtonController : MonoBehaviour
 							() => {
 								Singleton<WaitScene>.Instance.LoadScene ("Home");
 							});
+						return;
 					}
 				}
 			}
+			Singleton<WaitScene>.Instance.LoadScene ("Home");
 		}
 	}
 
@@ -365,6 +370,8 @@ public class ButtonController : MonoBehaviour
 		ItemManager.life = false;
 		ItemManager.powerUp = false;
 		ItemManager.superPower = false;
+		AudioListener.volume = 1;
+		Singleton<WaitScene>.Instance.LoadScene ("Home");
 	}
 
 	public void HomeNotAds ()
@@ -442,6 +449,7 @@ public class ButtonController : MonoBehaviour
 					}
 				}
 				GameManager.levelScene++;
+				Singleton<WaitScene>.Instance.LoadScene ("ChoseLevel");
 			} else {
 				HomeNotAds ();
 			}
@@ -471,6 +479,8 @@ public class ButtonController : MonoBehaviour
 					}
 				}
 			}
+			transform.parent.parent.gameObject.SetActive (false);
+			gob.SetActive (true);
 		}
 	}
 
@@ -950,9 +960,9 @@ public class ButtonController : MonoBehaviour
 	{
 		Debug.Log ("+++ ButtonController.Tutorial() : Void");
 
-		// Url is indexed from zero while levelScene counts from one, so level 1 reads entry 0; a
-		// levelScene of 0 would index -1.
-		string link = GAMESTATE.Url [GameManager.levelScene - 1];
+		// Url is indexed from zero while levelScene counts from one, so level 1 reads entry 0; the
+		// trial level 0 has no entry.
+		string link = GameManager.levelScene > 0 ? GAMESTATE.Url [GameManager.levelScene - 1] : string.Empty;
 		// indexShow 81 points at entry 80, the same slot level 81 would use through levelScene -
 		// 1.
 		if (this.indexShow == 81) {

@@ -145,9 +145,10 @@ public class Enemy : MonoBehaviour
     public void StartNew(float timeFlyEnd, int color = 0)
     {
         maxHp = hp;
-        // Maximum health grows 15% per difficulty step per wave. Example: difficulty 2, wave 3, hp
-        // 100 gives 100 + 0.15*2*3*100 = 190. Current hp is not raised.
+        // Health grows 15% per difficulty step per wave. Example: difficulty 2, wave 3, hp 100
+        // gives 100 + 0.15*2*3*100 = 190, and the enemy starts at full health.
         maxHp += 0.15f * GameManager.difficultLevelCampaign * LevelManager.Instance.GetWave() * maxHp;
+        hp = maxHp;
         mTransform.GetChild(0).GetChild(0).GetComponent<ImageChange>().ChangeAll(typeEnemy, false);
         if (timeDelayAnim == 0)
         {

@@ -341,6 +341,7 @@ public class RenbeTia : TSingleton <RenbeTia>
 		DatabaseReference leaderboardRef = GetPreference (mPvPBadgeRankUser.badge, globalTable);
 		GetMinTopPvPPoint (globalTable, mPvPBadgeRankUser.badge, ref tempCurrMinTopPvpPoint);
 		if (mPvPBadgeRankUser.pvpPoint < tempCurrMinTopPvpPoint) {
+			if (callback != null) callback(new PvPRankUser[0], 0);
 			return;
 		}
 		leaderboardRef.RunTransaction(mutableData =>

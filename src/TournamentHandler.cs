@@ -118,6 +118,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
             mFirebaseTour.ReadTournamentDetail(mTourConfig.date, mTourTimeInfo.start, (TournamentDetail tourDetail) =>
             {
                 this.mTourDetail = tourDetail;
+                if (mTourDetail == null) return;
                 mTourDetail.players++;
                 mTourDetail.rewards += mTourConfig.req;
 
@@ -363,7 +364,8 @@ public class TournamentHandler : TSingleton<TournamentHandler>
 
     public bool GetPlayerGetOnTop()
     {
-        return PlayerPrefs.GetInt("playerOnTop", 0) == 1;
+        // The flag outlasts a restart; the reward itself is known only once the tour's top list is read.
+        return PlayerPrefs.GetInt("playerOnTop", 0) == 1 && mLocalPlayerRewardInfo != null;
     }
 
 
@@ -530,7 +532,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
             //Parse date and state, then raise event to game
 
             mTourConfig = tournamentConfig;
-            if (this.mTourConfig.numTour > 0)
+            if (this.mTourConfig != null && this.mTourConfig.numTour > 0)
                 mTournamentTimeInfos = TournamentTimeInfo.ParseList(mTourConfig);
             this.isRequestingConfig = false;
             this.isConfigRequestCompleted = true;
@@ -643,6 +645,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
 
     void CheckSetLocalPlayerInfo(PlayerInfo[] playerInfos)
     {
+        if (playerInfos == null) return;
         foreach (PlayerInfo info in playerInfos)
         {
             if (info.id.Equals(mAsynPlayerInfo.id))

@@ -107,28 +107,7 @@ public class demo : MonoBehaviour {
 		if (GAMESTATE.USfr != null && (listFriend.Count <= 0)) {
 			listFriend = GAMESTATE.USfr;
 		}
-		if (listFriend.Count > 0) {
-			int v = listFriend.Count;
-			if (v > 40) {
-				v = 40;
-
-			}
-
-			for (int i = 0; i < v; i++) {
-				if (listFriend [i] != null) {
-					listLD [i].gameObject.SetActive (true);
-					listLD [i].profile = listFriend [i];
-					listLD [i].show ();
-				}
-			}
-			if (v < 40) {
-				for (int i = v; i < 40; i++) {
-					listLD [i].gameObject.SetActive (false);
-				}
-			}
-		}
-   // Sorting by a, highest first, runs only once and after the rows were filled, so the new order
-   // appears on the next call.
+   // Sorting by a, highest first, runs only once, before the rows are filled.
    if (!check){
 			check = true;
 				Debug.Log ("cunt liss fre" + listFriend.Count);
@@ -153,6 +132,26 @@ public class demo : MonoBehaviour {
 							}
 						}
 				} 
+		}
+		if (listFriend.Count > 0) {
+			int v = listFriend.Count;
+			if (v > 40) {
+				v = 40;
+
+			}
+
+			for (int i = 0; i < v; i++) {
+				if (listFriend [i] != null) {
+					listLD [i].gameObject.SetActive (true);
+					listLD [i].profile = listFriend [i];
+					listLD [i].show ();
+				}
+			}
+			if (v < 40) {
+				for (int i = v; i < 40; i++) {
+					listLD [i].gameObject.SetActive (false);
+				}
+			}
 		}
 
 	}

@@ -109,6 +109,21 @@ public class TournamentTests
     }
 
     [Fact]
+    public void AnOnTopFlagKeptFromThePlayPhaseWithNoPlaceOnTheBoardShowsTheRewardPhaseWithNoPrize()
+    {
+        using (PlayerProcess player = new PlayerProcess())
+        {
+            Player(player, ",\"playerOnTop\":1");
+            Server(player, 65, "\"req\":2,\"bonusType\":\"Crystal\"", ",\"TournamentDetail\":{\"{date}\":{\"{start}\":{\"players\":50,\"rewards\":100,\"playerInfos\":{"
+                + "\"p2\":{\"id\":\"p2\",\"nickname\":\"Bob\",\"wave\":9,\"maTime\":\"01:10\"}}}}}");
+            string output = player.Run(Commands(OpenTournament, new[] { "screen", "tap claimButton" }));
+            Assert.Contains("OnRewardingTournament/rows/row0/nickName: Bob", output);
+            Assert.Contains("OnRewardingTournament/claimRewardText: 0", output);
+            Assert.Contains("tap: no active object named claimButton", output);
+        }
+    }
+
+    [Fact]
     public void AnImpossibleSaveIsFlaggedAndItsResultIsNotSent()
     {
         using (PlayerProcess player = new PlayerProcess())
